@@ -1,0 +1,10 @@
+namespace Com.Google.Android.Gms.Common.Api
+{
+	/// <summary>
+	/// Constraining R to Result guarantees onResult can always call getStatus.
+	/// </summary>
+	public interface ResultCallback<R> where R:Result
+	{
+		void onResult (R arg_Result_1);
+	}
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine;
+using ElmeNex.Core.Utils;
+using DebugTools;
+using UnityEngine.UI;
+
+public class SettingsGeneral : WindowLogic {
+
+    /// <summary>
+    /// Only saves when leaving backward out of the settings screen; a forward navigation to a
+    /// sub-window does not save.
+    /// </summary>
+    protected override void WindowPreHide(Window window, bool forward) {
+        if (!forward) {
+            Debugger.LogVerbose("Saving in Settings.");
+            Singleton<Blackboard>.Instance.Save();
+        }
+    }
+
+    public void RestorePurchases()
+    {
+        // The purchasing lock context is added here and is not removed in this class; the popup
+        // flow must remove it or input stays locked.
+        Singleton<InputManager>.Instance.AddLockContext(InputManagerLockContext.Purchasing);
+
+        List<object> parameters = new List<object>();
+        parameters.Add(Localization.Get("RESTORINGPURCHASES"));
+
+        WindowViewConfiguration config = new WindowViewConfiguration(WindowContext.RequestingVideoPopup, parameters);
+        Singleton<WindowManager>.Instance.NavigateTo(WindowId.InfoPopup, config);
+    }
+}

@@ -1,0 +1,48 @@
+using DebugTools;
+using ElmeNex.Core.Utils;
+
+public class UnlockClothesPopupLogic : WindowLogic {
+
+	/// <summary>
+	/// The price is read back from the displayed label, so that label must hold a plain integer or
+	/// int.Parse throws.
+	/// </summary>
+	public void BuyClothes() {
+		UnlockClothesPopupViewConfigurator configurator = this.Window.WindowViewConfigurator as UnlockClothesPopupViewConfigurator;
+		int premiumCurrency = int.Parse(configurator.price.text);
+		// The check is strictly greater, so gold equal to the price is sent to the shop instead.
+		if (Singleton<SingletonCurrencyManager>.Instance.Gold > premiumCurrency) {
+			switch (configurator.Clothes) {
+				case 1:
+					Singleton<Blackboard>.Instance.slot.SecondEquipmentUnlocked = true;
+					break;
+				case 2:
+					Singleton<Blackboard>.Instance.slot.ThirdEquipmentUnlocked = true;
+					break;
+				default:
+					Debugger.LogError("Bad Clothes setting!");
+					break;
+			}
+
+			Singleton<SingletonAnalyticsManager>.Instance.ResourceUnlockedUniform(SingletonAnalyticsManager.resourceCurrency.premiumCurrency, premiumCurrency, configurator.Clothes.ToString());
+
+			Singleton<Blackboard>.Instance.Save();
+			Singleton<WindowManager>.Instance.Back(true);
+		}
+		else {
+			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ShopPopup);
+		}
+	}
+
+	/// <summary>
+	/// Assumes the window under this popup is MatchPlayers. Any other window makes the cast null
+	/// and the Refresh calls throw.
+	/// </summary>
+	protected override void WindowPreHide(Window window, bool forward) {
+		WindowLogic windowLogic = Singleton<WindowManager>.Instance.CurrentWindow.WindowLogic;
+		MatchPlayers matchPlayersWindow = windowLogic as MatchPlayers;
+
+		matchPlayersWindow.player.Refresh();
+		matchPlayersWindow.opponent.Refresh();
+	}
+}
