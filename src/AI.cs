@@ -631,11 +631,11 @@ public class AI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Outside Quick mode the level is raised by one, and it is capped at 9. The tables are keyed
+	/// Outside Friendly mode the level is raised by one, and it is capped at 9. The tables are keyed
 	/// by the level as a string, for example "5".
 	/// </summary>
 	public void AdjustTheCPUAIToTheLevel(int level) {
-		if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Quick) {
+		if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Friendly) {
 			level++;
 		}
 		if(level > 9) {
@@ -692,7 +692,7 @@ public class AI : MonoBehaviour {
 				timeWaiting = 1f;
 			}
 			else {
-				if (ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Quick) {
+				if (ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Friendly) {
 					speedVelocity = Constants.aiValues["SPEED"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
 					jumpVelocity = Constants.aiValues["JUMP"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
 					timeToPowerUp = Constants.aiValues["POWERUP"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
@@ -1439,7 +1439,7 @@ public class AI : MonoBehaviour {
 		
 		if(powerUpBreak == null) {
 			powerUpBreak = Instantiate(Resources.Load("Prefabs/PowerUp_Break")) as GameObject;
-			powerUpBreak.name = "PowerUp_Break" + playerPosition;
+			powerUpBreak.name = "PowerUp_Break_" + playerPosition;
 			if(playerPosition == GameManager.SidePositions.Right) {
 				powerUpBreak.transform.Rotate(0, 180, 0);
 			}
@@ -1477,7 +1477,7 @@ public class AI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// If the game is playing
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Playing) {
+		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Running) {
 			
 			// Actions are keyed on the previous frame's match state. The first Playing frame after
 			// Ready only resets timers, and Play runs from the second frame on, so there is always
@@ -1485,7 +1485,7 @@ public class AI : MonoBehaviour {
 			if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing || 
 			   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.SuddenDeath) {
 				// Reset Conditions
-				if(previousMatchState == GameManager.MatchEnum.Ready) {
+				if(previousMatchState == GameManager.MatchEnum.Starting) {
 					ResetPowerUpConditions();
 					ResetTimeTheUserHasBeenTooFarTimer();
 				}
@@ -1932,7 +1932,7 @@ public class AI : MonoBehaviour {
 	}
 
 	private PlayerStrategies Strategy() {
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Playing) {
+		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Running) {
 			// Any effect on the CPU overrides everything, so it does nothing until the effect
 			// ends.
 			if(IsUnderAsideEffect()) {
@@ -1973,7 +1973,7 @@ public class AI : MonoBehaviour {
 					if(!canBeStunned) {
 						return PlayerStrategies.Attack;
 					}
-					else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.Inmobile &&
+					else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.OnGround &&
 					        ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.Jumping) {
 						return PlayerStrategies.Attack;
 					}

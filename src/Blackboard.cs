@@ -6,7 +6,6 @@ using System.Linq;
 using DebugTools;
 using DG.Tweening;
 using Facebook.Unity;
-using Fyber;
 using ElmeNex.Core.App;
 using ElmeNex.Core.UI.TransitionEffects;
 using ElmeNex.Core.Utils;
@@ -560,31 +559,31 @@ public class Blackboard : PersistentSingleton<Blackboard>
                 break;
             }
         }
+        if (!FileUtils.Exists(Instance.user.Language, "json")) FileUtils.CopyToPersistentDataPath(Instance.user.Language, "json");
         Localization.Load(Instance.user.Language, FileUtils.Load(Instance.user.Language, "json", false));
     }
 
     public string SpecificCulture()
     {
         string result;
-        // Only these upper-case names are matched. Any other value, including "English" set by
-        // HandleLanguages, falls through to en-US.
-        if (Instance.user.Language.Equals("ENGLISH"))
+        // Any other language falls through to en-US.
+        if (Instance.user.Language.Equals("English"))
         {
             result = "en-US";
         }
-        else if (Instance.user.Language.Equals("FRENCH"))
+        else if (Instance.user.Language.Equals("French"))
         {
             result = "fr-FR";
         }
-        else if (Instance.user.Language.Equals("ITALIAN"))
+        else if (Instance.user.Language.Equals("Italian"))
         {
             result = "it-IT";
         }
-        else if (Instance.user.Language.Equals("GERMAN"))
+        else if (Instance.user.Language.Equals("German"))
         {
             result = "de-DE";
         }
-        else if (Instance.user.Language.Equals("SPANISH"))
+        else if (Instance.user.Language.Equals("Spanish"))
         {
             result = "es-ES";
         }
@@ -774,6 +773,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
         {
             Debugger.LogError("Error fetching the new " + Instance.user.Language + " strings file: " + languagesWWW.error, LogColor.White, LogStyle.None);
         }
+        if (!FileUtils.Exists(Instance.user.Language, "json")) FileUtils.CopyToPersistentDataPath(Instance.user.Language, "json");
         Localization.Load(Instance.user.Language, FileUtils.Load(Instance.user.Language, "json", false));
         Instance.slot.BRIBERIXAdvertismentState = 1;
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElmeNex.Core.Utils;
-using Match = ElmeNex.Core.Betting.Match;
 using UnityEngine;
 using DebugTools;
 

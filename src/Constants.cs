@@ -96,13 +96,13 @@ public class Constants
         UserSkills = LoadDictionary(Resources.Load<TextAsset>("UserSkills").text);
         //trying to load a customized ai values
         aiValues = FileUtils.Exists("AIValuesData", "json")
-            ? LoadDictionary(FileUtils.Load("AIValuesData", "json"))
+            ? LoadDictionary(FileUtils.Load("AIValuesData", "json", true))
             : LoadDictionary(Resources.Load<TextAsset>("AIValues").text);
 
         // Skill prices follow the same rule: a saved Skills.json is used before the bundled
         // resource.
         skillPricesList = FileUtils.Exists("Skills", "json")
-            ? JsonMapper.ToObject<List<Dictionary<string, int>>>(FileUtils.Load("Skills", "json"))
+            ? JsonMapper.ToObject<List<Dictionary<string, int>>>(FileUtils.Load("Skills", "json", true))
             : JsonMapper.ToObject<List<Dictionary<string, int>>>(Resources.Load<TextAsset>("Skills").text);
     }
 

@@ -495,8 +495,8 @@ public class EditorPlayerLoader : PlayerEditorFather
 		if (Blackboard.Instance.slot.PlayerTeamIndex == -1 && Blackboard.Instance.gameMode==Blackboard.GameMode.TeamChallenge)
         {
 			LoadAssetToPlayer(ClothesTag.Body.ToString(), "Tex/BodyParts/NEUTRAL/BRIBERIX_Body");
-			LoadAssetToPlayer(ClothesTag.Shorts_Left.ToString(), "Tex/Team/Val/Cloth/Val_Shorts_Left");
-			LoadAssetToPlayer(ClothesTag.Shorts_Right.ToString(), "Tex/Team/Val/Cloth/Val_Shorts_Right");
+			LoadAssetToPlayer(ClothesTag.Shorts_Left.ToString(), "Tex/Team/EURO/Val/Cloth/Val_Shorts_Left");
+			LoadAssetToPlayer(ClothesTag.Shorts_Right.ToString(), "Tex/Team/EURO/Val/Cloth/Val_Shorts_Right");
 			LoadAssetToPlayer(ClothesTag.Shoulder_Left.ToString(), "Tex/BodyParts/NEUTRAL/BRIBERIX_Shoulder_Left");
 			LoadAssetToPlayer(ClothesTag.Shoulder_Right.ToString(), "Tex/BodyParts/NEUTRAL/BRIBERIX_Shoulder_Right");
 			LoadAssetToPlayer(ClothesTag.Foot_Left.ToString(), "Tex/BodyParts/NEUTRAL/BRIBERIX_Foot");

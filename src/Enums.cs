@@ -39,7 +39,8 @@ public enum SingletonVideoAdsState{
 	CancelledByUser,
 	Error,
 	ReachedLimitsPerDay,
-	Watched
+	Watched,
+	Requested
 }
 
 public enum VideoRequestZone{

@@ -24,7 +24,7 @@ public class GUIMoneyCounter : MonoBehaviour
         SingletonCurrencyManager.Instance.OnMoneyDisplayUpdated += UpdateMoney;
     }
 
-    void OnDisabled()
+    void OnDisable()
     {
         if (SingletonCurrencyManager.IsInstanceValid)
         {

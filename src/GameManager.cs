@@ -793,7 +793,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		//Depend of the position of the CPU, we can set a value for leftPlayer and rightPlayer.
 		
-		if (cpuPlayerAI.playerPosition == AI.Position.Left) {
+		if (cpuPlayerAI.playerPosition == GameManager.SidePositions.Left) {
 
 			leftPlayer = enemy;
 			
@@ -1278,7 +1278,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		matchGuiConfigurator.SetTime(timeLeft);
 		
-		matchGuiConfigurator.SetTimerLineFill(1.0f);
+		matchGuiConfigurator.SetTimerLineFill(-1.0f);
 
 		// Kick off
 
@@ -1314,7 +1314,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		matchGuiConfigurator.SetTimeColor(Color.white); 											//To set the time to white (because the time is increased from 00:10 to 00:30).
 		                    
-		matchGuiConfigurator.SetTimerLineFill(1.0f);												//To reset the time line to 100% full.
+		matchGuiConfigurator.SetTimerLineFill(-1.0f);												//To reset the time line to 100% full.
 
 		//Reset user and CPU PowerUp
 
@@ -1870,7 +1870,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 			Blackboard.Instance.slot.Challenges.Add(team.ID, new ChallengeList(6));
 		}
 
-		List<Challenge> challenges = new List<Challenge>(Blackboard.Instance.slot.Challenges[team.ID].ToList);
+		List<Challenge> challenges = new List<Challenge>(Blackboard.Instance.slot.Challenges[team.ID].ToList());
 
 		bool activate = false;
 
@@ -1992,7 +1992,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 			if (Blackboard.Instance.gameMode == Blackboard.GameMode.Survival                      || 
 				(Blackboard.Instance.gameMode == Blackboard.GameMode.Tournament && 
-				Blackboard.Instance.slot.CurrentTournament.CurrentPhase != Phase.Groups)          || 
+				Blackboard.Instance.slot.CurrentTournament.CurrentPhase != Phase.GroupStage)          || 
 				Blackboard.Instance.gameMode == Blackboard.GameMode.TeamChallenge) {					//Comprobamos para todos los tipos que utilicen SURVIVAL, incluido Tournament.
 
 				timeLeft = 0;														//We set the time left as 0.

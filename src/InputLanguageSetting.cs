@@ -9,7 +9,8 @@ public class InputLanguageSetting : GUIInput {
 	/// </summary>
 	public override void Action() {
 		Singleton<Blackboard>.Instance.user.Language = language;
-		Localization.Load(language, FileUtils.Load (language, "json"));
+		if (!FileUtils.Exists(language, "json")) FileUtils.CopyToPersistentDataPath(language, "json");
+		Localization.Load(language, FileUtils.Load (language, "json", false));
 
 		Singleton<SingletonAnalyticsManager>.Instance.DesignLanguageSettingChanged (language);
 

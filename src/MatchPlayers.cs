@@ -144,9 +144,9 @@ public class MatchPlayers : WindowLogic {
 
     void GoToTournamentTable()
     {
-        // While the tournament is in its table-cup phase the previous league window is shown
+        // While the tournament is in its group stage the previous league window is shown
         // instead of the tournament table.
-        if(Singleton<Blackboard>.Instance.slot.CurrentTournament.CurrentPhase== TournamentPhase.tableCup)
+        if(Singleton<Blackboard>.Instance.slot.CurrentTournament.CurrentPhase== Phase.GroupStage)
         {
             Singleton<WindowManager>.Instance.NavigateTo(WindowId.TournamentPreviousLeague, null);
         }

@@ -393,7 +393,7 @@ public class PlayerController : MonoBehaviour
         if(powerUpBreak == null)
         {
             powerUpBreak = Instantiate(Resources.Load("Prefabs/PowerUp_Break")) as GameObject;
-            powerUpBreak.name = "PowerUp_Break" + playerPosition;
+            powerUpBreak.name = "PowerUp_Break_" + playerPosition;
 
             if(playerPosition == GameManager.SidePositions.Left)
             { powerUpBreak.transform.Rotate(0f, 180f, 0f); }
@@ -496,9 +496,9 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Started)
+        if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Running)
         {
-            if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Waiting)
+            if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Starting)
             {
                 // Player standing animation (Only one time at the beginning of the game)
                 if(!startAnimationPlayed)
@@ -512,7 +512,7 @@ public class PlayerController : MonoBehaviour
             {
                 // First frame after the kick-off wait: refill the power-up bar, stop a power-up
                 // glow still on the ball and end any stun left from before.
-                if(previousMatchState == GameManager.MatchEnum.Waiting)
+                if(previousMatchState == GameManager.MatchEnum.Starting)
                 {
                     // In case the game is restarted, we reset the powerUp 
                     ResetPowerUpTimer();
@@ -680,7 +680,7 @@ public class PlayerController : MonoBehaviour
         else if(playerState == PlayerStates.Teleported)
         {
             // Stops a pending teleport return before running it at once.
-            CancelInvoke("TeleporEnded");
+            CancelInvoke("TeleportEnded");
             TeleportEnded();
         }
 
@@ -908,10 +908,10 @@ public class PlayerController : MonoBehaviour
         if(playerState == PlayerStates.OnGround || playerState == PlayerStates.Jumping)
         {
             if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended ||
-               Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.None)
+               Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready)
             {
                 // Normal
-                if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Started)
+                if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Running)
                 {
                     stateInfo = playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0);
 
@@ -2500,8 +2500,7 @@ public class PlayerController : MonoBehaviour
 
         ballController.ballState = BallController.BallState.Normal;
 
-        // Comes back after 2 seconds. SetPlayerNormalState cancels "TeleporEnded", which does not
-        // match this name, so there the pending call is not removed.
+        // Comes back after 2 seconds.
         Invoke("TeleportEnded", 2f);
     }
 
@@ -2520,7 +2519,7 @@ public class PlayerController : MonoBehaviour
         playerState = PlayerStates.OnGround;
 
         // Set again the power up color
-        if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.None && powerUpParticleSystem.isStopped)
+        if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready && powerUpParticleSystem.isStopped)
         {
             powerUpParticleSystem.Play();
         }
@@ -2733,13 +2732,11 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private void ActionForbidPowerUp()
     {
-        if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.None ||
+        if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready ||
            Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Starting)
         {
-            // These names are not the ones scheduled with Invoke here, so a pending
-            // "ActionPowerUp" is cleared by CancelInvoke() in Update instead.
-            CancelInvoke("PowerUp");
-            CancelInvoke("PowerUpEnds");
+            CancelInvoke("ActionPowerUp");
+            CancelInvoke("ActionPowerUpEnds");
 
             RestorePhysicsNormalValues();
         }
@@ -3285,7 +3282,7 @@ public class PlayerController : MonoBehaviour
                     { 
                         // Bubble PowerUp
                         if(Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting && 
-                           Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.None)
+                           Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Ready)
                         {
                             if(ballController.ballState == BallController.BallState.Bubble && playerState != PlayerStates.Frozen && playerState != PlayerStates.Stunned && !poison)
                             {
@@ -3355,7 +3352,7 @@ public class PlayerController : MonoBehaviour
 
     /// <summary>
     /// The power-up can start only when the player is in no effect state, the ball is Normal, no
-    /// goal or foul is being handled, the user's power-up is None and the rival's is not Starting.
+    /// goal or foul is being handled, the user's power-up is Ready and the rival's is not Starting.
     /// </summary>
     private bool CanUseThePowerUp()
     {
@@ -3368,7 +3365,7 @@ public class PlayerController : MonoBehaviour
                     ballController.ballState == BallController.BallState.Normal &&
                     Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
                     Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&
-                    Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.None &&
+                    Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready &&
                     Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Starting);
         return b;
     }
@@ -3460,7 +3457,7 @@ public class PlayerController : MonoBehaviour
                     {
                         // Bubble PowerUp
                         if(Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting && 
-                           Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.None)
+                           Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Ready)
                         {
                             if(ballController.ballState == BallController.BallState.Bubble &&
                                 playerState != PlayerStates.Frozen && playerState != PlayerStates.Stunned && !poison)
@@ -3632,12 +3629,12 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private bool TheUserCanMoveThePlayer()
     {
-        if(Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Waiting &&
+        if(Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Starting &&
            Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended &&
            Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
            Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&
            (Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended ||
-            Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.None) &&
+            Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready) &&
            (playerState == PlayerStates.OnGround || playerState == PlayerStates.Jumping))
         { return true; }
 
@@ -3649,7 +3646,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private bool TheUserCanActivateThePowerUp()
     {
-        return Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Waiting &&
+        return Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Starting &&
                 Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended &&
                 Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
                 Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&

@@ -72,7 +72,7 @@ public class PrizeTeamChallenge:WindowLogic
 			}
 			// After a win the player's team id already equals the beaten team's, so both emblem
 			// paths point to the opponent.
-			string emblempath = "Teams/"+ Blackboard.Instance.slot.CustomPlayer.TeamId +"_Emblem";
+			string emblempath = "Teams/EURO/"+ Blackboard.Instance.slot.CustomPlayer.TeamId +"_Emblem";
 			emblem.sprite = Resources.Load(emblempath, typeof(Sprite)) as Sprite;
 			bottomLabel.text = Localization.Get("TEAM_CHALLENGE_WON");
 			bottomLabel.text = bottomLabel.text.Replace("XXX", Constants.teams[Blackboard.Instance.IndexOpponent].Name);
@@ -87,7 +87,7 @@ public class PrizeTeamChallenge:WindowLogic
 			foreach (GameObject spot in spotlights) {
 				spot.SetActive(false);
 			}
-			string emblempath = "Teams/"+ Constants.teams[Blackboard.Instance.IndexOpponent].ID +"_Emblem";
+			string emblempath = "Teams/EURO/"+ Constants.teams[Blackboard.Instance.IndexOpponent].ID +"_Emblem";
 			emblem.sprite = Resources.Load(emblempath, typeof(Sprite)) as Sprite;
 			bottomLabel.text = Localization.Get("TEAM_CHALLENGE_LOSE");
 			bottomLabel.text = bottomLabel.text.Replace("XXX", Constants.teams[Blackboard.Instance.IndexOpponent].Name);

@@ -74,7 +74,7 @@ public class RetryVideoPopup : WindowLogic
             // Inferred from the current window: PlayerConfiguration maps to PlayerSelection, and
             // any other window maps to Shop.
             var zone = Singleton<WindowManager>.Instance.CurrentWindow.WindowId == WindowId.PlayerConfiguration
-                ? VideoRequestZone.PlayerSelection
+                ? VideoRequestZone.Skills
                 : VideoRequestZone.Shop;
             
             Debug.Log("[RETRYVIDEO] - Retrying video from: " + zone);

@@ -670,7 +670,7 @@ public class ScoreMenu : WindowLogic
 			// CurrentTournament is used without a null check, so this branch needs an active
 			// tournament. Stage 3 of group 0 is taken as the end of the group phase.
 			if(Blackboard.Instance.slot.CurrentTournament.CurrentPhase == Phase.Ended
-			    || (Blackboard.Instance.slot.CurrentTournament.CurrentPhase == Phase.Groups &&
+			    || (Blackboard.Instance.slot.CurrentTournament.CurrentPhase == Phase.GroupStage &&
 			        Blackboard.Instance.slot.CurrentTournament.Groups[0].CurrentStage == 3 && !Blackboard.Instance.slot.CurrentTournament.PlayerTeamStillContinueInTournamentAfterGroupPhase()))
 			{
 				// A non-complete tournament that ended with the player out at the group stage goes
@@ -688,7 +688,7 @@ public class ScoreMenu : WindowLogic
 			{
 				WindowManager.Instance.NavigateTo(WindowId.TournamentPreviousLeague);
 			}
-			else if (Blackboard.Instance.slot.CurrentTournament.CurrentPhase == Phase.Groups)
+			else if (Blackboard.Instance.slot.CurrentTournament.CurrentPhase == Phase.GroupStage)
 			{
 				WindowManager.Instance.NavigateTo (WindowId.TournamentPreviousLeague);
 			}

@@ -5,17 +5,6 @@ using FyberPlugin;
 using Facebook.Unity;
 using DebugTools;
 
-public enum SingletonVideoAdsState
-{
-    Watched,
-    Skiped,
-    CancelledByUser,
-    NotFetched,
-    Error,
-    ReachedLimitsPerDay,
-    Ready
-}
-
 /// <summary>
 /// Requests, shows and times out rewarded videos, tracks daily watch limits and reports each
 /// outcome through state events.

@@ -69,7 +69,7 @@ public class Tournament : DataContainer
 		this.PlayerNumber = Singleton<Blackboard>.Instance.userPlayerSelectedID;
 		Debugger.LogDebug("PlayerTeam: " + playerTeam.ID);
 
-		if( type == TournamentType.Short)
+		if( type == TournamentType.Simple)
 		{
 			// GetCupTeams may not include the player's team, so it replaces the first pick to keep
 			// the team count at 8.

@@ -291,7 +291,7 @@ public class PlayerLoader : MonoBehaviour
     /// </summary>
     public void LoadDefaultOpponent()
     {
-        Blackboard.Instance.slot.EnemyClothes = Blackboard.Instance.slot.UserEquipation.GetValueOrDefault(Constants.teams[Blackboard.Instance.IndexOpponent].ID, 0);
+        Blackboard.Instance.slot.EnemyClothes = Blackboard.Instance.slot.CpuEquipation.GetValueOrDefault(Constants.teams[Blackboard.Instance.IndexOpponent].ID, 0);
 
         if (!LoadSelectedPlayer(Constants.teams[Blackboard.Instance.IndexOpponent].ID, Blackboard.Instance.cpuPlayerSelectedID, true))
         {
@@ -1600,7 +1600,7 @@ public class PlayerLoader : MonoBehaviour
     /// </summary>
     public void CPUClothes(int index)
     {
-        LocksManager(index, false);
+        LocksManager(index, true);
 
         this.LoadClothesToPlayer(index);
         this.SetCPUClothes(index);

@@ -1,0 +1,8 @@
+namespace DebugTools
+{
+	public enum LogStyle
+	{
+		None,
+		Normal
+	}
+}

@@ -1,0 +1,7 @@
+namespace ElmeNex.Core.Debug
+{
+	public enum LogLevel
+	{
+		VERBOSE
+	}
+}

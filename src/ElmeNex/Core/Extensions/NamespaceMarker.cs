@@ -1,0 +1,9 @@
+namespace ElmeNex.Core.Extensions
+{
+	/// <summary>
+	/// Nothing of this namespace is used; files import it, so it must exist.
+	/// </summary>
+	internal static class NamespaceMarker
+	{
+	}
+}

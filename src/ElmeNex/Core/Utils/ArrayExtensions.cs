@@ -1,0 +1,14 @@
+using System;
+
+namespace ElmeNex.Core.Utils
+{
+	public static class ArrayExtensions
+	{
+		public static T[] SubArray<T>(this T[] data, int index, int length)
+		{
+			T[] result = new T[length];
+			Array.Copy(data, index, result, 0, length);
+			return result;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for Facebook.Unity.IAppInviteResult: the result of an app invite.
+namespace Facebook.Unity
+{
+	public interface IAppInviteResult : IResult
+	{
+	}
+}

@@ -1,0 +1,10 @@
+// Stands in for GameAnalyticsSDK.GAProgressionStatus: the stage a progression event reports.
+namespace GameAnalyticsSDK
+{
+	public enum GAProgressionStatus
+	{
+		Start,
+		Complete,
+		Fail,
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for the JsonFx.Json namespace (JSON reading), which the game imports but calls nothing from.
+namespace JsonFx.Json
+{
+	internal static class JsonFxImport
+	{
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.AndroidJavaClass: a Java class handle; see AndroidJavaObject.
+namespace UnityEngine
+{
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className)
+		{
+		}
+	}
+}

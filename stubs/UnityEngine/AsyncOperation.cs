@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.AsyncOperation: a background operation; the stand-in's finish at once.
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone
+		{
+			get { return true; }
+		}
+
+		public float progress
+		{
+			get { return 1f; }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.AudioClip: art, a blank placeholder.
+namespace UnityEngine
+{
+	public sealed class AudioClip : Object
+	{
+		public float length;
+	}
+}

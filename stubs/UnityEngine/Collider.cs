@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.Collider: the 3D collider; the stand-in runs 2D physics only.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+}

@@ -1,0 +1,38 @@
+// Stand-in for UnityEngine.Debug: log lines printed to standard output.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			Console.WriteLine(message);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Console.WriteLine("Warning: " + message);
+		}
+
+		public static void LogError(object message)
+		{
+			Console.WriteLine("Error: " + message);
+		}
+
+		public static void LogException(Exception exception)
+		{
+			Console.WriteLine("Exception: " + exception);
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 dir)
+		{
+			// Nothing is drawn: there is no scene view.
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end)
+		{
+			// Nothing is drawn: there is no scene view.
+		}
+	}
+}

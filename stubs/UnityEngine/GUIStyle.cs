@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.GUIStyle: immediate-mode GUI text style.
+namespace UnityEngine
+{
+	public sealed class GUIStyle
+	{
+		public FontStyle fontStyle { get; set; }
+		public int fontSize { get; set; }
+	}
+}

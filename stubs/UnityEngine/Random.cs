@@ -1,0 +1,46 @@
+// Stand-in for UnityEngine.Random: seedable pseudo-random numbers.
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static int currentSeed;
+		static System.Random generator = new System.Random(0);
+
+		public static int seed
+		{
+			get { return currentSeed; }
+			set { InitState(value); }
+		}
+
+		public static void InitState(int seed)
+		{
+			currentSeed = seed;
+			generator = new System.Random(seed);
+		}
+
+		public static float value
+		{
+			get { return (float)(generator.Next(0, 16777217) / 16777216.0); }
+		}
+
+		public static int Range(int min, int max)
+		{
+			return max <= min ? min : generator.Next(min, max);
+		}
+
+		public static float Range(float min, float max)
+		{
+			return min + (max - min) * value;
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				var angle = value * 2f * Mathf.PI;
+				var radius = Mathf.Sqrt(value);
+				return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
+			}
+		}
+	}
+}

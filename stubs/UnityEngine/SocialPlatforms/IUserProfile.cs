@@ -1,0 +1,9 @@
+// Stands in for UnityEngine.SocialPlatforms.IUserProfile: a player known to the social platform.
+namespace UnityEngine.SocialPlatforms
+{
+	public interface IUserProfile
+	{
+		string userName { get; }
+		string id { get; }
+	}
+}

@@ -1,0 +1,31 @@
+// Stands in for the engine's local social platform user: signs in at once, named "local".
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public class LocalUser : ILocalUser
+	{
+		bool signedIn;
+
+		public string userName
+		{
+			get { return "local"; }
+		}
+
+		public string id
+		{
+			get { return "local"; }
+		}
+
+		public bool authenticated
+		{
+			get { return signedIn; }
+		}
+
+		public void Authenticate(Action<bool> callback)
+		{
+			signedIn = true;
+			callback(true);
+		}
+	}
+}

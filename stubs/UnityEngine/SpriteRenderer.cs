@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.SpriteRenderer: records the sprite it shows.
+namespace UnityEngine
+{
+	public sealed class SpriteRenderer : Renderer
+	{
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+		public bool flipX { get; set; }
+		public bool flipY { get; set; }
+	}
+}

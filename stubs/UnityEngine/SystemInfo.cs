@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.SystemInfo: plain device values.
+namespace UnityEngine
+{
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "Engine stand-in"; } }
+		public static string deviceUniqueIdentifier { get { return "00000000000000000000000000000000"; } }
+	}
+}

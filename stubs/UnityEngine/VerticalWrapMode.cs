@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.VerticalWrapMode.
+namespace UnityEngine
+{
+	public enum VerticalWrapMode
+	{
+		Truncate,
+		Overflow
+	}
+}
