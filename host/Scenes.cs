@@ -12,14 +12,21 @@ public static class Scenes
 	public static void Register()
 	{
 		SceneManager.RegisterScene(0, "Boot Scene", BuildBoot);
-		SceneManager.RegisterScene(1, "Loader Scene", () => { });
-		SceneManager.RegisterScene(2, "Menu Scene", () => { });
-		SceneManager.RegisterScene(3, "Main Scene", MatchScene.Build);
+		SceneManager.RegisterScene(1, "Loader Scene", AddCamera);
+		SceneManager.RegisterScene(2, "Menu Scene", AddCamera);
+		SceneManager.RegisterScene(3, "Main Scene", () => { AddCamera(); MatchScene.Build(); });
+	}
+
+	/// <summary>Every scene has its own main camera, which the canvas is set to on each load.</summary>
+	private static void AddCamera()
+	{
+		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
 	}
 
 	/// <summary>The boot scene: the persistent managers, the blackboard pointed at the config server's files, then the save.</summary>
 	private static void BuildBoot()
 	{
+		AddCamera();
 		GameObject managers = new GameObject("Managers");
 		managers.SetActive(false);
 		managers.AddComponent<GameApp>();

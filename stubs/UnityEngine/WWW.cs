@@ -23,7 +23,7 @@ namespace UnityEngine
 			this.url = url;
 			var uri = new Uri(url);
 			if (uri.IsFile)
-				ReadFile(uri.LocalPath);
+				ReadFile(uri.IsUnc ? Path.Combine(AppContext.BaseDirectory, uri.Host + uri.AbsolutePath) : uri.LocalPath);
 			else
 				request = Fetch(uri, form);
 		}
