@@ -1,5 +1,6 @@
 // The engine's host part: registers the scenes, runs frames, feeds input and prints the screen.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -151,18 +152,26 @@ public class GameHost
 		action(target);
 	}
 
-	/// <summary>The last active object in hierarchy order with that name or path and that component: what is drawn on top.</summary>
+	/// <summary>The last active object in hierarchy order with that name or path and that component: what is drawn on top.
+	/// "NAME#N" picks the N-th of them instead, for the elements a list makes from one prefab.</summary>
 	public static GameObject Find(string name, Type type)
 	{
-		GameObject found = null;
+		List<GameObject> found = new List<GameObject>();
+		int hash = name.LastIndexOf('#');
+		int index = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 0;
+		name = hash > 0 ? name.Substring(0, hash) : name;
 		foreach (GameObject root in GameObject.GetRootObjects())
 		{
-			Search(root.transform, "", name, type, ref found);
+			Search(root.transform, "", name, type, found);
 		}
-		return found;
+		if (found.Count == 0 || index > found.Count)
+		{
+			return null;
+		}
+		return index > 0 ? found[index - 1] : found[found.Count - 1];
 	}
 
-	private static void Search(Transform transform, string path, string name, Type type, ref GameObject found)
+	private static void Search(Transform transform, string path, string name, Type type, List<GameObject> found)
 	{
 		if (!transform.gameObject.activeSelf)
 		{
@@ -171,11 +180,11 @@ public class GameHost
 		path = path.Length == 0 ? transform.name : path + "/" + transform.name;
 		if ((transform.name == name || path.EndsWith("/" + name)) && transform.GetComponent(type) != null)
 		{
-			found = transform.gameObject;
+			found.Add(transform.gameObject);
 		}
 		for (int i = 0; i < transform.childCount; i++)
 		{
-			Search(transform.GetChild(i), path, name, type, ref found);
+			Search(transform.GetChild(i), path, name, type, found);
 		}
 	}
 }
