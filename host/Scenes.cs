@@ -23,10 +23,16 @@ public static class Scenes
 		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
 	}
 
-	/// <summary>The boot scene: the persistent managers, the blackboard pointed at the config server's files, then the save.</summary>
+	/// <summary>The boot scene: the managers, the blackboard pointed at the config server's files, then the save.</summary>
 	private static void BuildBoot()
 	{
 		AddCamera();
+		foreach (Type manager in new[] { typeof(InternetManager), typeof(SoundManager), typeof(InputManager), typeof(SingletonAlertManager),
+			typeof(SingletonGamePadController), typeof(AdsManager), typeof(SingletonVideoAdsManager), typeof(SingletonInAppManager),
+			typeof(SingletonAnalyticsManager), typeof(SingletonCurrencyManager), typeof(SingletonEngagementManager) })
+		{
+			new GameObject(manager.Name).AddComponent(manager);
+		}
 		GameObject managers = new GameObject("Managers");
 		managers.SetActive(false);
 		managers.AddComponent<GameApp>();

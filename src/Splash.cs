@@ -13,6 +13,12 @@ public class Splash : WindowLogic
 
         ManageOfficialAppImage();
 
+        if (!Singleton<Blackboard>.Instance.MustShowAds())
+        {
+            Singleton<WindowManager>.Instance.NavigateTo(WindowId.Main);
+            return;
+        }
+
         // The handler is subscribed before caching so the Cached state raised by this request is
         // not missed.
         Singleton<AdsManager>.Instance.OnStateChanged += AdsManager_Instance_OnStateChanged;

@@ -93,17 +93,18 @@ public class PlayerLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// On the main window only the user's default player is shown. Elsewhere the keys, squads and
+    /// On the main window only the user's default player is shown. Elsewhere the squads and
     /// indexes are prepared before any player is loaded.
     /// </summary>
     private void OnEnable()
     {
+        // UpdateKitsKeys must come before the default loads and Refresh, which read the kit
+        // dictionaries.
+        UpdateKitsKeys();
         if (Singleton<WindowManager>.Instance.CurrentWindow.WindowId == WindowId.Main)
             LoadDefaultPlayer();
         else
         {
-            // UpdateKitsKeys must come before the default loads, which read the kit dictionaries.
-            UpdateKitsKeys();
             // DetectTeams fills the squad lists that DetectPlayers and the default loaders index
             // into, so it has to run first.
             DetectTeams();
