@@ -780,13 +780,8 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     private void ConfigureApp()
     {
-        // A stored default power-up takes priority. Otherwise the current selection becomes the
-        // default.
-        if (slot.DefaultPowerUpValue > 0)
-        {
-            slot.SelectedPowerup = slot.DefaultPowerUpValue;
-        }
-        else
+        // The current selection becomes the default when none is stored.
+        if (slot.DefaultPowerUpValue < 0)
         {
             Singleton<Blackboard>.Instance.slot.DefaultPowerUpValue = slot.SelectedPowerup;
         }

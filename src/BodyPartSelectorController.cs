@@ -68,6 +68,7 @@ public class BodyPartSelectorController : MonoBehaviour
 		foreach (string path in Choices())
 		{
 			GameObject button = (GameObject)Instantiate(this.partButtonPrefab);
+			button.name = path.Substring(path.LastIndexOf('/') + 1);
 			button.transform.SetParent(this.content);
 			button.transform.localScale = Vector3.one;
 

@@ -102,6 +102,12 @@ public class EditorPlayerLoader : PlayerEditorFather
         }
     }
 
+    public void Save()
+    {
+        Blackboard.Instance.SaveEditorPlayer();
+        Singleton<WindowManager>.Instance.Back();
+    }
+
     void HandleOnMenuChanged(string obj)
     {
         if (obj.Equals("Editor Menu"))

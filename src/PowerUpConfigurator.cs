@@ -107,6 +107,7 @@ public class PowerUpConfigurator : MonoBehaviour
     public void Activate(){
         Singleton<SoundManager>.Instance.playSfx("FX_Menu_PowerUp_Select");
         Blackboard.Instance.slot.SelectedPowerup = int.Parse(Constants.powerUpsDictionary[powerUpIndex]["id"]);
+        Blackboard.Instance.userPowerUpEntry = Constants.powerUpsDictionary[powerUpIndex];
         UpdateList();
     }
 

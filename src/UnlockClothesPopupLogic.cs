@@ -10,8 +10,8 @@ public class UnlockClothesPopupLogic : WindowLogic {
 	public void BuyClothes() {
 		UnlockClothesPopupViewConfigurator configurator = this.Window.WindowViewConfigurator as UnlockClothesPopupViewConfigurator;
 		int premiumCurrency = int.Parse(configurator.price.text);
-		// The check is strictly greater, so gold equal to the price is sent to the shop instead.
-		if (Singleton<SingletonCurrencyManager>.Instance.Gold > premiumCurrency) {
+		if (Singleton<SingletonCurrencyManager>.Instance.Gold >= premiumCurrency) {
+			Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Substract, Currency.Gold, premiumCurrency);
 			switch (configurator.Clothes) {
 				case 1:
 					Singleton<Blackboard>.Instance.slot.SecondEquipmentUnlocked = true;
