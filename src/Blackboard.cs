@@ -626,7 +626,9 @@ public class Blackboard : PersistentSingleton<Blackboard>
             // string.Replace returns a new string, and the result is discarded here, so PlayerId
             // does not change.
             slot.CustomPlayer.PlayerId.Replace(slot.CustomPlayer.PlayerId.Substring(0, 3), slot.CustomPlayer.TeamId);
-            // The custom player goes to index 0, so it comes first in its team's player list.
+            // The custom player goes to index 0, so it comes first in its team's player list, in
+            // place of the one saved before.
+            list.RemoveAll(player => player.Number == Constants.CustomPlayerID);
             list.Insert(0, slot.CustomPlayer);
             Constants.playersDictionary[slot.CustomPlayer.TeamId] = list;
         }
