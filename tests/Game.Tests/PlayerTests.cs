@@ -1,0 +1,142 @@
+using System.Linq;
+using ElmeNex.Core.Utils;
+using Xunit;
+
+public class PlayerTests
+{
+	static HeadSoccerSlot Slot
+	{
+		get { return Singleton<Blackboard>.Instance.slot; }
+	}
+
+	[Fact]
+	public void PlayersAndKitsAreChosenAndALockedKitIsBoughtWithGems()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1");
+			Assert.Contains("Name: CESK 32", play.Screen);
+			play.Do("click NextPlayer", "click NextPlayer");
+			Assert.Contains("Name: ADRI 1", play.Screen);
+			play.Do("click PreviousPlayer", "click NextOpponentPlayer");
+			Assert.Contains("Name: DANI 10", play.Screen);
+			Assert.DoesNotContain("GABO 10", play.Screen);
+
+			play.Do("click PlayerKit3", "click BuyPlayerKit", "wait 1");
+			Assert.Contains("Text: Unlock the third kit", play.Screen);
+			play.Do("click Buy", "wait 1");
+			Assert.False(Slot.ThirdEquipmentUnlocked);
+			Assert.Equal(10, Slot.Gold);
+
+			Slot.Gold = 20;
+			Singleton<WindowManager>.Instance.NavigateTo(WindowId.MatchPlayers);
+			play.Do("wait 1", "click PlayerKit3", "click BuyPlayerKit", "wait 1", "click Buy", "wait 1");
+			Assert.True(Slot.ThirdEquipmentUnlocked);
+			Assert.Equal(0, Slot.Gold);
+			Assert.Null(Singleton<WindowManager>.Instance.CurrentPopup);
+		}
+	}
+
+	[Fact]
+	public void SkillsBoughtWithCoinsRaiseTheLevelAndTheLevelUpPaysAndUnlocks()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1");
+			foreach (string skill in new[] { "Speed", "Kick", "Jump", "Dash" })
+			{
+				play.Do("click " + skill, "wait 1.2");
+				Assert.Contains("Text: Improving your " + skill.ToUpper(), play.Screen);
+				play.Do("click Continue", "wait 0.5");
+			}
+			Assert.Equal(100, Slot.Money);
+			Assert.Contains("Price: 175", play.Screen);
+
+			play.Do("click Power", "wait 1.2");
+			Assert.Contains("Coins: 20", play.Screen);
+			Assert.Contains("Gems: 1", play.Screen);
+			play.Do("click Exchange", "wait 0.5", "click Power", "wait 1.2", "click Continue", "wait 0.5");
+			Assert.Equal(1, Slot.PowerLevel);
+			Assert.Equal(180, Slot.Money);
+			Assert.Equal(2, Slot.UserLevel);
+			Assert.Contains("LevelName: Amateur", play.Screen);
+			Assert.Equal(14, Slot.Gold);
+			Assert.False(Slot.Leagues[1].locked);
+			Assert.False(Slot.Tournaments[1].locked);
+		}
+	}
+
+	[Fact]
+	public void TheLastSkillLevelIsTheMaximumAndTheLevelTableEnds()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8");
+			Slot.SpeedLevel = Slot.KickLevel = Slot.JumpLevel = Slot.DashLevel = Slot.PowerLevel = Constants.skillPricesList.Count - 1;
+			Slot.UserLevel = Slot.LastLevel = Constants.userLevelsList.Count;
+			Slot.Money = 5000;
+			play.Do("click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1", "click Speed", "wait 1.2", "click Continue", "wait 1");
+			Assert.Equal(Constants.skillPricesList.Count, Slot.SpeedLevel);
+			Assert.Equal(5000 - Constants.skillPricesList[Constants.skillPricesList.Count - 1]["speed"], Slot.Money);
+			Assert.Null(GameHost.Find("Speed", typeof(UnityEngine.UI.Button)));
+			Assert.NotNull(GameHost.Find("SpeedMax", typeof(UnityEngine.Transform)));
+			Assert.Equal(Constants.userLevelsList.Count, Slot.UserLevel);
+			Assert.Null(Singleton<WindowManager>.Instance.CurrentPopup);
+		}
+	}
+
+	[Fact]
+	public void ALockedPowerUpIsBoughtWithGemsAndTheChosenOneIsUsedAfterARestart()
+	{
+		string folder;
+		using (var play = new Play())
+		{
+			folder = play.DataFolder;
+			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1", "click ChoosePowerUp", "wait 1");
+			Assert.Contains("Name: ICE WALL", play.Screen);
+			Assert.Contains("Name: PYRO BLAST", play.Screen);
+			play.Do("click Ice/Buy", "wait 1");
+			Assert.True(Slot.PowerupsLocked[0]);
+			Assert.Equal(10, Slot.Gold);
+
+			Slot.Gold = 30;
+			Singleton<WindowManager>.Instance.NavigateTo(WindowId.PowerUpSelectionPopup);
+			play.Do("wait 1", "click Ice/Buy", "wait 1");
+			Assert.False(Slot.PowerupsLocked[0]);
+			Assert.Equal(0, Slot.Gold);
+			Assert.Equal("Ice", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
+			play.Do("click MediumHeadFire/Select", "wait 1");
+			Assert.Equal("MediumHeadFire", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
+			play.Do("click Ice/Select", "wait 1", "click Close", "wait 4");
+			Assert.Equal(0, Slot.SelectedPowerup);
+		}
+		using (var play = new Play(folder))
+		{
+			play.Do("wait 8");
+			Assert.Equal(0, Slot.SelectedPowerup);
+			Assert.Equal("Ice", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
+		}
+	}
+
+	[Fact]
+	public void TheEditedPlayerIsSavedAndLeadsHisTeam()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8");
+			Slot.CustomPlayer.TeamId = "MAL";
+			play.Do("click Editor", "wait 1", "click Skin", "click M_HeadN_1", "click Head", "click M_HeadR_1",
+				"click Hair", "click Hair_Rap_1_HR", "click Eyes", "click Eyes_2_Normal_N", "click Nose", "click Nose_3",
+				"click Mouth", "click Mouth_Normal_2", "click Beard", "click Beard_1_HR", "type Name bob", "click Save", "wait 1");
+			PlayerObject custom = Slot.CustomPlayer;
+			Assert.Equal("Main", Singleton<WindowManager>.Instance.CurrentWindow.WindowId.ToString());
+			Assert.Equal(new[] { "BOB", "M", "M_HeadR_1", "Hair_Rap_1_HR", "Eyes_2_Normal_N", "Nose_3", "Mouth_Normal_2", "Beard_1_HR" },
+				new[] { custom.NickName, custom.SkinColor, custom.Head, custom.Hair, custom.Eyes, custom.Nose, custom.Mouth, custom.Beard });
+
+			play.Do("click Editor", "wait 1", "type Name tom", "click Save", "wait 1");
+			Assert.Equal("TOM", Constants.playersDictionary["MAL"][0].NickName);
+			Assert.Single(Constants.playersDictionary["MAL"], player => player.Number == Constants.CustomPlayerID);
+			Constants.playersDictionary["MAL"].RemoveAt(0);
+		}
+	}
+}
