@@ -55,20 +55,19 @@ public class DailyRewardPopup : WindowLogic
 	{
 		// Rewards below 50 are paid in Gold and logged as premium currency; 50 or more are paid in
 		// Money and logged as main currency.
+		int reward=Constants.dailyRewardList[currentDay];
 		if(Constants.dailyRewardList[currentDay]<50){
 			if(Singleton<SingletonVideoAdsManager>.Instance.videoWatchedInRewards){
-				// This doubles the shared list entry itself, so a later read of the same day sees
-				// the doubled value.
-				Constants.dailyRewardList[currentDay]*=2;
+				reward*=2;
 			}
-			Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Add,Currency.Gold,Constants.dailyRewardList[currentDay]);
-			Singleton<SingletonAnalyticsManager>.Instance.ResourceGetFreeCurrency(SingletonAnalyticsManager.resourceCurrency.premiumCurrency,Constants.dailyRewardList[currentDay],"Daily"+currentDay.ToString("00"));
+			Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Add,Currency.Gold,reward);
+			Singleton<SingletonAnalyticsManager>.Instance.ResourceGetFreeCurrency(SingletonAnalyticsManager.resourceCurrency.premiumCurrency,reward,"Daily"+currentDay.ToString("00"));
 		}else{
 			if(Singleton<SingletonVideoAdsManager>.Instance.videoWatchedInRewards){
-				Constants.dailyRewardList[currentDay]*=2;
+				reward*=2;
 			}
-			Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Add,Currency.Money,Constants.dailyRewardList[currentDay]);
-			Singleton<SingletonAnalyticsManager>.Instance.ResourceGetFreeCurrency(SingletonAnalyticsManager.resourceCurrency.mainCurrency,Constants.dailyRewardList[currentDay],"Daily"+currentDay.ToString("00"));
+			Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Add,Currency.Money,reward);
+			Singleton<SingletonAnalyticsManager>.Instance.ResourceGetFreeCurrency(SingletonAnalyticsManager.resourceCurrency.mainCurrency,reward,"Daily"+currentDay.ToString("00"));
 		}
 		// The watched flag is cleared after payout so the doubling applies to one claim only.
 		if(Singleton<SingletonVideoAdsManager>.Instance.videoWatchedInRewards){
