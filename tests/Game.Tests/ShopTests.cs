@@ -1,0 +1,153 @@
+using System;
+using ElmeNex.Core.Utils;
+using Prime31;
+using Xunit;
+
+public class ShopTests
+{
+	// From the start to Main, the first day's reward taken.
+	static readonly string[] ToMain = { "wait 10", "click GetIt", "wait 1" };
+
+	static HeadSoccerSlot Slot
+	{
+		get { return Singleton<Blackboard>.Instance.slot; }
+	}
+
+	[Fact]
+	public void GemsAskTheBillingServiceAndCoinsCostGems()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			play.Do("click Shop", "wait 1");
+			int gems = Slot.Gold, coins = Slot.Money;
+			play.Do("click BuyGems1", "wait 1");
+			Assert.Contains("Description: Transaction failed", play.Screen);
+			Assert.Equal(gems, Slot.Gold);
+
+			play.Do("click OK", "wait 1", "click BuyCoins1", "wait 1");
+			Assert.Equal(gems - Constants.shopCoinsList[0]["price"], Slot.Gold);
+			Assert.Equal(coins + Constants.shopCoinsList[0]["units"], Slot.Money);
+
+			gems = Slot.Gold;
+			GoogleIAB.TestPayNextPurchase();
+			play.Do("click BuyGems1", "wait 1");
+			Assert.Contains("Thanks! You got " + Constants.shopGemsList[0]["units"] + " gems.", play.Screen);
+			Assert.Equal(gems + Constants.shopGemsList[0]["units"], Slot.Gold);
+		}
+	}
+
+	[Fact]
+	public void TooFewGemsOfferTheSmallestGemPackThatCovers()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			play.Do("click Shop", "wait 1");
+			int gems = Slot.Gold, coins = Slot.Money;
+			play.Do("click BuyCoins2", "wait 1");
+			Assert.Equal(gems, Slot.Gold);
+			Assert.Equal(coins, Slot.Money);
+			// 25 gems asked, 10 owned: 15 more, which the 20-gem pack covers.
+			Assert.Equal(IAPType.Gems1, Singleton<SingletonInAppManager>.Instance.SuggestedIAP);
+			Assert.Contains("You need 15 gems. Get 20 gems", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void FreeTabPaysTheLikeOnceAndTheVideoWithinTheDailyLimit()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			play.Do("click Shop", "wait 1", "click FreeTab");
+			int gems = Slot.Gold;
+			string output = play.Do("click LikeUs", "wait 1");
+			Assert.Contains(Singleton<Blackboard>.Instance.config.serverDataSave.facebookLikeURL, output);
+			Assert.Equal(gems + Constants.shopFreeList[1]["units"], Slot.Gold);
+			Assert.DoesNotContain("[LikeUs]", play.Screen);
+
+			play.Do("click WatchVideo", "wait 3");
+			Assert.Equal(gems + Constants.shopFreeList[1]["units"] + 1, Slot.Gold);
+			Assert.Equal(1, Slot.ShopVideo);
+			Assert.Contains("[Yes]", play.Screen);
+
+			Slot.ShopVideo = Singleton<Blackboard>.Instance.config.serverDataSave.videosPerDay;
+			play.Do("click No", "wait 1", "click Close", "wait 1", "click Shop", "wait 1");
+			Assert.DoesNotContain("[WatchVideo]", play.Screen);
+			Slot.ShopVideoDate = DateTime.Now.AddDays(-1).ToString("MM/dd/yyyy");
+			Assert.True(Singleton<SingletonVideoAdsManager>.Instance.IsAvailableByUserInShop());
+			Assert.Equal(0, Slot.ShopVideo);
+		}
+	}
+
+	[Fact]
+	public void DailyRewardDoubledByVideoThenNextDayInTheCycle()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 10");
+			Assert.Contains("Current: Today", play.Screen);
+			Assert.Equal(0, Slot.LastDailyRewardAchieved);
+			int reward = Constants.dailyRewardList[0], coins = Slot.Money;
+			play.Do("click DoubleIt", "wait 3", "click GetIt", "wait 1");
+			Assert.Equal(coins + 2 * reward, Slot.Money);
+			Assert.Equal(reward, Constants.dailyRewardList[0]);
+
+			// The last day taken yesterday: the cycle starts again at the first day.
+			Slot.LastDailyRewardDateString = DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy");
+			Slot.LastDailyRewardAchieved = Constants.dailyRewardList.Count - 1;
+			coins = Slot.Money;
+			Singleton<InternetManager>.Instance.CheckInternetConnectionAsync();
+			play.Do("wait 3", "click GetIt", "wait 1");
+			Assert.Equal(0, Slot.LastDailyRewardAchieved);
+			Assert.Equal(coins + reward, Slot.Money);
+		}
+	}
+
+	[Fact]
+	public void DailyRewardCountsDays()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			Blackboard blackboard = Singleton<Blackboard>.Instance;
+			DateTime now = DateTime.Now;
+			Slot.LastDailyRewardAchieved = 2;
+			Assert.False(blackboard.ManageDailyReward(now));
+			Slot.LastDailyRewardDateString = now.AddDays(-1).ToString("dd-MM-yyyy");
+			Assert.True(blackboard.ManageDailyReward(now));
+			Assert.Equal(2, Slot.LastDailyRewardAchieved);
+			Assert.Equal(now.ToString("dd-MM-yyyy"), Slot.LastDailyRewardDateString);
+			Slot.LastDailyRewardDateString = now.AddDays(-3).ToString("dd-MM-yyyy");
+			Assert.True(blackboard.ManageDailyReward(now));
+			Assert.Equal(-1, Slot.LastDailyRewardAchieved);
+		}
+	}
+
+	[Fact]
+	public void SettingsAreKeptAndTheLanguageChangesTheTexts()
+	{
+		string folder;
+		using (var play = new Play())
+		{
+			folder = play.DataFolder;
+			play.Do(ToMain);
+			play.Do("click Settings", "wait 1", "click Sound", "click Music", "click Alerts", "click Recording",
+				"click Language", "wait 1", "click French", "wait 1");
+			Assert.Contains("Title: Réglages", play.Screen);
+			Assert.Contains("Label: FRANÇAIS", play.Screen);
+			play.Do("click Back", "wait 2");
+			Assert.Contains("LevelName: Débutant", play.Screen);
+		}
+		using (var play = new Play(folder))
+		{
+			play.Do("wait 10");
+			HeadSoccerUser user = Singleton<Blackboard>.Instance.user;
+			Assert.False(user.SoundsEnabled || user.MusicEnabled || user.AlertsEnabled || user.EveryplayEnabled);
+			Assert.True(Singleton<SoundManager>.Instance.muteMusic);
+			Assert.Equal("French", user.Language);
+			Assert.Contains("LevelName: Débutant", play.Screen);
+		}
+	}
+}
