@@ -27,10 +27,10 @@ public class PlayerTests
 			play.Do("click Buy", "wait 1");
 			Assert.False(Slot.ThirdEquipmentUnlocked);
 			Assert.Equal(10, Slot.Gold);
+			Assert.Equal(WindowId.ShopPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
 
 			Slot.Gold = 20;
-			Singleton<WindowManager>.Instance.NavigateTo(WindowId.MatchPlayers);
-			play.Do("wait 1", "click PlayerKit3", "click BuyPlayerKit", "wait 1", "click Buy", "wait 1");
+			play.Do("click Close", "wait 1", "click Buy", "wait 1");
 			Assert.True(Slot.ThirdEquipmentUnlocked);
 			Assert.Equal(0, Slot.Gold);
 			Assert.Null(Singleton<WindowManager>.Instance.CurrentPopup);
@@ -98,10 +98,10 @@ public class PlayerTests
 			play.Do("click Ice/Buy", "wait 1");
 			Assert.True(Slot.PowerupsLocked[0]);
 			Assert.Equal(10, Slot.Gold);
+			Assert.Equal(WindowId.ShopPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
 
 			Slot.Gold = 30;
-			Singleton<WindowManager>.Instance.NavigateTo(WindowId.PowerUpSelectionPopup);
-			play.Do("wait 1", "click Ice/Buy", "wait 1");
+			play.Do("click Close", "wait 1", "click Ice/Buy", "wait 1");
 			Assert.False(Slot.PowerupsLocked[0]);
 			Assert.Equal(0, Slot.Gold);
 			Assert.Equal("Ice", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
