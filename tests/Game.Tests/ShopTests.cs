@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using ElmeNex.Core.Utils;
 using Prime31;
 using Xunit;
@@ -11,6 +12,23 @@ public class ShopTests
 	static HeadSoccerSlot Slot
 	{
 		get { return Singleton<Blackboard>.Instance.slot; }
+	}
+
+	// What the game printed while the commands ran.
+	static string Printed(Play play, params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			play.Do(commands);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
 	}
 
 	[Fact]
@@ -62,7 +80,7 @@ public class ShopTests
 			play.Do(ToMain);
 			play.Do("click Shop", "wait 1", "click FreeTab");
 			int gems = Slot.Gold;
-			string output = play.Do("click LikeUs", "wait 1");
+			string output = Printed(play, "click LikeUs", "wait 1");
 			Assert.Contains(Singleton<Blackboard>.Instance.config.serverDataSave.facebookLikeURL, output);
 			Assert.Equal(gems + Constants.shopFreeList[1]["units"], Slot.Gold);
 			Assert.DoesNotContain("[LikeUs]", play.Screen);
