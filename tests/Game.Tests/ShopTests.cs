@@ -168,4 +168,91 @@ public class ShopTests
 			Assert.Contains("LevelName: Débutant", play.Screen);
 		}
 	}
+
+	[Fact]
+	public void RewardedVideosPayTheSkillsAndScoreZones()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			int coins = Slot.Money;
+			play.Do("click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1", "click Video", "wait 3");
+			int reward = (int)Constants.awardsFriendlyList[0];
+			Assert.Equal(coins + reward, Slot.Money);
+			play.Do("click Yes", "wait 3");
+			Assert.Equal(coins + 2 * reward, Slot.Money);
+
+			Blackboard blackboard = Singleton<Blackboard>.Instance;
+			blackboard.FinalScores(3, 1);
+			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ScoreMenu);
+			play.Do("wait 1");
+			coins = Slot.Money;
+			((ScoreMenu)Singleton<WindowManager>.Instance.CurrentWindow.WindowLogic).X2CashWithVideo();
+			play.Do("wait 3");
+			Assert.Equal(coins + 140, Slot.Money);
+		}
+	}
+
+	[Fact]
+	public void SharesPostThroughFacebookAndEveryplayPaysWithinItsLimit()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			Blackboard blackboard = Singleton<Blackboard>.Instance;
+			SingletonEngagementManager engagement = Singleton<SingletonEngagementManager>.Instance;
+			blackboard.gameMode = Blackboard.GameMode.Friendly;
+			blackboard.FinalScores(3, 1);
+			engagement.EveryplayStartRecording();
+			engagement.EveryplayStopRecording();
+			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ScoreMenu);
+			play.Do("wait 1");
+			int gems = Slot.Gold;
+			string printed = Printed(play, "click Share", "wait 1", "click Facebook", "wait 1");
+			Assert.Equal(2, printed.Split("FB: POST me/photos sent").Length - 1);
+			Assert.Equal(gems + 1, Slot.Gold);
+
+			play.Do("click OK", "wait 1", "click ShareVideo", "wait 3");
+			Assert.Contains("Title: EVERYPLAY", play.Screen);
+			play.Do("click Accept", "wait 1");
+			Assert.Equal(gems + 2, Slot.Gold);
+			Assert.Equal(1, blackboard.user.EveryplayVideosShared);
+			blackboard.user.EveryplayVideosShared = 5;
+			Assert.False(engagement.IsRewardAvailable());
+		}
+	}
+
+	[Fact]
+	public void MatchEndTotalsReachTheLeaderboardsAndAchievements()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			SingletonLeaderboardManager boards = Singleton<SingletonLeaderboardManager>.Instance;
+			boards.postGoalsScoredIncreasingByNumber(500);
+			boards.postMatchedIncreasingByOne();
+			boards.postWonMatchedIncreasingByOne();
+			boards.postWonCupIncreasingByOne();
+			// The stand-in keeps each board's best score: played matches stay in the slot only.
+			Assert.Equal(500, UnityEngine.Social.ReportedScores[GPGSHeadSoccerAlleRoAndroid.leaderboard_top_scorer]);
+			Assert.True(UnityEngine.Social.ReportedScores.ContainsKey(GPGSHeadSoccerAlleRoAndroid.leaderboard_won_matches));
+			Assert.True(UnityEngine.Social.ReportedScores.ContainsKey(GPGSHeadSoccerAlleRoAndroid.leaderboard_won_cups));
+			Assert.Equal(1, Slot.MatchesPlayed);
+			Assert.True(Slot.FirstVictory);
+			Assert.Equal(100.0, UnityEngine.Social.ReportedAchievements[GPGSHeadSoccerAlleRoAndroid.achievement_first_victory]);
+		}
+	}
+
+	[Fact]
+	public void SplashInterstitialIsShownAndClosedAndAnalyticsPrinted()
+	{
+		using (var play = new Play())
+		{
+			string printed = Printed(play, ToMain);
+			Assert.Contains("Interstitial displayed", printed);
+			Assert.Contains("Interstitial dismissed", printed);
+			Assert.Contains("GameAnalytics: NewDesignEvent Start_app", printed);
+			Assert.Contains("GameAnalytics: NewResourceEvent Source 100 mainCurrency Reward:Daily00", printed);
+		}
+	}
 }
