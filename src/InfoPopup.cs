@@ -41,6 +41,9 @@ public class InfoPopup : WindowLogic {
 		case WindowContext.PurchaseResult:
 			Singleton<SingletonInAppManager>.Instance.GuiPurchasing = false;
 			break;
+		case WindowContext.RestoringPurchases:
+			Singleton<InputManager>.Instance.RemoveLockContext(InputManagerLockContext.Purchasing);
+			break;
 		default:
 			break;
 		}

@@ -19,14 +19,13 @@ public class SettingsGeneral : WindowLogic {
 
     public void RestorePurchases()
     {
-        // The purchasing lock context is added here and is not removed in this class; the popup
-        // flow must remove it or input stays locked.
+        // The purchasing lock context is released when the restoring popup closes.
         Singleton<InputManager>.Instance.AddLockContext(InputManagerLockContext.Purchasing);
 
         List<object> parameters = new List<object>();
         parameters.Add(Localization.Get("RESTORINGPURCHASES"));
 
-        WindowViewConfiguration config = new WindowViewConfiguration(WindowContext.RequestingVideoPopup, parameters);
+        WindowViewConfiguration config = new WindowViewConfiguration(WindowContext.RestoringPurchases, parameters);
         Singleton<WindowManager>.Instance.NavigateTo(WindowId.InfoPopup, config);
     }
 }

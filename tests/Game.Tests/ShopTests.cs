@@ -255,4 +255,20 @@ public class ShopTests
 			Assert.Contains("GameAnalytics: NewResourceEvent Source 100 mainCurrency Reward:Daily00", printed);
 		}
 	}
+
+	[Fact]
+	public void RestoringPurchasesReleasesTheInputWhenItsPopupCloses()
+	{
+		using (var play = new Play())
+		{
+			play.Do(ToMain);
+			play.Do("click Settings", "wait 1");
+			((SettingsGeneral)Singleton<WindowManager>.Instance.CurrentWindow.WindowLogic).RestorePurchases();
+			play.Do("wait 1");
+			Assert.Contains("Description: Restoring purchases...", play.Screen);
+			Assert.DoesNotContain("[OK]", play.Screen);
+			play.Do("click Back", "wait 1", "click Sound");
+			Assert.False(Singleton<Blackboard>.Instance.user.SoundsEnabled);
+		}
+	}
 }
