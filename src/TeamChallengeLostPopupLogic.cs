@@ -23,9 +23,6 @@ public class TeamChallengeLostPopupLogic : WindowLogic
 
 	public void PurchasePressed()
 	{
-		// The restart is requested before the gem check, so it runs even when the player lacks
-		// gems and only gets the purchase suggestion.
-		Singleton<GameManager>.Instance.RestartTeamChallengeMatch();
 		this.WasteGemsToRetry();
 	}
 	#endregion
@@ -76,6 +73,7 @@ public class TeamChallengeLostPopupLogic : WindowLogic
 				
 				Singleton<SingletonAnalyticsManager>.Instance.ResourceUseGemsToRetry(SingletonAnalyticsManager.resourceCurrency.premiumCurrency, this.gemsPrice);
 				Singleton<SoundManager>.Instance.playSfx("FX_Menu_Gems");
+				Singleton<GameManager>.Instance.RestartTeamChallengeMatch();
 				this.purchaseCompleted = true;
 				Singleton<WindowManager>.Instance.Back(true);
 			}
