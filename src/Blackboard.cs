@@ -615,8 +615,9 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     public void LoadPlayersInfo()
     {
-        // The custom player is added only when it has a team id and that id is not "BRIBERIX".
-        if (!string.IsNullOrEmpty(slot.CustomPlayer.TeamId) && slot.CustomPlayer.TeamId != "BRIBERIX")
+        // The custom player is added only once the editor has saved it (it then has a player id)
+        // and when it has a team id and that id is not "BRIBERIX".
+        if (!string.IsNullOrEmpty(slot.CustomPlayer.PlayerId) && !string.IsNullOrEmpty(slot.CustomPlayer.TeamId) && slot.CustomPlayer.TeamId != "BRIBERIX")
         {
             List<PlayerObject> list;
             if (!Constants.playersDictionary.TryGetValue(slot.CustomPlayer.TeamId, out list))
