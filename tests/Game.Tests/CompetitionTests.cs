@@ -1,0 +1,207 @@
+using System.Collections.Generic;
+using System.Linq;
+using ElmeNex.Core.Utils;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CompetitionTests
+{
+	private static Blackboard Board
+	{
+		get { return Singleton<Blackboard>.Instance; }
+	}
+
+	/// <summary>From MatchPlayers: starts the match, scores the goals, runs the clock out and waits for its end.</summary>
+	private static GameManager Match(Play play, int user, int cpu)
+	{
+		play.Do("click Play", "wait 3", "click Play", "wait 3");
+		while (SceneManager.GetActiveScene().name != "Main Scene")
+		{
+			play.Do("wait 0.5");
+		}
+		play.Do("wait 4");
+		GameManager match = Singleton<GameManager>.Instance;
+		for (int i = 0; i < user + cpu; i++)
+		{
+			match.ScoreGoal(i < user ? GameManager.Players.User : GameManager.Players.CPU);
+			play.Do("wait 4");
+		}
+		match.timeLeft = 1;
+		play.Do("wait 5");
+		return match;
+	}
+
+	/// <summary>Plays a match to the score menu and closes the popups over it.</summary>
+	private static void MatchToScoreMenu(Play play, int user, int cpu)
+	{
+		Match(play, user, cpu);
+		if (cpu > user)
+		{
+			play.Do("click Close");
+		}
+		while (SceneManager.GetActiveScene().name != "Menu Scene")
+		{
+			play.Do("wait 0.5");
+		}
+		play.Do("wait 1", "click OK", "wait 1", "click OK", "wait 1");
+	}
+
+	[Fact]
+	public void SurvivalGoesOnAfterAWinAndEndsOnALossKeepingTheRecord()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10", "click Survival", "wait 1", "click Next", "wait 1");
+			Match first = Board.slot.CurrentSurvivalMatch;
+			MatchToScoreMenu(play, 2, 0);
+			Assert.Contains("Result: YOU WIN THE ROUND 1!", play.Screen);
+			play.Do("click Next", "wait 1");
+			Assert.Contains("Title: ROUND 2", play.Screen);
+			Assert.Equal(2, first.ScoreLocal);
+			Assert.NotSame(first, Board.slot.CurrentSurvivalMatch);
+
+			MatchToScoreMenu(play, 0, 1);
+			Assert.Contains("Result: YOU LOSE THE ROUND 1!", play.Screen);
+			Assert.Equal(0, Board.slot.CurrentSurvival.Round);
+			Assert.Equal(1, Board.slot.SurvivalRecord);
+			play.Do("click Next", "wait 1");
+			Assert.Equal(WindowId.Main, Singleton<WindowManager>.Instance.CurrentWindow.WindowId);
+		}
+	}
+
+	[Fact]
+	public void ALeaguePlayedToItsEndCrownsTheTeamWithTheMostPoints()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10", "click League", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
+			League league = Board.slot.CurrentLeague;
+			for (int stage = 1; stage <= league.Stages.Count; stage++)
+			{
+				MatchToScoreMenu(play, 3, 0);
+				play.Do("click Next", "wait 1");
+				Assert.Contains("Played: " + stage, play.Screen);
+				if (stage == 2)
+				{
+					play.Do("click Next", "wait 1", "click Back", "wait 1", "click Back", "wait 1", "click Competition(Clone)#1", "wait 1");
+					Assert.Contains("Label: CONTINUE", play.Screen);
+					play.Do("click Yes", "wait 1");
+					Assert.Same(league, Board.slot.CurrentLeague);
+					continue;
+				}
+				if (stage < league.Stages.Count)
+				{
+					play.Do("click Next", "wait 1");
+				}
+			}
+			Team champion = league.GetClasificationOrder()[0];
+			Assert.Equal(league.Clasification.Values.Max(), league.Clasification[champion.ID]);
+			Assert.Equal(league.PlayerTeam, champion);
+
+			int money = Board.slot.Money;
+			play.Do("click Next", "wait 1");
+			Assert.Contains("Title: CHAMPION", play.Screen);
+			Assert.Equal(money + Board.slot.Leagues[0].prize, Board.slot.Money);
+			Assert.True(Board.slot.Leagues[0].won);
+			Assert.False(league.Active);
+		}
+	}
+
+	[Fact]
+	public void ACupDrawGoesToSuddenDeathAndTheWinnersGoOnToTheFinal()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10", "click Tournament", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
+			Tournament cup = Board.slot.CurrentTournament;
+			Assert.Equal(Phase.QuarterFinal, cup.CurrentPhase);
+			GameManager match = Match(play, 0, 0);
+			Assert.Equal(GameManager.MatchEnum.SuddenDeath, match.matchState);
+			match.ScoreGoal(GameManager.Players.User);
+			play.Do("wait 5");
+			while (SceneManager.GetActiveScene().name != "Menu Scene")
+			{
+				play.Do("wait 0.5");
+			}
+			play.Do("wait 1", "click OK", "wait 1", "click OK", "wait 1", "click Next", "wait 1");
+
+			Assert.Equal(Phase.SemiFinal, cup.CurrentPhase);
+			List<string> winners = cup.Historic[(int)Phase.QuarterFinal].Select(m => m.Winner).ToList();
+			for (int i = 0; i < 2; i++)
+			{
+				Match semi = cup.CurrentMatchesInRound[i];
+				Assert.Equal(winners.Skip(2 * i).Take(2).OrderBy(id => id), new[] { semi.Local.ID, semi.Visitor.ID }.OrderBy(id => id));
+			}
+			Assert.Contains("Title: SEMI-FINALS", play.Screen);
+
+			int money = Board.slot.Money;
+			play.Do("click Next", "wait 1");
+			MatchToScoreMenu(play, 1, 0);
+			play.Do("click Next", "wait 1", "click Next", "wait 1");
+			MatchToScoreMenu(play, 1, 0);
+			play.Do("click Next", "wait 1", "click Next", "wait 1");
+			Assert.Equal(cup.PlayerTeam, cup.GetWinner());
+			Assert.Contains("Title: CHAMPION", play.Screen);
+			Assert.True(Board.slot.Tournaments[0].won);
+			Assert.True(Board.slot.Money >= money + Board.slot.Tournaments[0].prize);
+		}
+	}
+
+	[Fact]
+	public void TheTeamChallengeNeedsTwoWinsAndARetryIsPaidInGems()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10", "click TeamChallenge", "wait 1", "click OK", "wait 1", "click Spain", "wait 1");
+			Match(play, 0, 1);
+			Assert.Contains("Title: YOU LOSE", play.Screen);
+			Board.slot.Gold = 0;
+			play.Do("click Retry", "wait 1", "click No", "wait 1", "click Retry", "wait 1", "click No", "wait 1");
+			Assert.Equal(1, Board.slot.ChallengeMatchesPlayed);
+			Board.slot.Gold = 2;
+			play.Do("click Retry", "wait 3");
+			Assert.Equal(0, Board.slot.ChallengeMatchesPlayed);
+			Assert.Equal(0, Board.slot.Gold);
+
+			for (int won = 1; won <= 2; won++)
+			{
+				GameManager match = Singleton<GameManager>.Instance;
+				while (match.matchState != GameManager.MatchEnum.Playing)
+				{
+					play.Do("wait 0.5");
+				}
+				match.ScoreGoal(GameManager.Players.User);
+				play.Do("wait 4");
+				match.timeLeft = 1;
+				play.Do("wait 5");
+				Assert.Contains("Step: " + won + "/2", play.Screen);
+				Assert.Equal(won, Board.slot.ChallengeMatchesPlayed);
+				play.Do("click OK", "wait 3");
+			}
+			while (SceneManager.GetActiveScene().name != "Menu Scene")
+			{
+				play.Do("wait 0.5");
+			}
+			play.Do("wait 1", "click Next", "wait 1");
+			Assert.Contains("Message: You beat SPAIN!", play.Screen);
+			Assert.Equal("ESP", Board.slot.CustomPlayer.TeamId);
+		}
+	}
+
+	/// <summary>D and C tie on points and goal difference, D scored more; A and B tie on points, A has the better difference with fewer goals.</summary>
+	[Fact]
+	public void TheTableOrdersByPointsThenGoalDifferenceThenGoals()
+	{
+		List<Team> teams = Constants.teams.Take(4).ToList();
+		League league = new League(TypeLeague.Tournament, teams, teams[0]);
+		int[] scores = { 0, 1, 0, 2, 1, 0, 3, 1 };
+		for (int i = 0; i < 4; i++)
+		{
+			league.Stages[i / 2][i % 2].ScoreLocal = scores[2 * i];
+			league.Stages[i / 2][i % 2].ScoreVisitor = scores[2 * i + 1];
+		}
+		league.CurrentStage = 2;
+		Assert.Equal(new[] { teams[3], teams[2], teams[0], teams[1] }, league.GetClasificationOrder());
+		Assert.Equal(6, league.Clasification[teams[3].ID]);
+	}
+}
