@@ -1,0 +1,105 @@
+using ElmeNex.Core.Utils;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class MatchTests
+{
+	/// <summary>Starts the game, then goes to a match between the first two teams as the match loader does.</summary>
+	private static Play Match(Blackboard.GameMode mode, Play play = null)
+	{
+		if (play == null)
+		{
+			play = new Play();
+			play.Do("wait 8");
+		}
+		Blackboard blackboard = Singleton<Blackboard>.Instance;
+		blackboard.gameMode = mode;
+		blackboard.IndexTeam = 0;
+		blackboard.IndexOpponent = 1;
+		blackboard.selectedStadiumName = Constants.teams[0].Stadium;
+		SceneManager.LoadScene("Main Scene");
+		play.Do("wait 3");
+		return play;
+	}
+
+	private static void Score(string goal, Play play)
+	{
+		GameObject.FindGameObjectWithTag("Ball").transform.position = GameObject.FindGameObjectWithTag(goal).transform.position;
+		play.Do("wait 0.1");
+	}
+
+	[Fact]
+	public void AFriendlyIsPlayedWithTheControlsToTheEndOfTheClock()
+	{
+		using (Play play = Match(Blackboard.GameMode.Friendly))
+		{
+			Transform user = GameObject.FindGameObjectWithTag("Player").transform;
+			float start = user.position.x;
+			play.Do("press Right", "wait 1", "release Right");
+			Assert.True(user.position.x > start + 1f);
+			play.Do("press Jump", "wait 0.2", "release Jump");
+			Assert.True(user.position.y > -1.8f);
+
+			GameManager match = Singleton<GameManager>.Instance;
+			while (match.gameState != GameManager.Game.Over)
+			{
+				play.Do("wait 1");
+			}
+			Assert.Equal(0, match.timeLeft);
+			Assert.Contains("LeftScore: " + match.userScore, play.Screen);
+			Assert.Contains("RightScore: " + match.cpuScore, play.Screen);
+			uint userScore = match.userScore, cpuScore = match.cpuScore;
+			play.Do("wait 4");
+
+			Assert.Equal("Loader Scene", SceneManager.GetActiveScene().name);
+			Blackboard blackboard = Singleton<Blackboard>.Instance;
+			Assert.True(blackboard.matchPlayed);
+			Assert.Equal(userScore, blackboard.userScore);
+			Assert.Equal(cpuScore, blackboard.cpuScore);
+		}
+	}
+
+	[Fact]
+	public void AGoalCountsForThePlayerAcrossTheFieldAndOnlyWhileTheBallIsInPlay()
+	{
+		using (Play play = Match(Blackboard.GameMode.Friendly))
+		{
+			GameManager match = Singleton<GameManager>.Instance;
+			Score("Goal Right", play);
+			Assert.Equal(1u, match.userScore);
+			Assert.Equal(GameManager.MatchEnum.Goal, match.matchState);
+			Score("Goal Left", play);
+			Assert.Equal(0u, match.cpuScore);
+
+			play.Do("wait 2.5");
+			Assert.Equal(GameManager.MatchEnum.Playing, match.matchState);
+			Score("Goal Left", play);
+			Assert.Equal(1u, match.cpuScore);
+			Assert.Contains("LeftScore: 1", play.Screen);
+			Assert.Contains("RightScore: 1", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void ADrawAtTheEndOfASurvivalRoundGoesToSuddenDeathWhichAGoalEnds()
+	{
+		Play play = new Play();
+		play.Do("wait 8");
+		Singleton<Blackboard>.Instance.slot.CurrentSurvival = new Survival(Constants.teams[0]);
+		using (play = Match(Blackboard.GameMode.Survival, play))
+		{
+			GameManager match = Singleton<GameManager>.Instance;
+			match.timeLeft = 1;
+			play.Do("wait 1.5");
+			Assert.Equal(GameManager.MatchEnum.SuddenDeath, match.matchState);
+			Assert.Equal(GameManager.Game.Running, match.gameState);
+			Assert.Contains("Time: 0''", play.Screen);
+
+			Score("Goal Right", play);
+			Assert.Equal(1u, match.userScore);
+			play.Do("wait 4");
+			Assert.Equal(GameManager.Game.Over, match.gameState);
+		}
+	}
+}
