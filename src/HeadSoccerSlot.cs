@@ -392,8 +392,10 @@ public class HeadSoccerSlot : DataContainer
 
 	protected override void DefaultPostInitWithPropertiesCustom()
 	{
-		// Runs after defaults are set, so a fresh slot starts with filled collections.
+		// Runs after defaults are set, so a fresh slot starts with filled collections and its
+		// level already seen.
 		SecurityInitializations();
+		LastLevel = this.UserLevel;
 	}
 	
 	protected override bool DeserializeCustom(ElmeNex.Core.Data.Serialization.DataSerializerReader data, uint dataVersion, string context)
