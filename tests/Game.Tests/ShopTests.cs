@@ -205,6 +205,8 @@ public class ShopTests
 			blackboard.FinalScores(3, 1);
 			engagement.EveryplayStartRecording();
 			engagement.EveryplayStopRecording();
+			// A level reached since the last save: the score menu opens the level-up popup, whose share posts too.
+			Slot.UserLevel = 2;
 			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ScoreMenu);
 			play.Do("wait 1");
 			int gems = Slot.Gold;
