@@ -29,11 +29,15 @@ public class MatchTests
 		play.Do("wait 0.1");
 	}
 
+	/// <summary>At level 1 a win with 3 goals pays 100 plus the 3-goal tier of 40, whatever the CPU scored below 3.</summary>
 	[Fact]
-	public void AFriendlyIsPlayedWithTheControlsToTheEndOfTheClock()
+	public void AFriendlyFromTheMenusIsPlayedWithTheControlsAndTheScoreMenuPaysItsAward()
 	{
-		using (Play play = Match(Blackboard.GameMode.Friendly))
+		using (Play play = new Play())
 		{
+			play.Do("wait 10", "click GetIt", "wait 1", "click Friendly", "wait 2", "click Continue", "wait 2", "click Play", "wait 3");
+			int money = Singleton<Blackboard>.Instance.slot.Money;
+			play.Do("click Play", "wait 5");
 			Transform user = GameObject.FindGameObjectWithTag("Player").transform;
 			float start = user.position.x;
 			play.Do("press Right", "wait 1", "release Right");
@@ -42,21 +46,22 @@ public class MatchTests
 			Assert.True(user.position.y > -1.8f);
 
 			GameManager match = Singleton<GameManager>.Instance;
-			while (match.gameState != GameManager.Game.Over)
+			for (int goal = 0; goal < 3; goal++)
 			{
-				play.Do("wait 1");
+				Score("Goal Right", play);
+				play.Do("wait 2.5");
 			}
-			Assert.Equal(0, match.timeLeft);
-			Assert.Contains("LeftScore: " + match.userScore, play.Screen);
-			Assert.Contains("RightScore: " + match.cpuScore, play.Screen);
-			uint userScore = match.userScore, cpuScore = match.cpuScore;
-			play.Do("wait 4");
+			match.timeLeft = 1;
+			play.Do("wait 2");
+			Assert.Equal(GameManager.Game.Over, match.gameState);
+			Assert.Contains("LeftScore: 3", play.Screen);
+			Assert.True(match.cpuScore < 3);
 
-			Assert.Equal("Loader Scene", SceneManager.GetActiveScene().name);
-			Blackboard blackboard = Singleton<Blackboard>.Instance;
-			Assert.True(blackboard.matchPlayed);
-			Assert.Equal(userScore, blackboard.userScore);
-			Assert.Equal(cpuScore, blackboard.cpuScore);
+			string screen = play.Do("wait 5");
+			Assert.Contains("== ScoreMenu ==", screen);
+			Assert.Contains("Result: YOU WIN", play.Screen);
+			Assert.Contains("TotalReward: 140", play.Screen);
+			Assert.Equal(money + 140, Singleton<Blackboard>.Instance.slot.Money);
 		}
 	}
 
