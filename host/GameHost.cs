@@ -15,6 +15,7 @@ public class GameHost
 {
 	private readonly TextWriter output;
 	private string lastScreen;
+	private bool changed;
 
 	public GameHost(TextWriter output)
 	{
@@ -70,17 +71,26 @@ public class GameHost
 		Frames(Mathf.Max(1, Mathf.RoundToInt(seconds / Time.fixedDeltaTime)));
 	}
 
+	/// <summary>Runs frames; a window or popup that changed is printed a frame later, once its scripts have started.</summary>
 	private void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
 			Engine.Frame();
+			Flush();
 			string screen = WindowName();
-			if (screen != lastScreen)
-			{
-				lastScreen = screen;
-				output.Write(Screen());
-			}
+			changed = screen != lastScreen;
+			lastScreen = screen;
+		}
+	}
+
+	/// <summary>Prints the screen if it changed in the last frame.</summary>
+	public void Flush()
+	{
+		if (changed)
+		{
+			changed = false;
+			output.Write(Screen());
 		}
 	}
 
@@ -90,7 +100,8 @@ public class GameHost
 		{
 			return "";
 		}
-		return Singleton<WindowManager>.Instance.CurrentWindow.WindowId.ToString();
+		WindowManager windows = Singleton<WindowManager>.Instance;
+		return windows.CurrentWindow.WindowId + (windows.CurrentPopup != null ? " + " + windows.CurrentPopup.WindowId : "");
 	}
 
 	public string Screen()

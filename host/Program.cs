@@ -20,6 +20,7 @@ public static class Program
 		{
 			host.Execute(line);
 		}
+		host.Flush();
 		return 0;
 	}
 }
