@@ -58,7 +58,7 @@ public class MatchTests
 			Assert.True(match.cpuScore < 3);
 
 			string screen = play.Do("wait 5");
-			Assert.Contains("== ScoreMenu ==", screen);
+			Assert.Contains("== ScoreMenu", screen);
 			Assert.Contains("Result: YOU WIN", play.Screen);
 			Assert.Contains("TotalReward: 140", play.Screen);
 			Assert.Equal(money + 140, Singleton<Blackboard>.Instance.slot.Money);

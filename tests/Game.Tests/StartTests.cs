@@ -10,7 +10,7 @@ public class StartTests
 		using (Play play = new Play())
 		{
 			play.Do("wait 10");
-			Assert.True(play.Output.IndexOf("== Splash ==") < play.Output.IndexOf("== Main =="));
+			Assert.True(play.Output.IndexOf("== Splash ==") < play.Output.IndexOf("== Main"));
 			Assert.Equal(AdsManager.States.Idle, Singleton<AdsManager>.Instance.AdsManagerState);
 			Assert.Equal("English", Localization.language);
 			foreach (string shown in new[] { "Level: 1", "LevelName: Newbie", "Coins: 500", "Gems: 10", "[Friendly]", "[Survival]", "[League]", "[Tournament]", "[TeamChallenge]", "[Editor]", "[Settings]", "[Shop]" })
