@@ -62,6 +62,16 @@ public class TeamAndPlayerSelection : WindowLogic
 		}
     }
 
+    protected override void WindowShown(Window window)
+    {
+        Singleton<Blackboard>.Instance.OnTeamChanged += RefreshIndex;
+    }
+
+    protected override void WindowHidden(Window window)
+    {
+        Singleton<Blackboard>.Instance.OnTeamChanged -= RefreshIndex;
+    }
+
     public void RefreshIndex()
     {
         // These loader calls run in this order, kits first and the default player last.

@@ -101,13 +101,13 @@ public class PlayerLoader : MonoBehaviour
         // UpdateKitsKeys must come before the default loads and Refresh, which read the kit
         // dictionaries.
         UpdateKitsKeys();
+        // DetectTeams fills the squad lists that DetectPlayers and the default loaders index
+        // into, so it has to run first.
+        DetectTeams();
         if (Singleton<WindowManager>.Instance.CurrentWindow.WindowId == WindowId.Main)
             LoadDefaultPlayer();
         else
         {
-            // DetectTeams fills the squad lists that DetectPlayers and the default loaders index
-            // into, so it has to run first.
-            DetectTeams();
             DetectPlayers();
             LoadPowerUp();
             // TeamChallenge skips the default loads here, because Refresh and SurvivalInit pick
