@@ -64,12 +64,20 @@ public class TeamAndPlayerSelection : WindowLogic
 
     protected override void WindowShown(Window window)
     {
-        Singleton<Blackboard>.Instance.OnTeamChanged += RefreshIndex;
+        Singleton<Blackboard>.Instance.OnTeamChanged += TeamChanged;
     }
 
     protected override void WindowHidden(Window window)
     {
-        Singleton<Blackboard>.Instance.OnTeamChanged -= RefreshIndex;
+        Singleton<Blackboard>.Instance.OnTeamChanged -= TeamChanged;
+    }
+
+    // RefreshIndex may set the team again (a competition in progress), so it runs unsubscribed.
+    private void TeamChanged()
+    {
+        WindowHidden(Window);
+        RefreshIndex();
+        WindowShown(Window);
     }
 
     public void RefreshIndex()

@@ -179,6 +179,12 @@ public class Window
 		GUIAnimation animation = Animations.Find(guiAnimation => guiAnimation.animationContext == context);
 		if (!animated || animation == null || WindowAnimator == null)
 		{
+			if (context == GUIAnimationContext.Entry || context == GUIAnimationContext.EntryReturning)
+			{
+				// A window without an entry animation is shown in the next frame, once its scripts have started.
+				ElmeNex.Core.Utils.Singleton<WindowManager>.Instance.StartCoroutine(EndAnimationNextFrame(context, onEnd));
+				return;
+			}
 			EndAnimation(context, onEnd);
 			return;
 		}
@@ -189,6 +195,12 @@ public class Window
 		};
 		WindowAnimator.OnAnimationEnd += ended;
 		WindowAnimator.Play(context, animation);
+	}
+
+	private System.Collections.IEnumerator EndAnimationNextFrame(GUIAnimationContext context, Action onEnd)
+	{
+		yield return null;
+		EndAnimation(context, onEnd);
 	}
 
 	private void EndAnimation(GUIAnimationContext context, Action onEnd)
