@@ -47,23 +47,23 @@ public class GUIMoneyCounter : MonoBehaviour
     private string SpecificCulture()
     {
         string culture;
-        if (Blackboard.Instance.user.Language.Equals("ENGLISH"))
+        if (Blackboard.Instance.user.Language.Equals("English"))
         {
             culture = "en-US";
         }
-        else if (Blackboard.Instance.user.Language.Equals("FRENCH"))
+        else if (Blackboard.Instance.user.Language.Equals("French"))
         {
             culture = "fr-FR";
         }
-        else if (Blackboard.Instance.user.Language.Equals("ITALIAN"))
+        else if (Blackboard.Instance.user.Language.Equals("Italian"))
         {
             culture = "it-IT";
         }
-        else if (Blackboard.Instance.user.Language.Equals("GERMAN"))
+        else if (Blackboard.Instance.user.Language.Equals("German"))
         {
             culture = "de-DE";
         }
-        else if (Blackboard.Instance.user.Language.Equals("SPANISH"))
+        else if (Blackboard.Instance.user.Language.Equals("Spanish"))
         {
             culture = "es-ES";
         }

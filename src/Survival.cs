@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ElmeNex.Core.Data;
 using ElmeNex.Core.Data.Attributes;
-using UnityEngine;
 
 /// <summary>
 /// A survival run: match after match against ever stronger rivals until the first defeat. Round
@@ -11,8 +10,6 @@ using UnityEngine;
 [DataClass("HSSURVIVAL", 0, 0)]
 public class Survival : DataContainer
 {
-	private const int RivalsToChooseFrom = 4;
-
 	[Data("Active")]
 	public bool Active;
 
@@ -39,8 +36,8 @@ public class Survival : DataContainer
 	}
 
 	/// <summary>
-	/// The user's team against a rival picked among the weakest at round 0 and among stronger ones
-	/// as the round grows.
+	/// The user's team against a new rival each round: the weakest at round 0, then ever stronger
+	/// ones, the strongest once all have been met.
 	/// </summary>
 	public Match GetNewMatch()
 	{
@@ -48,12 +45,10 @@ public class Survival : DataContainer
 			.Where(t => t.IsValid && !t.Equals(this.PlayerTeam))
 			.OrderBy(t => t.Quality)
 			.ToList();
-		int first = System.Math.Min(this.Round, rivals.Count - RivalsToChooseFrom);
-		int last = System.Math.Min(first + RivalsToChooseFrom, rivals.Count);
 
 		Match match = new Match();
 		match.Local = this.PlayerTeam;
-		match.Visitor = rivals[Random.Range(System.Math.Max(first, 0), last)];
+		match.Visitor = rivals[System.Math.Min(this.Round, rivals.Count - 1)];
 		return match;
 	}
 }
