@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Reflection;
 using ElmeNex.Core.Utils;
 using Xunit;
 
@@ -112,9 +112,9 @@ public class PlayerTests
 		}
 		using (var play = new Play(folder))
 		{
-			play.Do("wait 8");
-			Assert.Equal(0, Slot.SelectedPowerup);
-			Assert.Equal("Ice", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
+			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 3", "click Play", "wait 4");
+			PlayerController player = (PlayerController)UnityEngine.Object.FindObjectOfType(typeof(PlayerController));
+			Assert.Equal("Ice", typeof(PlayerController).GetField("selectedPowerUp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player));
 		}
 	}
 
@@ -137,6 +137,27 @@ public class PlayerTests
 			Assert.Equal("TOM", Constants.playersDictionary["MAL"][0].NickName);
 			Assert.Single(Constants.playersDictionary["MAL"], player => player.Number == Constants.CustomPlayerID);
 			Constants.playersDictionary["MAL"].RemoveAt(0);
+		}
+	}
+
+	[Fact]
+	public void ALockedCompetitionIsUnlockedForTheGemsOfTheLevelsItIsAhead()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click League", "wait 1", "click Competition(Clone)#3", "wait 1");
+			Assert.Contains("Price: 20", play.Screen);
+			play.Do("click Buy", "wait 1");
+			Assert.Equal(WindowId.ShopPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
+			Assert.True(Slot.Leagues[2].locked);
+			Assert.Equal(10, Slot.Gold);
+
+			play.Do("click Close", "click Close", "wait 1", "click Competition(Clone)#2", "wait 1");
+			Assert.Contains("Message: Unlock League 2 now?", play.Screen);
+			play.Do("click Buy", "wait 1");
+			Assert.False(Slot.Leagues[1].locked);
+			Assert.Equal(0, Slot.Gold);
+			Assert.Equal(7, play.Screen.Split("Lock: LOCKED").Length - 1);
 		}
 	}
 }
