@@ -86,6 +86,21 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>The bar fills in the slot's Power seconds; the power-up pressed then starts when the player reaches the ball, runs and ends.</summary>
+	[Fact]
+	public void AFullPowerUpPressedStartsWhenThePlayerReachesTheBall()
+	{
+		using (Play play = Match(Blackboard.GameMode.Friendly))
+		{
+			GameManager match = Singleton<GameManager>.Instance;
+			play.Do("wait 31", "press PowerUp", "release PowerUp", "press Right", "wait 2", "release Right");
+			Assert.Equal(GameManager.PowerUpStates.Starting, match.userPowerUpState);
+			Assert.Equal(GameManager.MatchEnum.PowerUp, match.matchState);
+			play.Do("wait 4");
+			Assert.Equal(GameManager.PowerUpStates.Ended, match.userPowerUpState);
+		}
+	}
+
 	[Fact]
 	public void ADrawAtTheEndOfASurvivalRoundGoesToSuddenDeathWhichAGoalEnds()
 	{
