@@ -129,6 +129,11 @@ public class GameHost
 		{
 			screen.Append("  [").Append(transform.name).Append("]\n");
 		}
+		InputField input = transform.GetComponent<InputField>();
+		if (input != null)
+		{
+			screen.Append("  <").Append(transform.name).Append(": ").Append(input.text).Append(">\n");
+		}
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Describe(transform.GetChild(i), screen);
