@@ -15,7 +15,7 @@ public class GameHost
 {
 	private readonly TextWriter output;
 	private string lastScreen;
-	private bool changed;
+	private int printIn;
 
 	public GameHost(TextWriter output)
 	{
@@ -71,25 +71,32 @@ public class GameHost
 		Frames(Mathf.Max(1, Mathf.RoundToInt(seconds / Time.fixedDeltaTime)));
 	}
 
-	/// <summary>Runs frames; a window or popup that changed is printed a frame later, once its scripts have started.</summary>
+	/// <summary>Runs frames; a window or popup that changed is printed two frames later, once it is shown (a window without an
+	/// entry animation ends its show a frame after its scripts start).</summary>
 	private void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
 			Engine.Frame();
-			Flush();
+			if (printIn > 0 && --printIn == 0)
+			{
+				output.Write(Screen());
+			}
 			string screen = WindowName();
-			changed = screen != lastScreen;
+			if (screen != lastScreen)
+			{
+				printIn = 2;
+			}
 			lastScreen = screen;
 		}
 	}
 
-	/// <summary>Prints the screen if it changed in the last frame.</summary>
+	/// <summary>Prints the screen if it changed and was not printed yet.</summary>
 	public void Flush()
 	{
-		if (changed)
+		if (printIn > 0)
 		{
-			changed = false;
+			printIn = 0;
 			output.Write(Screen());
 		}
 	}
