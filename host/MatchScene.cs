@@ -91,7 +91,11 @@ public static class MatchScene
 			controller.effectDidStart.AddListener(didStart);
 		}
 		controller.effectDidEnd.AddListener(didEnd);
-		effect.AddComponent<EffectClip>();
+		effect.AddComponent<Animator>();
+		ClipEvents clip = effect.AddComponent<ClipEvents>();
+		clip.length = 2f;
+		clip.start = "EffectDidStart";
+		clip.end = "EffectDidEnd";
 		Serialize(manager, name + "Effect", effect);
 		Serialize(manager, name + "Image", Child(effect, "Image", 0f, 0f).AddComponent<RawImage>());
 	}
@@ -109,21 +113,6 @@ public static class MatchScene
 		player.transform.position = new Vector3(x, Floor + 0.4f, 0f);
 		player.AddComponent<PlayerAnimations>();
 		return player;
-	}
-
-	/// <summary>Stands in for the effect's animation clip, whose events call EffectDidStart when it shows and EffectDidEnd when it ends.</summary>
-	private class EffectClip : MonoBehaviour
-	{
-		private void OnEnable()
-		{
-			GetComponent<EffectController>().EffectDidStart();
-			Invoke("End", 2f);
-		}
-
-		private void End()
-		{
-			GetComponent<EffectController>().EffectDidEnd();
-		}
 	}
 
 	/// <summary>Stands in for the players' animator controller: a trigger moves to its state, and a one-shot clip goes back to idle when it ends.</summary>

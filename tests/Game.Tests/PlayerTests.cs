@@ -47,7 +47,7 @@ public class PlayerTests
 			{
 				play.Do("click " + skill, "wait 1.2");
 				Assert.Contains("Text: Improving your " + skill.ToUpper(), play.Screen);
-				play.Do("click Continue", "wait 0.5");
+				play.Do("wait 1.5");
 			}
 			Assert.Equal(100, Slot.Money);
 			Assert.Contains("Price: 175", play.Screen);
@@ -55,7 +55,7 @@ public class PlayerTests
 			play.Do("click Power", "wait 1.2");
 			Assert.Contains("Coins: 20", play.Screen);
 			Assert.Contains("Gems: 1", play.Screen);
-			play.Do("click Exchange", "wait 0.5", "click Power", "wait 1.2", "click Continue", "wait 0.5");
+			play.Do("click Exchange", "wait 0.5", "click Power", "wait 2.7");
 			Assert.Equal(1, Slot.PowerLevel);
 			Assert.Equal(180, Slot.Money);
 			Assert.Equal(2, Slot.UserLevel);
@@ -75,7 +75,7 @@ public class PlayerTests
 			Slot.SpeedLevel = Slot.KickLevel = Slot.JumpLevel = Slot.DashLevel = Slot.PowerLevel = Constants.skillPricesList.Count - 1;
 			Slot.UserLevel = Slot.LastLevel = Constants.userLevelsList.Count;
 			Slot.Money = 5000;
-			play.Do("click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1", "click Speed", "wait 1.2", "click Continue", "wait 1");
+			play.Do("click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1", "click Speed", "wait 3");
 			Assert.Equal(Constants.skillPricesList.Count, Slot.SpeedLevel);
 			Assert.Equal(5000 - Constants.skillPricesList[Constants.skillPricesList.Count - 1]["speed"], Slot.Money);
 			Assert.Null(GameHost.Find("Speed", typeof(UnityEngine.UI.Button)));
