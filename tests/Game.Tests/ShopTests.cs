@@ -187,9 +187,10 @@ public class ShopTests
 			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ScoreMenu);
 			play.Do("wait 1");
 			coins = Slot.Money;
-			((ScoreMenu)Singleton<WindowManager>.Instance.CurrentWindow.WindowLogic).X2CashWithVideo();
-			play.Do("wait 3");
+			play.Do("click X2Video", "wait 3");
 			Assert.Equal(coins + 140, Slot.Money);
+			// Its exit clip hides the button: one video a match.
+			Assert.DoesNotContain("[X2Video]", play.Screen);
 		}
 	}
 
