@@ -140,7 +140,7 @@ public class GameHost
 		GameObject control = Find(name, typeof(EventTrigger));
 		if (control == null)
 		{
-			Input.SetKey(name, down);
+			output.WriteLine("nothing to EventTrigger named " + name);
 		}
 		else if (down)
 		{

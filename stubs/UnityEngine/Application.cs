@@ -21,29 +21,15 @@ namespace UnityEngine
 
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static string version { get; set; } = "1.0";
 
 		public static string loadedLevelName
 		{
 			get { return SceneManager.GetActiveScene().name; }
 		}
 
-		public static int loadedLevel
-		{
-			get { return SceneManager.GetActiveScene().buildIndex; }
-		}
-
 		public static void OpenURL(string url)
 		{
 			Console.WriteLine("OpenURL " + url);
-		}
-
-		public static void Quit()
-		{
-			Engine.SendToAll("OnApplicationQuit");
-			Console.WriteLine("Quit");
 		}
 	}
 }

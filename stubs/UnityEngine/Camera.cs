@@ -3,9 +3,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
-		public bool orthographic = true;
-
 		public static Camera main
 		{
 			get

@@ -15,7 +15,6 @@ namespace UnityEngine
 		}
 
 		public Collider2D collider { get { return other; } }
-		public Collider2D otherCollider { get { return self; } }
 		public GameObject gameObject { get { return other.gameObject; } }
 		public Transform transform { get { return other.transform; } }
 		public Rigidbody2D rigidbody { get { return other.attachedRigidbody; } }

@@ -29,10 +29,5 @@ namespace UnityEngine
 		{
 			// Nothing is drawn: there is no scene view.
 		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-			// Nothing is drawn: there is no scene view.
-		}
 	}
 }

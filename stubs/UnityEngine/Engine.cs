@@ -39,11 +39,6 @@ namespace UnityEngine
 				Frame();
 		}
 
-		public static void Pause(bool paused)
-		{
-			SendToAll("OnApplicationPause", paused);
-		}
-
 		public static void Reset()
 		{
 			foreach (var go in GameObject.GetRootObjects())
@@ -57,7 +52,6 @@ namespace UnityEngine
 			Physics2D.Clear();
 			SceneManager.Clear();
 			Resources.Clear();
-			Input.Clear();
 			Time.Reset();
 			Random.InitState(0);
 		}

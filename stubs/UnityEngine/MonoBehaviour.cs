@@ -23,11 +23,6 @@ namespace UnityEngine
 			Coroutines.Stop(routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Coroutines.StopAll(this);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Invokes.Add(this, methodName, time, 0f);
@@ -56,11 +51,6 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName)
 		{
 			return Invokes.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

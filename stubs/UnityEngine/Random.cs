@@ -32,15 +32,5 @@ namespace UnityEngine
 		{
 			return min + (max - min) * value;
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				var angle = value * 2f * Mathf.PI;
-				var radius = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-			}
-		}
 	}
 }

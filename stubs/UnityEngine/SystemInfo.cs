@@ -4,6 +4,5 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Engine stand-in"; } }
-		public static string deviceUniqueIdentifier { get { return "00000000000000000000000000000000"; } }
 	}
 }

@@ -28,16 +28,6 @@ namespace UnityEngine
 
 		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 
-		public void SetPixel(int x, int y, Color color)
-		{
-			pixels[y * width + x] = color;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			return pixels[y * width + x];
-		}
-
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
 			// The stand-in renders nothing, so the screen reads as opaque black.

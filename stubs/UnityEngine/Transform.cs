@@ -31,12 +31,6 @@ namespace UnityEngine
 			set { localScl = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return (object)parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
@@ -80,11 +74,6 @@ namespace UnityEngine
 		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
 			localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			position = position + rotation * translation;
 		}
 
 		public Transform parent
@@ -153,38 +142,6 @@ namespace UnityEngine
 				current = next;
 			}
 			return current;
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (var t = this; (object)t != null; t = t.parentTransform)
-				if (t == parent)
-					return true;
-			return false;
-		}
-
-		public int GetSiblingIndex()
-		{
-			return (object)parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if ((object)parentTransform == null)
-				return;
-			var siblings = parentTransform.children;
-			siblings.Remove(this);
-			siblings.Insert(Math.Min(Math.Max(index, 0), siblings.Count), this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
 		}
 
 		public IEnumerator GetEnumerator()

@@ -14,21 +14,6 @@ namespace UnityEngine.Events
 			persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = arg });
 		}
 
-		public int GetPersistentEventCount()
-		{
-			return persistentCalls.Count;
-		}
-
-		public Object GetPersistentTarget(int index)
-		{
-			return persistentCalls[index].target;
-		}
-
-		public string GetPersistentMethodName(int index)
-		{
-			return persistentCalls[index].methodName;
-		}
-
 		protected void InvokePersistent(object[] args)
 		{
 			foreach (var call in persistentCalls.ToArray())

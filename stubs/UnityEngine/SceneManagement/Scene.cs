@@ -21,10 +21,5 @@ namespace UnityEngine.SceneManagement
 		{
 			get { return index; }
 		}
-
-		public bool isLoaded
-		{
-			get { return sceneName != null; }
-		}
 	}
 }
