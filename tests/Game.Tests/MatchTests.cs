@@ -29,12 +29,15 @@ public class MatchTests
 		play.Do("wait 0.1");
 	}
 
-	/// <summary>At level 1 a win with 3 goals pays 100 plus the 3-goal tier of 40, whatever the CPU scored below 3.</summary>
+	/// <summary>At level 1 a win with 3 goals pays 100 plus the 3-goal tier of 40, whatever the CPU scored below 3; the coins are saved.</summary>
 	[Fact]
 	public void AFriendlyFromTheMenusIsPlayedWithTheControlsAndTheScoreMenuPaysItsAward()
 	{
+		string folder;
+		int saved;
 		using (Play play = new Play())
 		{
+			folder = play.DataFolder;
 			play.Do("wait 10", "click GetIt", "wait 1", "click Friendly", "wait 2", "click Continue", "wait 2", "click Play", "wait 3");
 			int money = Singleton<Blackboard>.Instance.slot.Money;
 			play.Do("click Play", "wait 5");
@@ -62,6 +65,13 @@ public class MatchTests
 			Assert.Contains("Result: YOU WIN", play.Screen);
 			Assert.Contains("TotalReward: 140", play.Screen);
 			Assert.Equal(money + 140, Singleton<Blackboard>.Instance.slot.Money);
+			saved = money + 140;
+			play.Do("wait 4");
+		}
+		using (Play play = new Play(folder))
+		{
+			play.Do("wait 8");
+			Assert.Equal(saved, Singleton<Blackboard>.Instance.slot.Money);
 		}
 	}
 
