@@ -144,9 +144,9 @@ public class MatchPlayers : WindowLogic {
 
     void GoToTournamentTable()
     {
-        // While the tournament is in its group stage the previous league window is shown
-        // instead of the tournament table.
-        if(Singleton<Blackboard>.Instance.slot.CurrentTournament.CurrentPhase== Phase.GroupStage)
+        // While the tournament is in its group stage or the round of 16 that follows it, the
+        // previous league window is shown instead of the tournament table.
+        if(Singleton<Blackboard>.Instance.slot.CurrentTournament.CurrentPhase<= Phase.RoundOf16)
         {
             Singleton<WindowManager>.Instance.NavigateTo(WindowId.TournamentPreviousLeague, null);
         }

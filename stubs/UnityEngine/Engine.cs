@@ -52,6 +52,7 @@ namespace UnityEngine
 			Physics2D.Clear();
 			SceneManager.Clear();
 			Resources.Clear();
+			Social.Clear();
 			Time.Reset();
 			Random.InitState(0);
 		}

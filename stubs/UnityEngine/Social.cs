@@ -46,6 +46,12 @@ namespace UnityEngine
 			callback(user.authenticated);
 		}
 
+		internal static void Clear()
+		{
+			scores.Clear();
+			achievements.Clear();
+		}
+
 		public static void ShowLeaderboardUI()
 		{
 			foreach (KeyValuePair<string, long> score in scores)

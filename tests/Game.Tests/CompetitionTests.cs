@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ElmeNex.Core.Utils;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -104,6 +105,8 @@ public class CompetitionTests
 			Assert.Equal(money + Board.slot.Leagues[0].prize, Board.slot.Money);
 			Assert.True(Board.slot.Leagues[0].won);
 			Assert.False(league.Active);
+			Assert.Equal(1, Social.ReportedScores[GPGSHeadSoccerAlleRoAndroid.leaderboard_won_leagues]);
+			Assert.Equal(100.0, Social.ReportedAchievements[GPGSHeadSoccerAlleRoAndroid.achievement_league_mode]);
 		}
 	}
 
@@ -144,6 +147,41 @@ public class CompetitionTests
 			Assert.Contains("Title: CHAMPION", play.Screen);
 			Assert.True(Board.slot.Tournaments[0].won);
 			Assert.True(Board.slot.Money >= money + Board.slot.Tournaments[0].prize);
+			// The match ends and the prize report the slot's totals: goals, won matches, won cups.
+			Assert.Equal(new long[] { 3, 3, 1 }, new[] { GPGSHeadSoccerAlleRoAndroid.leaderboard_top_scorer, GPGSHeadSoccerAlleRoAndroid.leaderboard_won_matches, GPGSHeadSoccerAlleRoAndroid.leaderboard_won_cups }.Select(board => Social.ReportedScores[board]));
+			Assert.Equal(100.0, Social.ReportedAchievements[GPGSHeadSoccerAlleRoAndroid.achievement_cup_mode]);
+		}
+	}
+
+	/// <summary>Groups 2k and 2k+1 cross: the winner of one meets the runner-up of the other.</summary>
+	[Fact]
+	public void ACupOf32SendsTheTopTwoOfEachGroupIntoTheRoundOf16()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10");
+			Board.slot.Gold = 100;
+			play.Do("click Tournament", "wait 1", "click Competition(Clone)#6", "wait 1", "click Buy", "wait 1", "click Competition(Clone)#6", "wait 1", "click Next", "wait 1");
+			Tournament cup = Board.slot.CurrentTournament;
+			Assert.Equal(8, cup.Groups.Count);
+			for (int stage = 0; stage < 3; stage++)
+			{
+				MatchToScoreMenu(play, 1, 0);
+				play.Do("click Next", "wait 1", "click Next", "wait 1");
+			}
+			Assert.Equal(Phase.RoundOf16, cup.CurrentPhase);
+			for (int g = 0; g < 8; g++)
+			{
+				Team first = cup.Groups[g & ~1].GetClasificationOrder()[g & 1];
+				Team second = cup.Groups[g | 1].GetClasificationOrder()[1 - (g & 1)];
+				Match match = cup.CurrentMatchesInRound[g];
+				Assert.Equal(new[] { first.ID, second.ID }.OrderBy(id => id), new[] { match.Local.ID, match.Visitor.ID }.OrderBy(id => id));
+			}
+
+			// The round of 16 has no bracket yet: its table is the group the user came from.
+			play.Do("click Table", "wait 1");
+			Assert.Equal(WindowId.TournamentPreviousLeague, Singleton<WindowManager>.Instance.CurrentWindow.WindowId);
+			Assert.Contains("Title: ROUND OF 16", play.Screen);
 		}
 	}
 
