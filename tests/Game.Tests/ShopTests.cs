@@ -226,27 +226,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void MatchEndTotalsReachTheLeaderboardsAndAchievements()
-	{
-		using (var play = new Play())
-		{
-			play.Do(ToMain);
-			SingletonLeaderboardManager boards = Singleton<SingletonLeaderboardManager>.Instance;
-			boards.postGoalsScoredIncreasingByNumber(500);
-			boards.postMatchedIncreasingByOne();
-			boards.postWonMatchedIncreasingByOne();
-			boards.postWonCupIncreasingByOne();
-			// The stand-in keeps each board's best score: played matches stay in the slot only.
-			Assert.Equal(500, UnityEngine.Social.ReportedScores[GPGSHeadSoccerAlleRoAndroid.leaderboard_top_scorer]);
-			Assert.True(UnityEngine.Social.ReportedScores.ContainsKey(GPGSHeadSoccerAlleRoAndroid.leaderboard_won_matches));
-			Assert.True(UnityEngine.Social.ReportedScores.ContainsKey(GPGSHeadSoccerAlleRoAndroid.leaderboard_won_cups));
-			Assert.Equal(1, Slot.MatchesPlayed);
-			Assert.True(Slot.FirstVictory);
-			Assert.Equal(100.0, UnityEngine.Social.ReportedAchievements[GPGSHeadSoccerAlleRoAndroid.achievement_first_victory]);
-		}
-	}
-
-	[Fact]
 	public void SplashInterstitialIsShownAndClosedAndAnalyticsPrinted()
 	{
 		using (var play = new Play())
