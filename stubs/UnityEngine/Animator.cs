@@ -87,21 +87,9 @@ namespace UnityEngine
 			bools[name] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			bool value;
-			return bools.TryGetValue(name, out value) && value;
-		}
-
 		public void SetInteger(string name, int value)
 		{
 			ints[name] = value;
-		}
-
-		public int GetInteger(string name)
-		{
-			int value;
-			return ints.TryGetValue(name, out value) ? value : 0;
 		}
 
 		public void Stop()

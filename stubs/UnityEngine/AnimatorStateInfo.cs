@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public int fullPathHash { get { return fullHash; } }
 		public int shortNameHash { get { return shortHash; } }
-		public int nameHash { get { return fullHash; } }
 		public float normalizedTime { get { return time; } }
 		public float length { get { return 1f; } }
 
