@@ -46,9 +46,6 @@ public class RetryMatchVideoPopup : WindowLogic
         // popup is showing.
         Singleton<SingletonVideoAdsManager>.Instance.SingletonManagerStateChanged += this.VideoAdsStateChanged;
         Singleton<WindowManager>.Instance.OnWindowHidden += this.OnWindowHide;
-        Singleton<SingletonInAppManager>.Instance.OnAnyItemBought += this.PurchaseEnded;
-        Singleton<SingletonInAppManager>.Instance.OnPurchaseFailed += this.PurchaseEnded;
-        Singleton<SingletonInAppManager>.Instance.OnPurchaseCancelled += this.PurchaseEnded;
     }
 
     protected override void WindowPreHide(Window window, bool forward)
@@ -61,23 +58,6 @@ public class RetryMatchVideoPopup : WindowLogic
         }
 
         Singleton<WindowManager>.Instance.OnWindowHidden -= this.OnWindowHide;
-        Singleton<SingletonInAppManager>.Instance.OnAnyItemBought -= this.PurchaseEnded;
-        Singleton<SingletonInAppManager>.Instance.OnPurchaseFailed -= this.PurchaseEnded;
-        Singleton<SingletonInAppManager>.Instance.OnPurchaseCancelled -= this.PurchaseEnded;
-    }
-
-    /// <summary>
-    /// The suggested gems are bought over this popup, so it releases the purchase flag, as the shop
-    /// and the score menu do.
-    /// </summary>
-    private void PurchaseEnded()
-    {
-        Singleton<SingletonInAppManager>.Instance.GuiPurchasing = false;
-    }
-
-    private void PurchaseEnded(IAPInfo iapInfo)
-    {
-        this.PurchaseEnded();
     }
 
     private void OnWindowHide(Window window)

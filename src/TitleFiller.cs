@@ -39,8 +39,8 @@ public class TitleFiller : MonoBehaviour
 			if (Singleton<Blackboard>.Instance.slot.CurrentLeague.Active)
 			{
 				League league = Singleton<Blackboard>.Instance.slot.CurrentLeague;
-				// Stages are zero-based too: stage 2 of 10 stages shows MATCHDAY 3 / 10.
-				text.text = Localization.Get("MATCHDAY") + " " + (league.CurrentStage + 1).ToString() + " / " + league.Stages.Count.ToString();
+				// Stages are zero-based too: stage 2 of 10 stages shows MATCHDAY 3 / 10, and a played-out league its last.
+				text.text = Localization.Get("MATCHDAY") + " " + Mathf.Min(league.CurrentStage + 1, league.Stages.Count).ToString() + " / " + league.Stages.Count.ToString();
 			}
 			else
 			{

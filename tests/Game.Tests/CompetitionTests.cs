@@ -62,7 +62,7 @@ public class CompetitionTests
 			Assert.NotSame(first, Board.slot.CurrentSurvivalMatch);
 
 			MatchToScoreMenu(play, 0, 1);
-			Assert.Contains("Result: YOU LOSE THE ROUND 1!", play.Screen);
+			Assert.Contains("Result: YOU LOSE! ROUNDS WON: 1!", play.Screen);
 			Assert.Equal(0, Board.slot.CurrentSurvival.Round);
 			Assert.Equal(1, Board.slot.SurvivalRecord);
 			play.Do("click Next", "wait 1");
@@ -99,6 +99,7 @@ public class CompetitionTests
 			Assert.Equal(league.Clasification.Values.Max(), league.Clasification[champion.ID]);
 			Assert.Equal(league.PlayerTeam, champion);
 
+			Assert.Contains("Title: MATCHDAY " + league.Stages.Count + " / " + league.Stages.Count, play.Screen);
 			int money = Board.slot.Money;
 			play.Do("click Next", "wait 1");
 			Assert.Contains("Title: CHAMPION", play.Screen);
@@ -194,8 +195,9 @@ public class CompetitionTests
 			Match(play, 0, 1);
 			Assert.Contains("Title: YOU LOSE", play.Screen);
 			Board.slot.Gold = 0;
-			play.Do("click Retry", "wait 1", "click No", "wait 1", "click Retry", "wait 1", "click No", "wait 1");
+			play.Do("click Retry", "wait 1", "click No", "wait 1", "click Retry", "wait 1", "click Yes", "wait 1");
 			Assert.Equal(1, Board.slot.ChallengeMatchesPlayed);
+			Assert.False(Singleton<SingletonInAppManager>.Instance.GuiPurchasing);
 			Board.slot.Gold = 2;
 			play.Do("click Retry", "wait 3");
 			Assert.Equal(0, Board.slot.ChallengeMatchesPlayed);
