@@ -37,8 +37,8 @@ public class GoalController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Goals count while playing, during a power-up and in sudden death; not at kick-off, after a
-	/// goal or a foul, nor once the match is over.
+	/// Goals count while playing, during a power-up and in sudden death until its goal; not at
+	/// kick-off, after a goal or a foul, nor once the match is over.
 	/// </summary>
 	private bool TheBallIsInPlay() {
 
@@ -48,7 +48,7 @@ public class GoalController : MonoBehaviour {
 			   gameManager.gameState == GameManager.Game.Running &&
 			   (gameManager.matchState == GameManager.MatchEnum.Playing ||
 			    gameManager.matchState == GameManager.MatchEnum.PowerUp ||
-			    gameManager.matchState == GameManager.MatchEnum.SuddenDeath);
+			    (gameManager.matchState == GameManager.MatchEnum.SuddenDeath && gameManager.userScore == gameManager.cpuScore));
 	}
 
 	/// <summary>

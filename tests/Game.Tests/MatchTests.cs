@@ -127,7 +127,9 @@ public class MatchTests
 			Assert.Contains("Time: 0''", play.Screen);
 
 			Score("Goal Right", play);
+			Score("Goal Left", play);
 			Assert.Equal(1u, match.userScore);
+			Assert.Equal(0u, match.cpuScore);
 			play.Do("wait 4");
 			Assert.Equal(GameManager.Game.Over, match.gameState);
 		}
