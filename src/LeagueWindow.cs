@@ -44,12 +44,4 @@ public class LeagueWindow : WindowLogic
 	{
 		competitionElements[competitionIndex].SetCompetition(CompetitionType.League, competitionIndex);
 	}
-
-	/// <summary>
-	/// Picks the league at index, as pressing its element does.
-	/// </summary>
-	public void SelectLeague(int index)
-	{
-		competitionElements[index].GetComponent<CompetitionButton>().Select();
-	}
 }
