@@ -176,14 +176,16 @@ public class GameHost
 	}
 
 	/// <summary>The last active object in hierarchy order with that name or path and that component: what is drawn on top.
-	/// "NAME#N" picks the N-th of them instead, for the elements a list makes from one prefab.</summary>
+	/// "NAME#N" picks the N-th of them instead, for the elements a list makes from one prefab. While a popup is open, it takes
+	/// the touches: only its objects are found.</summary>
 	public static GameObject Find(string name, Type type)
 	{
 		List<GameObject> found = new List<GameObject>();
 		int hash = name.LastIndexOf('#');
 		int index = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 0;
 		name = hash > 0 ? name.Substring(0, hash) : name;
-		foreach (GameObject root in GameObject.GetRootObjects())
+		PopupWindow popup = Singleton<WindowManager>.IsInstanceValid ? Singleton<WindowManager>.Instance.CurrentPopup : null;
+		foreach (GameObject root in popup != null ? new[] { popup.GameObject } : GameObject.GetRootObjects())
 		{
 			Search(root.transform, "", name, type, found);
 		}

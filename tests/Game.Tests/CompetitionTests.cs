@@ -52,7 +52,7 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click Survival", "wait 1", "click Next", "wait 1");
+			play.Do("wait 10", "click GetIt", "wait 1", "click Survival", "wait 1", "click Next", "wait 1");
 			Match first = Board.slot.CurrentSurvivalMatch;
 			MatchToScoreMenu(play, 2, 0);
 			Assert.Contains("Result: YOU WIN THE ROUND 1!", play.Screen);
@@ -75,7 +75,7 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click League", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
+			play.Do("wait 10", "click GetIt", "wait 1", "click League", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
 			League league = Board.slot.CurrentLeague;
 			for (int stage = 1; stage <= league.Stages.Count; stage++)
 			{
@@ -116,7 +116,7 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click Tournament", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
+			play.Do("wait 10", "click GetIt", "wait 1", "click Tournament", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
 			Tournament cup = Board.slot.CurrentTournament;
 			Assert.Equal(Phase.QuarterFinal, cup.CurrentPhase);
 			GameManager match = Match(play, 0, 0);
@@ -160,7 +160,7 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10");
+			play.Do("wait 10", "click GetIt", "wait 1");
 			Board.slot.Gold = 100;
 			play.Do("click Tournament", "wait 1", "click Competition(Clone)#6", "wait 1", "click Buy", "wait 1", "click Competition(Clone)#6", "wait 1", "click Next", "wait 1");
 			Tournament cup = Board.slot.CurrentTournament;
@@ -191,7 +191,7 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click TeamChallenge", "wait 1", "click OK", "wait 1", "click Spain", "wait 1");
+			play.Do("wait 10", "click GetIt", "wait 1", "click TeamChallenge", "wait 1", "click OK", "wait 1", "click Spain", "wait 1");
 			Match(play, 0, 1);
 			Assert.Contains("Title: YOU LOSE", play.Screen);
 			Board.slot.Gold = 0;

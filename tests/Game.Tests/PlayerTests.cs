@@ -14,7 +14,7 @@ public class PlayerTests
 	{
 		using (var play = new Play())
 		{
-			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1");
+			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1");
 			Assert.Contains("Name: CESK 32", play.Screen);
 			play.Do("click NextPlayer", "click NextPlayer");
 			Assert.Contains("Name: ADRI 1", play.Screen);
@@ -42,7 +42,9 @@ public class PlayerTests
 	{
 		using (var play = new Play())
 		{
-			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1");
+			play.Do("wait 8", "click GetIt", "wait 1");
+			Slot.Money = 500;
+			play.Do("click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 1");
 			foreach (string skill in new[] { "Speed", "Kick", "Jump", "Dash" })
 			{
 				play.Do("click " + skill, "wait 1.2");
@@ -71,7 +73,7 @@ public class PlayerTests
 	{
 		using (var play = new Play())
 		{
-			play.Do("wait 8");
+			play.Do("wait 8", "click GetIt", "wait 1");
 			Slot.SpeedLevel = Slot.KickLevel = Slot.JumpLevel = Slot.DashLevel = Slot.PowerLevel = Constants.skillPricesList.Count - 1;
 			Slot.UserLevel = Slot.LastLevel = Constants.userLevelsList.Count;
 			Slot.Money = 5000;
@@ -92,7 +94,7 @@ public class PlayerTests
 		using (var play = new Play())
 		{
 			folder = play.DataFolder;
-			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1", "click ChoosePowerUp", "wait 1");
+			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1", "click ChoosePowerUp", "wait 1");
 			Assert.Contains("Name: ICE WALL", play.Screen);
 			Assert.Contains("Name: PYRO BLAST", play.Screen);
 			play.Do("click Ice/Buy", "wait 1");
@@ -112,7 +114,7 @@ public class PlayerTests
 		}
 		using (var play = new Play(folder))
 		{
-			play.Do("wait 8", "click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 3", "click Play", "wait 4");
+			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 3", "click Play", "wait 4");
 			PlayerController player = (PlayerController)UnityEngine.Object.FindObjectOfType(typeof(PlayerController));
 			Assert.Equal("Ice", typeof(PlayerController).GetField("selectedPowerUp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player));
 		}
@@ -123,7 +125,7 @@ public class PlayerTests
 	{
 		using (var play = new Play())
 		{
-			play.Do("wait 8");
+			play.Do("wait 8", "click GetIt", "wait 1");
 			Slot.CustomPlayer.TeamId = "MAL";
 			play.Do("click Editor", "wait 1", "click Skin", "click M_HeadN_1", "click Head", "click M_HeadR_1",
 				"click Hair", "click Hair_Rap_1_HR", "click Eyes", "click Eyes_2_Normal_N", "click Nose", "click Nose_3",
@@ -147,7 +149,7 @@ public class PlayerTests
 	{
 		using (var play = new Play())
 		{
-			play.Do("wait 8", "click League", "wait 1", "click Competition(Clone)#3", "wait 1");
+			play.Do("wait 8", "click GetIt", "wait 1", "click League", "wait 1", "click Competition(Clone)#3", "wait 1");
 			Assert.Contains("Price: 20", play.Screen);
 			play.Do("click Buy", "wait 1");
 			Assert.Equal(WindowId.ShopPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);

@@ -211,11 +211,11 @@ public class ShopTests
 			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ScoreMenu);
 			play.Do("wait 1");
 			int gems = Slot.Gold;
-			string printed = Printed(play, "click Share", "wait 1", "click Facebook", "wait 1");
+			string printed = Printed(play, "click Share", "wait 1", "click OK", "wait 1", "click Facebook", "wait 1");
 			Assert.Equal(2, printed.Split("FB: POST me/photos sent").Length - 1);
 			Assert.Equal(gems + 1, Slot.Gold);
 
-			play.Do("click OK", "wait 1", "click ShareVideo", "wait 3");
+			play.Do("click ShareVideo", "wait 3");
 			Assert.Contains("Title: EVERYPLAY", play.Screen);
 			play.Do("click Accept", "wait 1");
 			Assert.Equal(gems + 2, Slot.Gold);
@@ -249,7 +249,8 @@ public class ShopTests
 			play.Do("wait 1");
 			Assert.Contains("Description: Restoring purchases...", play.Screen);
 			Assert.DoesNotContain("[OK]", play.Screen);
-			play.Do("click Back", "wait 1", "click Sound");
+			Singleton<WindowManager>.Instance.Back();
+			play.Do("wait 1", "click Sound");
 			Assert.False(Singleton<Blackboard>.Instance.user.SoundsEnabled);
 		}
 	}

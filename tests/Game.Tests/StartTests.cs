@@ -20,12 +20,15 @@ public class StartTests
 		}
 	}
 
+	/// <summary>The daily reward popup over Main takes the touches until it is claimed.</summary>
 	[Fact]
 	public void ModeButtonSetsTheModeAndOpensItsFirstWindow()
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click Survival", "wait 1");
+			Assert.Contains("nothing to Button named Survival", play.Do("wait 10", "click Survival", "wait 1"));
+			Assert.Equal(WindowId.DailyRewardPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
+			play.Do("click GetIt", "wait 1", "click Survival", "wait 1");
 			Assert.Equal(Blackboard.GameMode.Survival, Blackboard.Instance.gameMode);
 			Assert.Equal(WindowId.TeamAndPlayerSelection, Singleton<WindowManager>.Instance.CurrentWindow.WindowId);
 		}
