@@ -51,11 +51,11 @@ public static class MatchScene
 		Effect(scene, manager, "suddenDeath", null, manager.SuddenDeathTweenDidDisappear);
 
 		GameObject prefab = Resources.Load<GameObject>("Prefabs/MatchPlayer");
-		manager.playerUserController = Player(scene, prefab, "Player", -4f).AddComponent<PlayerController>();
+		manager.playerUserController = Player(scene, prefab, "Player", -4.5f).AddComponent<PlayerController>();
 		manager.playerUserController.playerPosition = GameManager.SidePositions.Left;
 		manager.playerUserController.ball = ball;
 		manager.playerUserController.kickVelocity = 1f;
-		manager.cpuPlayerAI = Player(scene, prefab, "Enemy", 4f).AddComponent<AI>();
+		manager.cpuPlayerAI = Player(scene, prefab, "Enemy", 4.5f).AddComponent<AI>();
 		manager.cpuPlayerAI.ball = ball;
 		manager.cpuPlayerAI.transform.localScale = new Vector3(-1f, 1f, 1f);
 		scene.SetActive(true);

@@ -20,6 +20,7 @@ public class CompetitionTests
 		{
 			play.Do("wait 0.5");
 		}
+		Play.HoldCPU();
 		play.Do("wait 4");
 		GameManager match = Singleton<GameManager>.Instance;
 		for (int i = 0; i < user + cpu; i++)
@@ -210,6 +211,7 @@ public class CompetitionTests
 				{
 					play.Do("wait 0.5");
 				}
+				Play.HoldCPU();
 				match.ScoreGoal(GameManager.Players.User);
 				play.Do("wait 4");
 				match.timeLeft = 1;

@@ -5,8 +5,8 @@ using Xunit;
 
 public class MatchTests
 {
-	/// <summary>Starts the game, then goes to a match between the first two teams as the match loader does.</summary>
-	private static Play Match(Blackboard.GameMode mode, Play play = null)
+	/// <summary>Starts the game, then goes to a match between the first two teams as the match loader does; the CPU is held still unless asked.</summary>
+	private static Play Match(Blackboard.GameMode mode, Play play = null, bool holdCPU = true)
 	{
 		if (play == null)
 		{
@@ -20,6 +20,10 @@ public class MatchTests
 		blackboard.selectedStadiumName = Constants.teams[0].Stadium;
 		SceneManager.LoadScene("Main Scene");
 		play.Do("wait 3");
+		if (holdCPU)
+		{
+			Play.HoldCPU();
+		}
 		return play;
 	}
 
@@ -93,6 +97,20 @@ public class MatchTests
 			Assert.Equal(1u, match.cpuScore);
 			Assert.Contains("LeftScore: 1", play.Screen);
 			Assert.Contains("RightScore: 1", play.Screen);
+		}
+	}
+
+	/// <summary>With no input, the CPU, placed beyond its dash distance from the ball, goes for it from the kick-off and plays it.</summary>
+	[Fact]
+	public void TheCPUGoesForTheBallFromTheKickOff()
+	{
+		using (Play play = Match(Blackboard.GameMode.Friendly, holdCPU: false))
+		{
+			Transform cpu = GameObject.FindGameObjectWithTag("Enemy").transform;
+			float start = cpu.position.x;
+			play.Do("wait 5");
+			Assert.True(cpu.position.x < start - 2f);
+			Assert.NotEqual(0f, GameObject.FindGameObjectWithTag("Ball").transform.position.x);
 		}
 	}
 

@@ -17,7 +17,9 @@ public class MediaTests
 	static Play Lost()
 	{
 		Play play = new Play();
-		play.Do("wait 10", "click GetIt", "wait 1", "click Survival", "wait 1", "click Next", "wait 1", "click Play", "wait 3", "click Play", "wait 8");
+		play.Do("wait 10", "click GetIt", "wait 1", "click Survival", "wait 1", "click Next", "wait 1", "click Play", "wait 3", "click Play", "wait 4");
+		Play.HoldCPU();
+		play.Do("wait 4");
 		Match.ScoreGoal(GameManager.Players.CPU);
 		Match.timeLeft = 1;
 		play.Do("wait 5");

@@ -31,6 +31,12 @@ public sealed class Play : IDisposable
 		return output.ToString().Substring(start);
 	}
 
+	/// <summary>Holds the CPU of the match in play still, so that only the goals a test scores count.</summary>
+	public static void HoldCPU()
+	{
+		((Behaviour)UnityEngine.Object.FindObjectOfType(typeof(AI))).enabled = false;
+	}
+
 	public string Screen
 	{
 		get { return host.Screen(); }
