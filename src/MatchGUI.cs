@@ -8,11 +8,14 @@ using ElmeNex.Core.Utils;
 public class MatchGUI : WindowLogic {
 
 	/// <summary>
-	/// Asks the ads manager for an interstitial, so one is ready when the match ends.
+	/// Asks the ads manager for an interstitial, so one is ready when the match ends; not when the ads are removed.
 	/// </summary>
 	public void CacheInterstitial() {
 
-		Singleton<AdsManager>.Instance.CacheInterstitial(Singleton<Blackboard>.Instance.config.serverDataSave.VideoRequestTimeout);
+		if (Singleton<Blackboard>.Instance.MustShowAds()) {
+
+			Singleton<AdsManager>.Instance.CacheInterstitial(Singleton<Blackboard>.Instance.config.serverDataSave.VideoRequestTimeout);
+		}
 	}
 
 	public void Left(bool pressed) {

@@ -37,6 +37,23 @@ public sealed class Play : IDisposable
 		((Behaviour)UnityEngine.Object.FindObjectOfType(typeof(AI))).enabled = false;
 	}
 
+	/// <summary>What the game printed while the commands ran.</summary>
+	public string Printed(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			Do(commands);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
+	}
+
 	public string Screen
 	{
 		get { return host.Screen(); }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using ElmeNex.Core.Utils;
 using Prime31;
 using Xunit;
@@ -12,23 +11,6 @@ public class ShopTests
 	static HeadSoccerSlot Slot
 	{
 		get { return Singleton<Blackboard>.Instance.slot; }
-	}
-
-	// What the game printed while the commands ran.
-	static string Printed(Play play, params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			play.Do(commands);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString();
 	}
 
 	[Fact]
@@ -80,7 +62,7 @@ public class ShopTests
 			play.Do(ToMain);
 			play.Do("click Shop", "wait 1", "click FreeTab");
 			int gems = Slot.Gold;
-			string output = Printed(play, "click LikeUs", "wait 1");
+			string output = play.Printed("click LikeUs", "wait 1");
 			Assert.Contains(Singleton<Blackboard>.Instance.config.serverDataSave.facebookLikeURL, output);
 			Assert.Equal(gems + Constants.shopFreeList[1]["units"], Slot.Gold);
 			Assert.DoesNotContain("[LikeUs]", play.Screen);
@@ -211,7 +193,7 @@ public class ShopTests
 			Singleton<WindowManager>.Instance.NavigateTo(WindowId.ScoreMenu);
 			play.Do("wait 1");
 			int gems = Slot.Gold;
-			string printed = Printed(play, "click Share", "wait 1", "click OK", "wait 1", "click Facebook", "wait 1");
+			string printed = play.Printed("click Share", "wait 1", "click OK", "wait 1", "click Facebook", "wait 1");
 			Assert.Equal(2, printed.Split("FB: POST me/photos sent").Length - 1);
 			Assert.Equal(gems + 1, Slot.Gold);
 
@@ -230,7 +212,7 @@ public class ShopTests
 	{
 		using (var play = new Play())
 		{
-			string printed = Printed(play, ToMain);
+			string printed = play.Printed(ToMain);
 			Assert.Contains("Interstitial displayed", printed);
 			Assert.Contains("Interstitial dismissed", printed);
 			Assert.Contains("GameAnalytics: NewDesignEvent Start_app", printed);

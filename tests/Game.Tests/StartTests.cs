@@ -46,7 +46,7 @@ public class StartTests
 		}
 	}
 
-	/// <summary>A second start reads the first one's save: its coins, and a no-ads user's splash that shows no interstitial.</summary>
+	/// <summary>A second start reads the first one's save: its coins, and a no-ads user's splash and match that ask for no interstitial.</summary>
 	[Fact]
 	public void SecondStartLoadsTheSaveOfTheFirst()
 	{
@@ -64,6 +64,9 @@ public class StartTests
 			second.Do("wait 10");
 			Assert.Contains("Coins: 1,234", second.Screen);
 			Assert.Equal(AdsManager.States.NotInitialized, Singleton<AdsManager>.Instance.AdsManagerState);
+			second.Do("click GetIt", "wait 1", "click Friendly", "wait 2", "click Continue", "wait 2", "click Play", "wait 3", "click Play", "wait 5");
+			Singleton<GameManager>.Instance.timeLeft = 1;
+			Assert.DoesNotContain("AdsLib not initialized", second.Printed("wait 8"));
 		}
 	}
 }
