@@ -783,8 +783,13 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     private void ConfigureApp()
     {
-        // The current selection becomes the default when none is stored.
-        if (slot.DefaultPowerUpValue < 0)
+        // A stored default power-up takes priority. Otherwise the current selection becomes the
+        // default.
+        if (slot.DefaultPowerUpValue > 0)
+        {
+            slot.SelectedPowerup = slot.DefaultPowerUpValue;
+        }
+        else
         {
             Singleton<Blackboard>.Instance.slot.DefaultPowerUpValue = slot.SelectedPowerup;
         }

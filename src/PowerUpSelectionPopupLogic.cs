@@ -19,7 +19,6 @@ public class PowerUpSelectionPopupLogic : WindowLogic
 			Dictionary<string,string> powerUpDict = Constants.powerUpsDictionary[i];			
 
 			GameObject powerupGameObject = GameObject.Instantiate(powerupPrefab);
-			powerupGameObject.name = powerUpDict["privateName"];
 			powerupGameObject.transform.SetParent(content.transform);
 			powerupGameObject.transform.localScale = Vector3.one;
 			// Z is set to 0 so items stay in the canvas plane after reparenting.

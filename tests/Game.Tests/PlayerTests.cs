@@ -87,8 +87,16 @@ public class PlayerTests
 		}
 	}
 
+	static string MatchPowerUp(Play play)
+	{
+		play.Do("click Play", "wait 3", "click Play", "wait 4");
+		PlayerController player = (PlayerController)UnityEngine.Object.FindObjectOfType(typeof(PlayerController));
+		return (string)typeof(PlayerController).GetField("selectedPowerUp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+	}
+
+	/// <summary>The list's elements are Ice first, the default MediumHeadFire last: one Buy or Select is shown for each that is not selected.</summary>
 	[Fact]
-	public void ALockedPowerUpIsBoughtWithGemsAndTheChosenOneIsUsedAfterARestart()
+	public void ALockedPowerUpIsBoughtWithGemsTheChosenOneIsUsedAndARestartSelectsTheDefault()
 	{
 		string folder;
 		using (var play = new Play())
@@ -97,26 +105,27 @@ public class PlayerTests
 			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1", "click ChoosePowerUp", "wait 1");
 			Assert.Contains("Name: ICE WALL", play.Screen);
 			Assert.Contains("Name: PYRO BLAST", play.Screen);
-			play.Do("click Ice/Buy", "wait 1");
+			play.Do("click Buy#1", "wait 1");
 			Assert.True(Slot.PowerupsLocked[0]);
 			Assert.Equal(10, Slot.Gold);
 			Assert.Equal(WindowId.ShopPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
 
 			Slot.Gold = 30;
-			play.Do("click Close", "wait 1", "click Ice/Buy", "wait 1");
+			play.Do("click Close", "wait 1", "click Buy#1", "wait 1");
 			Assert.False(Slot.PowerupsLocked[0]);
 			Assert.Equal(0, Slot.Gold);
 			Assert.Equal("Ice", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
-			play.Do("click MediumHeadFire/Select", "wait 1");
+			play.Do("click Select#1", "wait 1");
 			Assert.Equal("MediumHeadFire", Singleton<Blackboard>.Instance.userPowerUpEntry["privateName"]);
-			play.Do("click Ice/Select", "wait 1", "click Close", "wait 4");
+			play.Do("click Select#1", "wait 1", "click Close", "wait 4");
 			Assert.Equal(0, Slot.SelectedPowerup);
+			Assert.Equal("Ice", MatchPowerUp(play));
 		}
 		using (var play = new Play(folder))
 		{
-			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1", "click Play", "wait 3", "click Play", "wait 4");
-			PlayerController player = (PlayerController)UnityEngine.Object.FindObjectOfType(typeof(PlayerController));
-			Assert.Equal("Ice", typeof(PlayerController).GetField("selectedPowerUp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player));
+			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1");
+			Assert.Equal(13, Slot.SelectedPowerup);
+			Assert.Equal("MediumHeadFire", MatchPowerUp(play));
 		}
 	}
 
