@@ -31,11 +31,6 @@ namespace UnityEngine
 			return Empty<ReturnType>();
 		}
 
-		public ReturnType GetStatic<ReturnType>(string fieldName)
-		{
-			return Empty<ReturnType>();
-		}
-
 		static ReturnType Empty<ReturnType>()
 		{
 			if (typeof(ReturnType) == typeof(string))

@@ -15,9 +15,7 @@ namespace UnityEngine
 		}
 
 		public int fullPathHash { get { return fullHash; } }
-		public int shortNameHash { get { return shortHash; } }
 		public float normalizedTime { get { return time; } }
-		public float length { get { return 1f; } }
 
 		public bool IsName(string name)
 		{

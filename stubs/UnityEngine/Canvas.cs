@@ -4,6 +4,5 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public Camera worldCamera { get; set; }
-		public int sortingOrder { get; set; }
 	}
 }

@@ -32,13 +32,6 @@ namespace UnityEngine
 			SceneManager.LoadPending();
 		}
 
-		public static void Run(float seconds)
-		{
-			var frames = (int)Math.Ceiling(seconds / Time.step - 1e-4);
-			for (var i = 0; i < frames; i++)
-				Frame();
-		}
-
 		public static void Reset()
 		{
 			foreach (var go in GameObject.GetRootObjects())

@@ -4,6 +4,5 @@ namespace UnityEngine
 	public sealed class GUIStyle
 	{
 		public FontStyle fontStyle { get; set; }
-		public int fontSize { get; set; }
 	}
 }

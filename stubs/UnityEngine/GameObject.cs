@@ -55,11 +55,6 @@ namespace UnityEngine
 			set { tagName = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return tagName == tag;
-		}
-
 		public bool activeSelf
 		{
 			get { return activeFlag; }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object: names, Unity null semantics, Destroy, Instantiate, Find.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -133,19 +132,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return new List<Object>(Engine.FindActive(type)).ToArray();
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			var list = new List<T>();
-			foreach (var o in Engine.FindActive(typeof(T)))
-				list.Add((T)o);
-			return list.ToArray();
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 
 		const float Skin = 0.01f;
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-		static Dictionary<(Collider2D, Collider2D), Vector2> contacts = new Dictionary<(Collider2D, Collider2D), Vector2>();
+		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
 		internal static void Step(float dt)
 		{
@@ -28,7 +28,7 @@ namespace UnityEngine
 			foreach (var body in bodies)
 				Move(body, dt);
 			var triggers = new HashSet<(Collider2D, Collider2D)>();
-			var solid = new Dictionary<(Collider2D, Collider2D), Vector2>();
+			var solid = new HashSet<(Collider2D, Collider2D)>();
 			for (var i = 0; i < colliders.Count; i++)
 				for (var j = i + 1; j < colliders.Count; j++)
 					Contact(colliders[i], colliders[j], triggers, solid);
@@ -37,15 +37,15 @@ namespace UnityEngine
 			touching = triggers;
 			contacts = solid;
 			foreach (var pair in triggers)
-				Notify(pair, triggersBefore.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D", null);
+				Notify(pair, triggersBefore.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D", false);
 			foreach (var pair in triggersBefore)
 				if (!triggers.Contains(pair) && pair.Item1 != null && pair.Item2 != null)
-					Notify(pair, "OnTriggerExit2D", null);
+					Notify(pair, "OnTriggerExit2D", false);
 			foreach (var pair in solid)
-				Notify(pair.Key, contactsBefore.ContainsKey(pair.Key) ? "OnCollisionStay2D" : "OnCollisionEnter2D", pair.Value);
+				Notify(pair, contactsBefore.Contains(pair) ? "OnCollisionStay2D" : "OnCollisionEnter2D", true);
 			foreach (var pair in contactsBefore)
-				if (!solid.ContainsKey(pair.Key) && pair.Key.Item1 != null && pair.Key.Item2 != null)
-					Notify(pair.Key, "OnCollisionExit2D", pair.Value);
+				if (!solid.Contains(pair) && pair.Item1 != null && pair.Item2 != null)
+					Notify(pair, "OnCollisionExit2D", true);
 		}
 
 		static void Move(Rigidbody2D body, float dt)
@@ -57,7 +57,7 @@ namespace UnityEngine
 				body.transform.Rotate(0f, 0f, body.angularVelocity * dt);
 		}
 
-		static void Contact(Collider2D a, Collider2D b, HashSet<(Collider2D, Collider2D)> triggers, Dictionary<(Collider2D, Collider2D), Vector2> solid)
+		static void Contact(Collider2D a, Collider2D b, HashSet<(Collider2D, Collider2D)> triggers, HashSet<(Collider2D, Collider2D)> solid)
 		{
 			var bodyA = a.attachedRigidbody;
 			var bodyB = b.attachedRigidbody;
@@ -79,7 +79,7 @@ namespace UnityEngine
 				return;
 			var velocityA = (object)bodyA == null ? Vector2.zero : bodyA.velocity;
 			var velocityB = (object)bodyB == null ? Vector2.zero : bodyB.velocity;
-			solid[(a, b)] = velocityA - velocityB;
+			solid.Add((a, b));
 			depth -= Skin;
 			if (depth <= 0f)
 				return;
@@ -171,11 +171,11 @@ namespace UnityEngine
 			return px > 0f && py > 0f;
 		}
 
-		// relativeVelocity is null for triggers, else the velocity of the pair's first body relative to the second.
-		static void Notify((Collider2D, Collider2D) pair, string message, Vector2? relativeVelocity)
+		// solid is false for triggers, which pass the other collider instead of a Collision2D.
+		static void Notify((Collider2D, Collider2D) pair, string message, bool solid)
 		{
-			Notify(pair.Item1, pair.Item2, message, relativeVelocity.HasValue ? new Collision2D(pair.Item2, pair.Item1, -relativeVelocity.Value) : null);
-			Notify(pair.Item2, pair.Item1, message, relativeVelocity.HasValue ? new Collision2D(pair.Item1, pair.Item2, relativeVelocity.Value) : null);
+			Notify(pair.Item1, pair.Item2, message, solid ? new Collision2D(pair.Item2) : null);
+			Notify(pair.Item2, pair.Item1, message, solid ? new Collision2D(pair.Item1) : null);
 		}
 
 		static void Notify(Collider2D self, Collider2D other, string message, Collision2D collision)
@@ -204,11 +204,10 @@ namespace UnityEngine
 				if (!c.isEnabled || (layerMask & (1 << c.gameObject.layer)) == 0)
 					continue;
 				float t;
-				Vector2 normal;
-				if (RayHit(c, origin, dir, out t, out normal) && t <= bestDistance)
+				if (RayHit(c, origin, dir, out t) && t <= bestDistance)
 				{
 					bestDistance = t;
-					best = new RaycastHit2D { hitCollider = c, hitPoint = origin + dir * t, hitNormal = normal, hitDistance = t };
+					best = new RaycastHit2D { hitCollider = c, hitPoint = origin + dir * t };
 				}
 			}
 			return best;
@@ -219,10 +218,9 @@ namespace UnityEngine
 			return Raycast(origin, direction, distance, ~0);
 		}
 
-		static bool RayHit(Collider2D c, Vector2 origin, Vector2 dir, out float t, out Vector2 normal)
+		static bool RayHit(Collider2D c, Vector2 origin, Vector2 dir, out float t)
 		{
 			var center = c.WorldCenter;
-			normal = -dir;
 			t = 0f;
 			if (c.IsCircle)
 			{
@@ -236,43 +234,34 @@ namespace UnityEngine
 				if (b > 0f || disc < 0f)
 					return false;
 				t = -b - Mathf.Sqrt(disc);
-				normal = (origin + dir * t - center).normalized;
 				return true;
 			}
 			var half = c.WorldHalfSize;
 			var min = center - half;
 			var max = center + half;
 			float tMin = 0f, tMax = float.MaxValue;
-			var enterNormal = Vector2.zero;
-			if (!Slab(origin.x, dir.x, min.x, max.x, ref tMin, ref tMax, new Vector2(-1f, 0f), ref enterNormal))
+			if (!Slab(origin.x, dir.x, min.x, max.x, ref tMin, ref tMax))
 				return false;
-			if (!Slab(origin.y, dir.y, min.y, max.y, ref tMin, ref tMax, new Vector2(0f, -1f), ref enterNormal))
+			if (!Slab(origin.y, dir.y, min.y, max.y, ref tMin, ref tMax))
 				return false;
 			t = tMin;
-			if (tMin > 0f)
-				normal = enterNormal;
 			return true;
 		}
 
-		static bool Slab(float o, float d, float min, float max, ref float tMin, ref float tMax, Vector2 lowNormal, ref Vector2 enterNormal)
+		static bool Slab(float o, float d, float min, float max, ref float tMin, ref float tMax)
 		{
 			if (Mathf.Abs(d) < 1e-8f)
 				return o >= min && o <= max;
 			var t1 = (min - o) / d;
 			var t2 = (max - o) / d;
-			var n = lowNormal;
 			if (t1 > t2)
 			{
 				var swap = t1;
 				t1 = t2;
 				t2 = swap;
-				n = -lowNormal;
 			}
 			if (t1 > tMin)
-			{
 				tMin = t1;
-				enterNormal = n;
-			}
 			tMax = Mathf.Min(tMax, t2);
 			return tMin <= tMax;
 		}
@@ -280,7 +269,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			touching = new HashSet<(Collider2D, Collider2D)>();
-			contacts = new Dictionary<(Collider2D, Collider2D), Vector2>();
+			contacts = new HashSet<(Collider2D, Collider2D)>();
 		}
 	}
 }

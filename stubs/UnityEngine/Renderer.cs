@@ -7,7 +7,6 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public Material sharedMaterial;
-		public int sortingOrder;
 
 		public Material material
 		{

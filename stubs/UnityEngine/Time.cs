@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		internal static float levelLoadTime;
@@ -33,7 +32,6 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			frameCount++;
-			unscaledDeltaTime = step;
 			deltaTime = step * scale;
 			time += deltaTime;
 			unscaledTime += step;
@@ -42,7 +40,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0f;
+			time = deltaTime = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
 			frameCount = 0;
 			scale = 1f;
 		}

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform: position, rotation, scale and the object hierarchy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 localPos;
 		internal Quaternion localRot = Quaternion.identity;
@@ -41,12 +40,6 @@ namespace UnityEngine
 		{
 			get { return (object)parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRot = (object)parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale
@@ -142,11 +135,6 @@ namespace UnityEngine
 				current = next;
 			}
 			return current;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new List<Transform>(children).GetEnumerator();
 		}
 
 		internal Transform BecomeRect(Type type)

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> request;
@@ -20,15 +20,12 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			var uri = new Uri(url);
 			if (uri.IsFile)
 				ReadFile(uri.IsUnc ? Path.Combine(AppContext.BaseDirectory, uri.Host + uri.AbsolutePath) : uri.LocalPath);
 			else
 				request = Fetch(uri, form);
 		}
-
-		public string url { get; private set; }
 
 		void ReadFile(string path)
 		{
@@ -80,15 +77,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return isDone ? Encoding.UTF8.GetString(bytes) : ""; }
-		}
-
-		public Texture2D texture
-		{
-			get { return new Texture2D(); }
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }

@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.Events.UnityAction: the listener delegates of UnityEvents.
+// Stand-in for UnityEngine.Events.UnityAction: the listener delegate of UnityEvent.
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-
-	public delegate void UnityAction<T0>(T0 arg0);
 }

@@ -14,7 +14,7 @@ namespace UnityEngine.SceneManagement
 		}
 
 		static readonly List<Entry> scenes = new List<Entry>();
-		static Scene active = new Scene(null, -1);
+		static Scene active = new Scene(null);
 		static Entry pending;
 
 		public static void RegisterScene(int buildIndex, string name, Action build)
@@ -49,7 +49,7 @@ namespace UnityEngine.SceneManagement
 			var scene = pending;
 			pending = null;
 			Engine.DestroyAllExcept(go => go.dontDestroyOnLoad);
-			active = new Scene(scene.name, scene.buildIndex);
+			active = new Scene(scene.name);
 			Time.levelLoadTime = Time.time;
 			scene.build();
 			Engine.SendToAll("OnLevelWasLoaded", scene.buildIndex);
@@ -57,7 +57,7 @@ namespace UnityEngine.SceneManagement
 
 		internal static void Clear()
 		{
-			active = new Scene(null, -1);
+			active = new Scene(null);
 			pending = null;
 		}
 	}
