@@ -7,12 +7,6 @@ namespace GooglePlayGames
 	{
 		internal PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
 		{
-			userName = displayName;
-			id = playerId;
 		}
-
-		public string userName { get; private set; }
-
-		public string id { get; private set; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for the engine's local social platform user: signs in at once, named "local".
+// Stands in for the engine's local social platform user: signs in at once.
 using System;
 
 namespace UnityEngine.SocialPlatforms
@@ -6,16 +6,6 @@ namespace UnityEngine.SocialPlatforms
 	public class LocalUser : ILocalUser
 	{
 		bool signedIn;
-
-		public string userName
-		{
-			get { return "local"; }
-		}
-
-		public string id
-		{
-			get { return "local"; }
-		}
 
 		public bool authenticated
 		{
