@@ -1,5 +1,4 @@
-// Stands in for Everyplay (gameplay video recording and sharing): records the calls; start, stop and share raise the SDK's events.
-using System.Collections.Generic;
+// Stands in for Everyplay (gameplay video recording and sharing): prints the calls; start, stop and share raise the SDK's events.
 using UnityEngine;
 
 public static class Everyplay
@@ -18,7 +17,6 @@ public static class Everyplay
 
 	private const float UploadStep = 0.5f;
 
-	public static readonly List<string> calls = new List<string>();
 	private static bool recording;
 	private static bool paused;
 	private static int recordedVideos;
@@ -103,7 +101,6 @@ public static class Everyplay
 
 	private static void Record(string call)
 	{
-		calls.Add(call);
 		Debug.Log("Everyplay: " + call);
 	}
 }

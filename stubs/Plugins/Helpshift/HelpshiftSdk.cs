@@ -1,4 +1,4 @@
-// Stands in for Helpshift.HelpshiftSdk (support service): records and prints the calls.
+// Stands in for Helpshift.HelpshiftSdk (support service): prints the calls.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,8 +8,6 @@ namespace Helpshift
 	public class HelpshiftSdk
 	{
 		private static HelpshiftSdk instance;
-
-		public readonly List<string> calls = new List<string>();
 
 		public static HelpshiftSdk getInstance()
 		{
@@ -48,7 +46,6 @@ namespace Helpshift
 
 		private void Record(string call)
 		{
-			calls.Add(call);
 			Debug.Log("Helpshift: " + call);
 		}
 	}
