@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using ElmeNex.Core.Utils;
-using UnityEngine;
 
 /// <summary>
 /// Online status and the current date, from the system clock.
