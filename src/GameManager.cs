@@ -2248,8 +2248,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 	public void GoalTweenDidDisapear() {											//After a goal happend:
 		
-		// A goal scored during sudden death, or after the game is over, does not lead to a
-		// kick-off; the match stays in sudden death.
+		// A goal that reached a draw at 0'' (suddenDeathWhenGoal), or one after the game is over,
+		// does not lead to a kick-off; the match goes to sudden death. The flag is cleared, so that
+		// the sudden death's own goal kicks off and ends the match as an ordinary one does.
 		if (!suddenDeathWhenGoal && gameState != Game.Over) {						//If it is not sudden death and the game state is not Over:
 
 			KickOff();																//We continue with the game.
@@ -2266,7 +2267,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		} else {																	//If we are playing sudden death:
 
-			suddenDeathWhenGoal = true;												//Then we continue playing on sudden death.
+			suddenDeathWhenGoal = false;											//Then we continue playing on sudden death.
 
 			matchState = MatchEnum.SuddenDeath;
 		}

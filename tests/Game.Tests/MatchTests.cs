@@ -27,6 +27,15 @@ public class MatchTests
 		return play;
 	}
 
+	/// <summary>Starts the game, then goes to a round of a new survival, a knock-out mode.</summary>
+	private static Play SurvivalMatch()
+	{
+		Play play = new Play();
+		play.Do("wait 8");
+		Singleton<Blackboard>.Instance.slot.CurrentSurvival = new Survival(Constants.teams[0]);
+		return Match(Blackboard.GameMode.Survival, play);
+	}
+
 	private static void Score(string goal, Play play)
 	{
 		GameObject.FindGameObjectWithTag("Ball").transform.position = GameObject.FindGameObjectWithTag(goal).transform.position;
@@ -132,10 +141,7 @@ public class MatchTests
 	[Fact]
 	public void ADrawAtTheEndOfASurvivalRoundGoesToSuddenDeathWhichAGoalEnds()
 	{
-		Play play = new Play();
-		play.Do("wait 8");
-		Singleton<Blackboard>.Instance.slot.CurrentSurvival = new Survival(Constants.teams[0]);
-		using (play = Match(Blackboard.GameMode.Survival, play))
+		using (Play play = SurvivalMatch())
 		{
 			GameManager match = Singleton<GameManager>.Instance;
 			match.timeLeft = 1;
@@ -150,6 +156,30 @@ public class MatchTests
 			Assert.Equal(0u, match.cpuScore);
 			play.Do("wait 4");
 			Assert.Equal(GameManager.Game.Over, match.gameState);
+		}
+	}
+
+	/// <summary>A draw reached during a goal at 0'' goes to sudden death after the goal, and its deciding goal ends the match.</summary>
+	[Fact]
+	public void AnEqualiserAtZeroGoesToSuddenDeathWhichAGoalEnds()
+	{
+		using (Play play = SurvivalMatch())
+		{
+			GameManager match = Singleton<GameManager>.Instance;
+			Score("Goal Left", play);
+			play.Do("wait 2.5");
+			Score("Goal Right", play);
+			match.timeLeft = 0;
+			play.Do("wait 1.2");
+			Assert.True(match.suddenDeathWhenGoal);
+			play.Do("wait 5");
+			Assert.Equal(GameManager.MatchEnum.SuddenDeath, match.matchState);
+
+			Score("Goal Right", play);
+			Assert.Equal(2u, match.userScore);
+			play.Do("wait 4");
+			Assert.Equal(GameManager.Game.Over, match.gameState);
+			Assert.Contains("== ScoreMenu", play.Do("wait 4"));
 		}
 	}
 }
