@@ -231,29 +231,28 @@ public class Blackboard : PersistentSingleton<Blackboard>
 		{
 			if (next)
 			{
-				IndexOpponent++;
+				IndexOpponent = (IndexOpponent + 1) % Constants.teams.Length;
 			}
 			else
 			{
-				IndexOpponent--;
+				IndexOpponent = (IndexOpponent + Constants.teams.Length - 1) % Constants.teams.Length;
 			}
 		}
 		else if (next)
 		{
-			IndexTeam++;
+			IndexTeam = (IndexTeam + 1) % Constants.teams.Length;
 		}
 		else
 		{
-			IndexTeam--;
+			IndexTeam = (IndexTeam + Constants.teams.Length - 1) % Constants.teams.Length;
 		}
 		CheckForValidTeam(opponent, next);
 	}
 
 	public void CheckForValidTeam(bool opponent, bool next)
 	{
-		// Recursion continues until a valid team is found. The index is not wrapped here, so it
-		// must stay inside Constants.teams, and with no valid team at all this recurses without
-		// end.
+		// Recursion continues until a valid team is found. SelectNextValidTeam wraps the index
+		// around Constants.teams, and with no valid team at all this recurses without end.
 		Team team = (!opponent) ? Constants.teams[IndexTeam] : Constants.teams[IndexOpponent];
 		if (!team.IsValid)
 		{
@@ -314,12 +313,12 @@ public class Blackboard : PersistentSingleton<Blackboard>
 		select p).FirstOrDefault();
 		if (team == null)
 		{
-			// Random.Range with int bounds excludes the upper bound, so with valid count n it
-			// returns 0..n-2. The result is an index into the full teams list, not into the
-			// filtered list.
-			IndexTeam = UnityEngine.Random.Range(0, (from p in Constants.teams
+			// Random.Range with int bounds excludes the upper bound, so any of the n valid teams
+			// can be drawn; its index in the full teams list is stored.
+			List<Team> validTeams = (from p in Constants.teams
 			where p.IsValid
-			select p).AsQueryable().Count() - 1);
+			select p).ToList();
+			IndexTeam = Array.IndexOf(Constants.teams, validTeams[UnityEngine.Random.Range(0, validTeams.Count)]);
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElmeNex.Core.Utils;
@@ -227,6 +228,31 @@ public class CompetitionTests
 			play.Do("wait 1", "click Next", "wait 1");
 			Assert.Contains("Message: You beat SPAIN!", play.Screen);
 			Assert.Equal("ESP", Board.slot.CustomPlayer.TeamId);
+		}
+	}
+
+	/// <summary>The team choice goes round from the last valid team to the first and back; a team out of this season gives way to any valid one.</summary>
+	[Fact]
+	public void TheTeamChoiceGoesRoundTheTeamsAndKeepsToTheValidOnes()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10");
+			List<int> valid = Enumerable.Range(0, Constants.teams.Length).Where(i => Constants.teams[i].IsValid).ToList();
+			Board.IndexTeam = valid.Last();
+			Board.SelectNextValidTeam(false, true);
+			Assert.Equal(valid.First(), Board.IndexTeam);
+			Board.SelectNextValidTeam(false, false);
+			Assert.Equal(valid.Last(), Board.IndexTeam);
+
+			HashSet<int> drawn = new HashSet<int>();
+			for (int i = 0; i < 1000; i++)
+			{
+				Board.IndexTeam = Array.FindIndex(Constants.teams, team => !team.IsValid);
+				Board.ChangeTeamNotInCurrentSeasson();
+				drawn.Add(Board.IndexTeam);
+			}
+			Assert.Equal(valid, drawn.OrderBy(i => i));
 		}
 	}
 
