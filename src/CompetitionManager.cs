@@ -47,9 +47,11 @@ public class CompetitionManager
 
         bool IsLocalWinner = Blackboard.Instance.slot.CurrentLeague.Simulate(playerMatch);
 
-        // Raised with no null check, so calling this with no subscriber throws after the league
-        // has already been simulated.
-        OnLeagueSimulated();
+        // Raised only when a handler has subscribed, as OnTournamentSimulated is.
+        if (OnLeagueSimulated != null)
+        {
+            OnLeagueSimulated();
+        }
 
         return IsLocalWinner;
     }

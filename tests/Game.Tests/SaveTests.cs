@@ -21,7 +21,7 @@ public class SaveTests
 			Match match = slot.CurrentLeague.GetNextMatchForUser();
 			match.ScoreLocal = 2;
 			match.ScoreVisitor = 1;
-			slot.CurrentLeague.Simulate(match);
+			Assert.True(Blackboard.Instance.competitionManager.SimulateLeague(match));
 			table = slot.CurrentLeague.Clasification;
 			Singleton<GameApp>.Instance.RequestSaveGame();
 			return play.DataFolder;
