@@ -244,9 +244,8 @@ public class CompetitionManager
 		float raffleNumber = UnityEngine.Random.Range(0, totalWeight);
 		float acumWeight = 0f;
 
-		// The last team is never counted, so a draw landing in its share adds nothing on this
-		// pass.
-		for (int i = 0; i < avaiableTeams.Count - 1; i++)
+		// Every team's share is counted, the last included, so a draw in its share adds it.
+		for (int i = 0; i < avaiableTeams.Count; i++)
 		{
             if(competition == "league")
                 acumWeight += avaiableTeams[i].WeightForLeague;
