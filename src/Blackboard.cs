@@ -656,7 +656,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
             // keeps a cached copy of the file from being returned.
             WWW www = new WWW(config.serverDataSave.localizationFilesURL + Constants.knownLanguages[i] + ".json" + randomParameterToAvoidCache);
             yield return www;
-            if (!string.IsNullOrEmpty(www.text))
+            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Debugger.LogVerbose("Fetching the new " + Constants.knownLanguages[i] + " strings file...", LogColor.White, LogStyle.None);
                 FileUtils.Save(www.text, Constants.knownLanguages[i], "json", false);
@@ -762,7 +762,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
         string randomParameterToAvoidCache = "?p=" + UnityEngine.Random.Range(int.MinValue, int.MaxValue);
         WWW languagesWWW = new WWW(Instance.config.serverDataSave.localizationFilesURL + Instance.user.Language + ".json" + randomParameterToAvoidCache);
         yield return languagesWWW;
-        if (!string.IsNullOrEmpty(languagesWWW.text))
+        if (string.IsNullOrEmpty(languagesWWW.error) && !string.IsNullOrEmpty(languagesWWW.text))
         {
             Debugger.LogInfo("Fetching the new " + Instance.user.Language + " strings file...", LogColor.White, LogStyle.None);
             FileUtils.Save(languagesWWW.text, Instance.user.Language, "json", false);
