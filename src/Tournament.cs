@@ -515,15 +515,13 @@ public class Tournament : DataContainer
 		Team f = candidates[0];
 		Team g = candidates[1];
 
+		// f and g start as the last two teams other than the player's.
 		for( int i = 0; i < candidates.Count; i++)
 		{
 			if( candidates[i].ID != this.PlayerTeam.ID)
 			{
+				g = f;
 				f = candidates[i];
-			}
-			else if( candidates[i].ID != this.PlayerTeam.ID)
-			{
-				g = candidates[i];
 			}
 		}
 
@@ -531,23 +529,15 @@ public class Tournament : DataContainer
 		{
 			if( candidates[i].ID != this.PlayerTeam.ID)
 			{
-				if( i == 0)
+				// Skips the player's team and keeps the two highest-quality others as f and g:
+				// a team better than f moves f down to g, and g is kept different from f.
+				if( candidates[i].Quality > f.Quality)
 				{
-					f = candidates[0];
+					g = f;
+					f = candidates[i];
 				}
-				else if( i == 1)
-				{
-					g = candidates[1];
-				}
-				else
-				{
-					// Skips the player's team and keeps the two highest-quality others as f and g,
-					// with g kept different from f.
-					if( candidates[i].Quality > f.Quality)
-						f = candidates[i];
-					if(candidates[i].Quality > g.Quality && candidates[i].ID != f.ID)
-						g = candidates[i];
-				}
+				else if(candidates[i].Quality > g.Quality && candidates[i].ID != f.ID)
+					g = candidates[i];
 			}
 		}
 

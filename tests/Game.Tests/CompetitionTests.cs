@@ -156,6 +156,25 @@ public class CompetitionTests
 		}
 	}
 
+	/// <summary>A new cup keeps the two strongest teams other than the user's as its candidates.</summary>
+	[Fact]
+	public void ANewCupTakesTheTwoStrongestRivalsAsItsCandidates()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10");
+			for (int i = 0; i < 50; i++)
+			{
+				Board.competitionManager.CreateTournament(TournamentType.Simple, Constants.teams[0]);
+				Tournament cup = Board.slot.CurrentTournament;
+				Team[] candidates = { Team.GetTeamByID(Board.slot.Candidate1ForTournament), Team.GetTeamByID(Board.slot.Candidate2ForTournament) };
+				Assert.DoesNotContain(cup.PlayerTeam, candidates);
+				Assert.NotEqual(candidates[0], candidates[1]);
+				Assert.Equal(cup.Teams.Where(team => !team.Equals(cup.PlayerTeam)).Select(team => team.Quality).OrderByDescending(q => q).Take(2), candidates.Select(team => team.Quality));
+			}
+		}
+	}
+
 	/// <summary>Groups 2k and 2k+1 cross: the winner of one meets the runner-up of the other.</summary>
 	[Fact]
 	public void ACupOf32SendsTheTopTwoOfEachGroupIntoTheRoundOf16()
