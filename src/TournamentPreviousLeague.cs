@@ -68,8 +68,9 @@ public class TournamentPreviousLeague : WindowLogic
         this.teamName[3].text = lastMatches[1].Visitor.Name;
         this.teamScore[3].text = lastMatches[1].ScoreVisitor >= 0 ? lastMatches[1].ScoreVisitor.ToString() : String.Empty;
 
-        // One table row is created per team in the group, in classification order; rows are added
-        // on every PreShow without clearing content.
+        // One table row is created per team in the group, in classification order; the rows of an
+        // earlier PreShow are removed first.
+        content.transform.DestroyChildren();
         for (int i = 0; i < clasificationOrder.Count; ++i)
         {
             GameObject tableContentObj = (GameObject)Instantiate(leagueContentPrefab);
