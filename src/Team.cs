@@ -60,9 +60,8 @@ public class Team
 	/// <returns>The quality.</returns>
 	public TeamGroup GroupQuality()
 	{
-		// Qualities below 0.2 fall through every branch and keep GroupA, the same bucket as 1 and
-		// above.
-		TeamGroup group = TeamGroup.GroupA;
+		// Qualities below 0.2 fall through every branch and keep GroupH, the lowest bucket.
+		TeamGroup group = TeamGroup.GroupH;
 		if( this.Quality >= 1f)
 			group = TeamGroup.GroupA;
 		else if( this.Quality >= 0.8f)
