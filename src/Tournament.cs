@@ -182,8 +182,8 @@ public class Tournament : DataContainer
 	/// <param name="stage">Stage.</param>
 	public List< List<Match>> GetStageInGroups( int stage)
 	{
-		// Groups of four play three stages, so stage indexes 0 to 3 are accepted here.
-		if( stage >= 4)
+		// Groups of four play three stages, so stage indexes 0 to 2 are accepted here.
+		if( stage >= 3)
 		{
 			Debugger.LogDebug("In Tournaments, all leagues have 3 round");
 			return null;
