@@ -118,7 +118,12 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click GetIt", "wait 1", "click Tournament", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
+			play.Do("wait 10", "click GetIt", "wait 1");
+			// The prizes are written in the user's language: German groups thousands with a point.
+			Board.user.Language = "German";
+			play.Do("click Tournament", "wait 1");
+			Assert.Contains("Reward: 1.500", play.Screen);
+			play.Do("click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
 			Tournament cup = Board.slot.CurrentTournament;
 			Assert.Equal(Phase.QuarterFinal, cup.CurrentPhase);
 			GameManager match = Match(play, 0, 0);
