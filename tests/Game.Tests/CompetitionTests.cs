@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElmeNex.Core.Utils;
@@ -117,7 +118,12 @@ public class CompetitionTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 10", "click GetIt", "wait 1", "click Tournament", "wait 1", "click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
+			play.Do("wait 10", "click GetIt", "wait 1");
+			// The prizes are written in the user's language: German groups thousands with a point.
+			Board.user.Language = "German";
+			play.Do("click Tournament", "wait 1");
+			Assert.Contains("Reward: 1.500", play.Screen);
+			play.Do("click Competition(Clone)#1", "wait 1", "click Next", "wait 1");
 			Tournament cup = Board.slot.CurrentTournament;
 			Assert.Equal(Phase.QuarterFinal, cup.CurrentPhase);
 			GameManager match = Match(play, 0, 0);
@@ -152,6 +158,25 @@ public class CompetitionTests
 			// The match ends and the prize report the slot's totals: goals, won matches, won cups.
 			Assert.Equal(new long[] { 3, 3, 1 }, new[] { GPGSHeadSoccerAlleRoAndroid.leaderboard_top_scorer, GPGSHeadSoccerAlleRoAndroid.leaderboard_won_matches, GPGSHeadSoccerAlleRoAndroid.leaderboard_won_cups }.Select(board => Social.ReportedScores[board]));
 			Assert.Equal(100.0, Social.ReportedAchievements[GPGSHeadSoccerAlleRoAndroid.achievement_cup_mode]);
+		}
+	}
+
+	/// <summary>A new cup keeps the two strongest teams other than the user's as its candidates.</summary>
+	[Fact]
+	public void ANewCupTakesTheTwoStrongestRivalsAsItsCandidates()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10");
+			for (int i = 0; i < 50; i++)
+			{
+				Board.competitionManager.CreateTournament(TournamentType.Simple, Constants.teams[0]);
+				Tournament cup = Board.slot.CurrentTournament;
+				Team[] candidates = { Team.GetTeamByID(Board.slot.Candidate1ForTournament), Team.GetTeamByID(Board.slot.Candidate2ForTournament) };
+				Assert.DoesNotContain(cup.PlayerTeam, candidates);
+				Assert.NotEqual(candidates[0], candidates[1]);
+				Assert.Equal(cup.Teams.Where(team => !team.Equals(cup.PlayerTeam)).Select(team => team.Quality).OrderByDescending(q => q).Take(2), candidates.Select(team => team.Quality));
+			}
 		}
 	}
 
@@ -227,6 +252,31 @@ public class CompetitionTests
 			play.Do("wait 1", "click Next", "wait 1");
 			Assert.Contains("Message: You beat SPAIN!", play.Screen);
 			Assert.Equal("ESP", Board.slot.CustomPlayer.TeamId);
+		}
+	}
+
+	/// <summary>The team choice goes round from the last valid team to the first and back; a team out of this season gives way to any valid one.</summary>
+	[Fact]
+	public void TheTeamChoiceGoesRoundTheTeamsAndKeepsToTheValidOnes()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 10");
+			List<int> valid = Enumerable.Range(0, Constants.teams.Length).Where(i => Constants.teams[i].IsValid).ToList();
+			Board.IndexTeam = valid.Last();
+			Board.SelectNextValidTeam(false, true);
+			Assert.Equal(valid.First(), Board.IndexTeam);
+			Board.SelectNextValidTeam(false, false);
+			Assert.Equal(valid.Last(), Board.IndexTeam);
+
+			HashSet<int> drawn = new HashSet<int>();
+			for (int i = 0; i < 1000; i++)
+			{
+				Board.IndexTeam = Array.FindIndex(Constants.teams, team => !team.IsValid);
+				Board.ChangeTeamNotInCurrentSeasson();
+				drawn.Add(Board.IndexTeam);
+			}
+			Assert.Equal(valid, drawn.OrderBy(i => i));
 		}
 	}
 
