@@ -3210,10 +3210,10 @@ public class AI : MonoBehaviour {
 			}
 			else if(playerState == PlayerStates.Dashing && !ballRigidbody.isKinematic && playerUserController.playerState != PlayerController.PlayerStates.Stunned && ballController.cpuPlayerIsTouchingTheBall) {
 				// Knock the ball 3 meters in O.O.X axys
-				if(playerState == PlayerStates.OnGround && IsBallVisible()) {
+				if(footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 12, 1);
 				}
-				else if(playerState == PlayerStates.Jumping && IsBallVisible()) {
+				else if(!footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 6, 1);
 				}
 			}
@@ -3336,10 +3336,10 @@ public class AI : MonoBehaviour {
 			}
 			else if(playerState == PlayerStates.Dashing && !ballRigidbody.isKinematic && playerUserController.playerState != PlayerController.PlayerStates.Stunned && ballController.cpuPlayerIsTouchingTheBall) {
 				// Knock the ball 3 meters in O.O.X axys
-				if(playerState == PlayerStates.OnGround && IsBallVisible()) {
+				if(footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 12, 1);
 				}
-				else if(playerState == PlayerStates.Jumping && IsBallVisible()) {
+				else if(!footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 6, 1);
 				}
 			}

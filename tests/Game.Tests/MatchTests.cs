@@ -123,6 +123,24 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>The CPU that dashes into the ball knocks it away at twelve times its dash speed.</summary>
+	[Fact]
+	public void TheCPUDashingIntoTheBallKnocksItAway()
+	{
+		using (Play play = Match(Blackboard.GameMode.Friendly, holdCPU: false))
+		{
+			AI cpu = (AI)Object.FindObjectOfType(typeof(AI));
+			for (int frame = 0; frame < 600 && cpu.playerState != AI.PlayerStates.Dashing; frame++)
+			{
+				play.Do("wait 0.016");
+			}
+			Rigidbody2D ball = GameObject.FindGameObjectWithTag("Ball").GetComponent<Rigidbody2D>();
+			ball.transform.position = new Vector3(cpu.transform.position.x - 1f, ball.position.y, 0f);
+			play.Do("wait 0.1");
+			Assert.Equal(-12f * cpu.dashVelocity, ball.velocity.x, 2);
+		}
+	}
+
 	/// <summary>The bar fills in the slot's Power seconds; the power-up pressed then starts when the player reaches the ball, runs and ends.</summary>
 	[Fact]
 	public void AFullPowerUpPressedStartsWhenThePlayerReachesTheBall()
