@@ -100,8 +100,9 @@ public class MatchGUIConfigurator : WindowViewConfigurator {
         if (Singleton<Blackboard>.Instance.slot.PlayerTeamIndex == -1
             && Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.TeamChallenge)
         {
-            string teamEmblemFolder = "Teams/" + Singleton<Blackboard>.Instance.slot.CustomPlayer.TeamId + "_Emblem";
+            string teamEmblemFolder = "Teams/EURO/" + Singleton<Blackboard>.Instance.slot.CustomPlayer.TeamId + "_Emblem";
             LeftTeamName.text = "AlleRo";
+            LeftEmblem.sprite = (Sprite)Resources.Load(teamEmblemFolder, typeof(Sprite));
             
             
         } else {

@@ -1,6 +1,7 @@
 using ElmeNex.Core.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class MatchTests
@@ -138,6 +139,20 @@ public class MatchTests
 			ball.transform.position = new Vector3(cpu.transform.position.x - 1f, ball.position.y, 0f);
 			play.Do("wait 0.1");
 			Assert.Equal(-12f * cpu.dashVelocity, ball.velocity.x, 2);
+		}
+	}
+
+	/// <summary>In a team challenge without a team of his own the user plays for AlleRo, under the emblem of his custom player's team (the editor's BRIBERIX).</summary>
+	[Fact]
+	public void ATeamChallengeWithoutATeamShowsTheCustomTeamAndItsEmblem()
+	{
+		Play start = new Play();
+		start.Do("wait 8");
+		Singleton<Blackboard>.Instance.slot.CustomPlayer.TeamId = "BRIBERIX";
+		using (Play play = Match(Blackboard.GameMode.TeamChallenge, start))
+		{
+			Assert.Contains("LeftTeam: AlleRo", play.Screen);
+			Assert.Equal("BRIBERIX_Emblem", GameObject.Find("LeftEmblem").GetComponent<Image>().sprite.name);
 		}
 	}
 
