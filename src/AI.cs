@@ -1745,7 +1745,7 @@ public class AI : MonoBehaviour {
 		else {
 			// Back near the ground, the jump or headshot clip is told to stop. Without this the
 			// air animation would keep looping on the floor.
-			if(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_Jump") || cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playesrtandar_Head_Shot")) {
+			if(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_Jump") || cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_Head_Shot")) {
 				cpuPlayerGrabbedAnimator.SetTrigger("StopJumping");
 			}
 			if(playerState == PlayerStates.Jumping) {
