@@ -223,7 +223,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 	private bool interstitialCachedCalled;									//To know if the interstitial has already been sent to cache.
 
-	private bool test;														//To run PauseWillLoad only once.
+	private bool test;														//To run PauseWillLoad only once a pause.
 
 	private void Awake() {
 
@@ -891,6 +891,8 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 			gameState = Game.Running;                                               		//Change the game state to Running.
 
+			test = false;																	//So that the next pause runs PauseWillLoad again.
+
 			SingletonEngagementManager.Instance.EveryplayResumeRecording();				    //Resumimos la grabación de Everyplay cuando el usuario sale de la pausa del juego.
 
 			Time.timeScale = 1;                                                     		//timeScale controls the game speed, so to restore the game, we have to set this property to 1.
@@ -1377,8 +1379,8 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	}
 	
 	/// <summary>
-	/// The test flag is never reset in this class, so the game is frozen here only the first time
-	/// Paused is reached.
+	/// The test flag is cleared when the game is unpaused, so the game is frozen here once each
+	/// time Paused is reached.
 	/// </summary>
 	private void PauseWillLoad() {
 
