@@ -2202,11 +2202,11 @@ public class PlayerController : MonoBehaviour
     private void ActionJump()
     {
         AnimatorStateInfo dataState = playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0);
-        if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(dataState))
+        if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(dataState.fullPathHash))
         {
-            if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(dataState))
+            if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(dataState.fullPathHash))
             {
-                if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(dataState))
+                if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(dataState.fullPathHash))
                 {
                     playerGrabbedAnimator.SetTrigger("Jump");
                     playerGrabbedRigidbody.velocity = new Vector2(playerGrabbedRigidbody.velocity.x, jumpVelocity);

@@ -1050,9 +1050,9 @@ public class PlayerControllerMenu : MonoBehaviour
     void ActionJump()
     {
         AnimatorStateInfo actualAnimatorState = playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0); // Conseguimos el estado actual del animator
-        if (!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(actualAnimatorState)
-            && !Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(actualAnimatorState)
-            && !Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(actualAnimatorState))
+        if (!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(actualAnimatorState.fullPathHash)
+            && !Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(actualAnimatorState.fullPathHash)
+            && !Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(actualAnimatorState.fullPathHash))
         {
             playerGrabbedAnimator.SetTrigger("Jump");
             // Only the vertical velocity is set, so the run speed carries into the jump.
