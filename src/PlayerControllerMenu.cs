@@ -331,7 +331,7 @@ public class PlayerControllerMenu : MonoBehaviour
 
     /// <summary>
     /// Airborne AI: enables headers while the ball is visible and tries a header when the ball lies
-    /// 0 to 4 units to the right.
+    /// within 4 units in front, to the left.
     /// </summary>
     void JumpingStrategy()
     {
@@ -341,7 +341,7 @@ public class PlayerControllerMenu : MonoBehaviour
             if (playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Playerstandar_Head_Shot"))
                 headAndFootController.headshotAllowed = true;
             
-            if (ballDistance.x > 0 && ballDistance.x < 4.0f)
+            if (Math.Abs(ballDistance.x) < 4.0f)
             {
                 ActionHeadShot();
             }
