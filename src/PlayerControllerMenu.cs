@@ -23,6 +23,7 @@ public class PlayerControllerMenu : MonoBehaviour
 
     private Vector2 positionInTheJump = new Vector2(-1, -1);
     private FootController footControllerInTheFoot;
+    private FootController footControllerInTheHead;
     private bool started = false;
     private bool loaded = false;
 
@@ -148,7 +149,7 @@ public class PlayerControllerMenu : MonoBehaviour
     {
         // Cargamos el controlador del pie (se utiliza para aplicar patada a la pelota)
         footControllerInTheFoot = gameObject.GetComponentsInChildren<FootController>().Where(footController => footController.gameObject.transform.tag == "Foot").FirstOrDefault();
-        footControllerInTheFoot = gameObject.GetComponentsInChildren<FootController>().Where(footController => footController.gameObject.transform.tag == "Head").FirstOrDefault();
+        footControllerInTheHead = gameObject.GetComponentsInChildren<FootController>().Where(footController => footController.gameObject.transform.tag == "Head").FirstOrDefault();
         // These overwrite any values set in the inspector for speedVelocity and jumpVelocity.
         speedVelocity = Singleton<Blackboard>.Instance.slot.Speed;
         jumpVelocity = Singleton<Blackboard>.Instance.slot.Jump;
