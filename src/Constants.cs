@@ -167,8 +167,8 @@ public class Constants
         public const float HEADMAXX = 13f;
         public const float KICKMINY = 4f;
         public const float KICKMAXY = 7f;
-        public const float HEADMINY = 4f;
-        public const float HEADMAXY = 0.1f;
+        public const float HEADMINY = 0.1f;
+        public const float HEADMAXY = 4f;
         public const float JUMPMIN = 3.25f;
         public const float JUMPMAX = 5f;
         public const float DASHMIN = 6f;
