@@ -2735,9 +2735,9 @@ public class AI : MonoBehaviour {
 		if(!touchingTheGoalTop) {
 
 			// Jump
-			if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0))) {
-				if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0))) {
-					if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0))) {
+			if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash)) {
+				if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash)) {
+					if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash)) {
 						// A jump sets horizontal speed to 0, so the CPU jumps straight up from any
 						// run.
 						grabbedRigidbody.velocity = new Vector2(0, jumpVelocity);
