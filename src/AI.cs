@@ -1012,8 +1012,8 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Beard") {
 				if(!selectedPlayer.Custom) {
-					spriteRen.sprite = null;
 					Resources.UnloadAsset(spriteRen.sprite);
+					spriteRen.sprite = null;
 					if(selectedPlayer.Beard != null || selectedPlayer.Beard == string.Empty) {
 						if(selectedPlayer.Beard != "No_Beard") {
 							string theBeardPath = "Tex/BodyParts/Beards/" + selectedPlayer.Beard;
@@ -1023,8 +1023,8 @@ public class AI : MonoBehaviour {
 					}
 				}
 				else {
-					spriteRen.sprite = null;
 					Resources.UnloadAsset(spriteRen.sprite);
+					spriteRen.sprite = null;
 				}
 			}
 			

@@ -1368,8 +1368,8 @@ public class PlayerController : MonoBehaviour
             {
                 if(!selectedPlayer.Custom)
                 {
-                    s.sprite = null;
                     Resources.UnloadAsset(s.sprite);
+                    s.sprite = null;
                     if(selectedPlayer.Beard != null || selectedPlayer.Beard == "")
                     {
                         if(selectedPlayer.Beard != "No_Beard")
@@ -1382,8 +1382,8 @@ public class PlayerController : MonoBehaviour
                 }
                 else
                 {
-                    s.sprite = null;
                     Resources.UnloadAsset(s.sprite);
+                    s.sprite = null;
                 }
             }
             else if(s.transform.tag == "Body")
@@ -2005,8 +2005,8 @@ public class PlayerController : MonoBehaviour
             if(s.transform.tag == tag)
             {
                 Sprite sprite = (Sprite)Resources.Load(assetPath, typeof(Sprite));
-                s.sprite = null;
                 Resources.UnloadAsset(s.sprite);
+                s.sprite = null;
                 s.sprite = sprite;
             }
         }
@@ -2022,8 +2022,8 @@ public class PlayerController : MonoBehaviour
         {
             if(s.transform.tag == tag)
             {
-                s.sprite = null;
                 Resources.UnloadAsset(s.sprite);
+                s.sprite = null;
             }
         }
     }
