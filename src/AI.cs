@@ -862,7 +862,7 @@ public class AI : MonoBehaviour {
 		Debugger.LogDebug("Loading " + selectedPlayer.NickName + " from " + playersTeam);
 		
 		// Player numbers are padded to two digits for the folder names, so 7 becomes "07".
-		string number = playerId.ToString("D2");
+		string number = selectedPlayer.Number.ToString("D2");
 
 		SpriteRenderer[] sprites = gameObject.GetComponentsInChildren<SpriteRenderer>();
 		foreach (SpriteRenderer spriteRen in sprites) {

@@ -1186,7 +1186,7 @@ public class PlayerController : MonoBehaviour
 
         // Player number in two digits, e.g. 7 becomes "07", matching the custom player folder
         // names.
-        string num = playerId.ToString("D2");
+        string num = selectedPlayer.Number.ToString("D2");
         // Only active renderers are found here; LoadAssetToPlayer includes inactive ones.
         SpriteRenderer[] spriteRenders = gameObject.GetComponentsInChildren<SpriteRenderer>();
         foreach(SpriteRenderer s in spriteRenders)
