@@ -2137,6 +2137,11 @@ public class PlayerController : MonoBehaviour
                 {
                     playerGrabbedAnimator.SetTrigger("RunForward");
                 }
+                else if(stateInfo.fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_run") &&
+                         playerPosition == GameManager.SidePositions.Left)
+                {
+                    playerGrabbedAnimator.SetTrigger("RunBackwards");
+                }
             }
 
             playerGrabbedRigidbody.velocity = new Vector2(runVelocity * speedVelocity, playerGrabbedRigidbody.velocity.y);
@@ -2167,6 +2172,11 @@ public class PlayerController : MonoBehaviour
                         playerPosition == GameManager.SidePositions.Right)
                 {
                     playerGrabbedAnimator.SetTrigger("RunBackwards");
+                }
+                else if(stateInfo.fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_run_Back") &&
+                        playerPosition == GameManager.SidePositions.Left)
+                {
+                    playerGrabbedAnimator.SetTrigger("RunForward");
                 }
             }
 
