@@ -1788,9 +1788,13 @@ public class AI : MonoBehaviour {
 			}
 			
 			// The gauge fill is 1 minus the share of time left. With timeToPowerUp 30 and 12
-			// seconds left, the bar shows 1 - 12/30 = 0.6. This always drives the right-hand bar,
-			// whichever side the CPU plays on.
-			ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+			// seconds left, the bar shows 1 - 12/30 = 0.6, on the bar of the CPU's side.
+			if(playerPosition == GameManager.SidePositions.Left) {
+				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetLeftPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+			}
+			else {
+				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+			}
 			
 			// While charging, the shared CPU power-up state is forced back to Ended and the ready
 			// glow is stopped. This keeps a power up that was never fired from staying armed
