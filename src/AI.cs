@@ -862,7 +862,7 @@ public class AI : MonoBehaviour {
 		Debugger.LogDebug("Loading " + selectedPlayer.NickName + " from " + playersTeam);
 		
 		// Player numbers are padded to two digits for the folder names, so 7 becomes "07".
-		string number = playerId.ToString("D2");
+		string number = selectedPlayer.Number.ToString("D2");
 
 		SpriteRenderer[] sprites = gameObject.GetComponentsInChildren<SpriteRenderer>();
 		foreach (SpriteRenderer spriteRen in sprites) {
@@ -1012,8 +1012,8 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Beard") {
 				if(!selectedPlayer.Custom) {
-					spriteRen.sprite = null;
 					Resources.UnloadAsset(spriteRen.sprite);
+					spriteRen.sprite = null;
 					if(selectedPlayer.Beard != null || selectedPlayer.Beard == string.Empty) {
 						if(selectedPlayer.Beard != "No_Beard") {
 							string theBeardPath = "Tex/BodyParts/Beards/" + selectedPlayer.Beard;
@@ -1023,8 +1023,8 @@ public class AI : MonoBehaviour {
 					}
 				}
 				else {
-					spriteRen.sprite = null;
 					Resources.UnloadAsset(spriteRen.sprite);
+					spriteRen.sprite = null;
 				}
 			}
 			
@@ -1745,7 +1745,7 @@ public class AI : MonoBehaviour {
 		else {
 			// Back near the ground, the jump or headshot clip is told to stop. Without this the
 			// air animation would keep looping on the floor.
-			if(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_Jump") || cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playesrtandar_Head_Shot")) {
+			if(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_Jump") || cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_Head_Shot")) {
 				cpuPlayerGrabbedAnimator.SetTrigger("StopJumping");
 			}
 			if(playerState == PlayerStates.Jumping) {
@@ -1788,9 +1788,13 @@ public class AI : MonoBehaviour {
 			}
 			
 			// The gauge fill is 1 minus the share of time left. With timeToPowerUp 30 and 12
-			// seconds left, the bar shows 1 - 12/30 = 0.6. This always drives the right-hand bar,
-			// whichever side the CPU plays on.
-			ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+			// seconds left, the bar shows 1 - 12/30 = 0.6, on the bar of the CPU's side.
+			if(playerPosition == GameManager.SidePositions.Left) {
+				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetLeftPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+			}
+			else {
+				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+			}
 			
 			// While charging, the shared CPU power-up state is forced back to Ended and the ready
 			// glow is stopped. This keeps a power up that was never fired from staying armed
@@ -2735,9 +2739,9 @@ public class AI : MonoBehaviour {
 		if(!touchingTheGoalTop) {
 
 			// Jump
-			if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0))) {
-				if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0))) {
-					if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0))) {
+			if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash)) {
+				if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash)) {
+					if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(cpuPlayerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash)) {
 						// A jump sets horizontal speed to 0, so the CPU jumps straight up from any
 						// run.
 						grabbedRigidbody.velocity = new Vector2(0, jumpVelocity);
@@ -3210,10 +3214,10 @@ public class AI : MonoBehaviour {
 			}
 			else if(playerState == PlayerStates.Dashing && !ballRigidbody.isKinematic && playerUserController.playerState != PlayerController.PlayerStates.Stunned && ballController.cpuPlayerIsTouchingTheBall) {
 				// Knock the ball 3 meters in O.O.X axys
-				if(playerState == PlayerStates.OnGround && IsBallVisible()) {
+				if(footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 12, 1);
 				}
-				else if(playerState == PlayerStates.Jumping && IsBallVisible()) {
+				else if(!footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 6, 1);
 				}
 			}
@@ -3336,10 +3340,10 @@ public class AI : MonoBehaviour {
 			}
 			else if(playerState == PlayerStates.Dashing && !ballRigidbody.isKinematic && playerUserController.playerState != PlayerController.PlayerStates.Stunned && ballController.cpuPlayerIsTouchingTheBall) {
 				// Knock the ball 3 meters in O.O.X axys
-				if(playerState == PlayerStates.OnGround && IsBallVisible()) {
+				if(footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 12, 1);
 				}
-				else if(playerState == PlayerStates.Jumping && IsBallVisible()) {
+				else if(!footControllerInTheFoot.footOnGround && IsBallVisible()) {
 					ballRigidbody.velocity = new Vector2(Mathf.Sign(grabbedRigidbody.velocity.x) * dashVelocity * 6, 1);
 				}
 			}

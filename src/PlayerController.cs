@@ -1186,7 +1186,7 @@ public class PlayerController : MonoBehaviour
 
         // Player number in two digits, e.g. 7 becomes "07", matching the custom player folder
         // names.
-        string num = playerId.ToString("D2");
+        string num = selectedPlayer.Number.ToString("D2");
         // Only active renderers are found here; LoadAssetToPlayer includes inactive ones.
         SpriteRenderer[] spriteRenders = gameObject.GetComponentsInChildren<SpriteRenderer>();
         foreach(SpriteRenderer s in spriteRenders)
@@ -1368,8 +1368,8 @@ public class PlayerController : MonoBehaviour
             {
                 if(!selectedPlayer.Custom)
                 {
-                    s.sprite = null;
                     Resources.UnloadAsset(s.sprite);
+                    s.sprite = null;
                     if(selectedPlayer.Beard != null || selectedPlayer.Beard == "")
                     {
                         if(selectedPlayer.Beard != "No_Beard")
@@ -1382,8 +1382,8 @@ public class PlayerController : MonoBehaviour
                 }
                 else
                 {
-                    s.sprite = null;
                     Resources.UnloadAsset(s.sprite);
+                    s.sprite = null;
                 }
             }
             else if(s.transform.tag == "Body")
@@ -2005,8 +2005,8 @@ public class PlayerController : MonoBehaviour
             if(s.transform.tag == tag)
             {
                 Sprite sprite = (Sprite)Resources.Load(assetPath, typeof(Sprite));
-                s.sprite = null;
                 Resources.UnloadAsset(s.sprite);
+                s.sprite = null;
                 s.sprite = sprite;
             }
         }
@@ -2022,8 +2022,8 @@ public class PlayerController : MonoBehaviour
         {
             if(s.transform.tag == tag)
             {
-                s.sprite = null;
                 Resources.UnloadAsset(s.sprite);
+                s.sprite = null;
             }
         }
     }
@@ -2137,6 +2137,11 @@ public class PlayerController : MonoBehaviour
                 {
                     playerGrabbedAnimator.SetTrigger("RunForward");
                 }
+                else if(stateInfo.fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_run") &&
+                         playerPosition == GameManager.SidePositions.Left)
+                {
+                    playerGrabbedAnimator.SetTrigger("RunBackwards");
+                }
             }
 
             playerGrabbedRigidbody.velocity = new Vector2(runVelocity * speedVelocity, playerGrabbedRigidbody.velocity.y);
@@ -2167,6 +2172,11 @@ public class PlayerController : MonoBehaviour
                         playerPosition == GameManager.SidePositions.Right)
                 {
                     playerGrabbedAnimator.SetTrigger("RunBackwards");
+                }
+                else if(stateInfo.fullPathHash == Animator.StringToHash("Base Layer.Playerstandar_run_Back") &&
+                        playerPosition == GameManager.SidePositions.Left)
+                {
+                    playerGrabbedAnimator.SetTrigger("RunForward");
                 }
             }
 
@@ -2202,11 +2212,11 @@ public class PlayerController : MonoBehaviour
     private void ActionJump()
     {
         AnimatorStateInfo dataState = playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0);
-        if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(dataState))
+        if(!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(dataState.fullPathHash))
         {
-            if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(dataState))
+            if(!Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(dataState.fullPathHash))
             {
-                if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(dataState))
+                if(!Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(dataState.fullPathHash))
                 {
                     playerGrabbedAnimator.SetTrigger("Jump");
                     playerGrabbedRigidbody.velocity = new Vector2(playerGrabbedRigidbody.velocity.x, jumpVelocity);

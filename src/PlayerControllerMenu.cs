@@ -23,6 +23,7 @@ public class PlayerControllerMenu : MonoBehaviour
 
     private Vector2 positionInTheJump = new Vector2(-1, -1);
     private FootController footControllerInTheFoot;
+    private FootController footControllerInTheHead;
     private bool started = false;
     private bool loaded = false;
 
@@ -148,7 +149,7 @@ public class PlayerControllerMenu : MonoBehaviour
     {
         // Cargamos el controlador del pie (se utiliza para aplicar patada a la pelota)
         footControllerInTheFoot = gameObject.GetComponentsInChildren<FootController>().Where(footController => footController.gameObject.transform.tag == "Foot").FirstOrDefault();
-        footControllerInTheFoot = gameObject.GetComponentsInChildren<FootController>().Where(footController => footController.gameObject.transform.tag == "Head").FirstOrDefault();
+        footControllerInTheHead = gameObject.GetComponentsInChildren<FootController>().Where(footController => footController.gameObject.transform.tag == "Head").FirstOrDefault();
         // These overwrite any values set in the inspector for speedVelocity and jumpVelocity.
         speedVelocity = Singleton<Blackboard>.Instance.slot.Speed;
         jumpVelocity = Singleton<Blackboard>.Instance.slot.Jump;
@@ -331,7 +332,7 @@ public class PlayerControllerMenu : MonoBehaviour
 
     /// <summary>
     /// Airborne AI: enables headers while the ball is visible and tries a header when the ball lies
-    /// 0 to 4 units to the right.
+    /// within 4 units in front, to the left.
     /// </summary>
     void JumpingStrategy()
     {
@@ -341,7 +342,7 @@ public class PlayerControllerMenu : MonoBehaviour
             if (playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Playerstandar_Head_Shot"))
                 headAndFootController.headshotAllowed = true;
             
-            if (ballDistance.x > 0 && ballDistance.x < 4.0f)
+            if (Math.Abs(ballDistance.x) < 4.0f)
             {
                 ActionHeadShot();
             }
@@ -1050,9 +1051,9 @@ public class PlayerControllerMenu : MonoBehaviour
     void ActionJump()
     {
         AnimatorStateInfo actualAnimatorState = playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0); // Conseguimos el estado actual del animator
-        if (!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(actualAnimatorState)
-            && !Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(actualAnimatorState)
-            && !Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(actualAnimatorState))
+        if (!Animator.StringToHash("Base Layer.Playerstandar_Jump").Equals(actualAnimatorState.fullPathHash)
+            && !Animator.StringToHash("Base Layer.Playerstandar_Head_Shot").Equals(actualAnimatorState.fullPathHash)
+            && !Animator.StringToHash("Base Layer.Playerstandar_Tired").Equals(actualAnimatorState.fullPathHash))
         {
             playerGrabbedAnimator.SetTrigger("Jump");
             // Only the vertical velocity is set, so the run speed carries into the jump.

@@ -1,6 +1,7 @@
 using ElmeNex.Core.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class MatchTests
@@ -120,6 +121,38 @@ public class MatchTests
 			play.Do("wait 5");
 			Assert.True(cpu.position.x < start - 2f);
 			Assert.NotEqual(0f, GameObject.FindGameObjectWithTag("Ball").transform.position.x);
+		}
+	}
+
+	/// <summary>The CPU that dashes into the ball knocks it away at twelve times its dash speed.</summary>
+	[Fact]
+	public void TheCPUDashingIntoTheBallKnocksItAway()
+	{
+		using (Play play = Match(Blackboard.GameMode.Friendly, holdCPU: false))
+		{
+			AI cpu = (AI)Object.FindObjectOfType(typeof(AI));
+			for (int frame = 0; frame < 600 && cpu.playerState != AI.PlayerStates.Dashing; frame++)
+			{
+				play.Do("wait 0.016");
+			}
+			Rigidbody2D ball = GameObject.FindGameObjectWithTag("Ball").GetComponent<Rigidbody2D>();
+			ball.transform.position = new Vector3(cpu.transform.position.x - 1f, ball.position.y, 0f);
+			play.Do("wait 0.1");
+			Assert.Equal(-12f * cpu.dashVelocity, ball.velocity.x, 2);
+		}
+	}
+
+	/// <summary>In a team challenge without a team of his own the user plays for AlleRo, under the emblem of his custom player's team (the editor's BRIBERIX).</summary>
+	[Fact]
+	public void ATeamChallengeWithoutATeamShowsTheCustomTeamAndItsEmblem()
+	{
+		Play start = new Play();
+		start.Do("wait 8");
+		Singleton<Blackboard>.Instance.slot.CustomPlayer.TeamId = "BRIBERIX";
+		using (Play play = Match(Blackboard.GameMode.TeamChallenge, start))
+		{
+			Assert.Contains("LeftTeam: AlleRo", play.Screen);
+			Assert.Equal("BRIBERIX_Emblem", GameObject.Find("LeftEmblem").GetComponent<Image>().sprite.name);
 		}
 	}
 
