@@ -125,7 +125,9 @@ public class PowerUpConfigurator : MonoBehaviour
 
     private void BuyAndUnlockPowerUp(){
         
-        // Unlocked before gold is taken.
+        // Unlocked before gold is taken. A shorter saved list is first filled up with locked entries.
+        while (Blackboard.Instance.slot.PowerupsLocked.Count <= powerUpIndex)
+            Blackboard.Instance.slot.PowerupsLocked.Add(true);
         Blackboard.Instance.slot.PowerupsLocked[powerUpIndex] = false;
         Singleton<SoundManager>.Instance.playSfx("FX_Menu_Gems");
         Singleton<SoundManager>.Instance.playSfx("FX_Menu_PowerUp_Select");

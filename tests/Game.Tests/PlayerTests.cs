@@ -129,6 +129,21 @@ public class PlayerTests
 		}
 	}
 
+	/// <summary>A save from before the last power-ups were added shows them locked, and one of them is bought all the same.</summary>
+	[Fact]
+	public void APowerUpMissingFromTheSaveIsBoughtWithGems()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1");
+			Slot.PowerupsLocked.Clear();
+			Slot.Gold = 30;
+			play.Do("click ChoosePowerUp", "wait 1", "click Buy#1", "wait 1");
+			Assert.False(Slot.PowerupsLocked[0]);
+			Assert.Equal(0, Slot.Gold);
+		}
+	}
+
 	[Fact]
 	public void TheEditedPlayerIsSavedAndLeadsHisTeam()
 	{
