@@ -61,11 +61,12 @@ public class PlayerLoader : MonoBehaviour
 
     private void Start()
     {
-        // In TeamChallenge with a team set, IndexTeam is moved to the custom player's team before
-        // the first Refresh reads it.
+        // In TeamChallenge with a team set, IndexTeam is moved to the custom player's team, and
+        // its kit key added, before the first Refresh reads them.
         if(Blackboard.Instance.gameMode == Blackboard.GameMode.TeamChallenge && Blackboard.Instance.slot.PlayerTeamIndex != -1)
         {
             Blackboard.Instance.IndexTeam = Array.IndexOf(Constants.teams, Team.GetTeamByID(Blackboard.Instance.slot.CustomPlayer.TeamId));
+            UpdateKitsKeys();
         }
 
         // The setup order matters: widgets are configured first, then Refresh reads the indexes

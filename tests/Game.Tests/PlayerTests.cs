@@ -163,7 +163,8 @@ public class PlayerTests
 			Assert.Equal("TOM", Constants.playersDictionary["MAL"][0].NickName);
 			Assert.Single(Constants.playersDictionary["MAL"], player => player.Number == Constants.CustomPlayerID);
 			Constants.playersDictionary["MAL"].RemoveAt(0);
-			play.Do("click TeamChallenge", "wait 1", "click OK", "wait 1", "click Austria", "wait 1");
+			Slot.PlayerTeamIndex = 0;
+			Assert.DoesNotContain("KeyNotFoundException", play.Printed("click TeamChallenge", "wait 1", "click OK", "wait 1", "click Austria", "wait 1"));
 			Assert.Contains("Name: TOM", play.Screen);
 		}
 	}
