@@ -179,9 +179,10 @@ public class PlayerLoader : MonoBehaviour
             Blackboard.Instance.slot.CurrentTournament.Active &&
             Blackboard.Instance.slot.CurrentTournament.CurrentPhase != Phase.Ended)
         {
-            // The tournament team replaces IndexTeam, but userTeam is still the list from the last
-            // DetectTeams call. The number is looked up there.
+            // The tournament team replaces IndexTeam, and userTeam is detected again for it. The
+            // number is looked up there.
             Blackboard.Instance.IndexTeam = Array.IndexOf(Constants.teams, Blackboard.Instance.slot.CurrentTournament.PlayerTeam);
+            DetectTeams();
             PlayerObject playerInTeam = userTeam
                 .Where(player => player.Number == Blackboard.Instance.slot.CurrentTournament.PlayerNumber)
                 .FirstOrDefault();
@@ -195,6 +196,7 @@ public class PlayerLoader : MonoBehaviour
             Blackboard.Instance.slot.CurrentLeague.CurrentStage <= Blackboard.Instance.slot.CurrentLeague.Stages.Count)
         {
             Blackboard.Instance.IndexTeam = Array.IndexOf(Constants.teams, Blackboard.Instance.slot.CurrentLeague.PlayerTeam);
+            DetectTeams();
             Blackboard.Instance.userPlayerSelectedID = Blackboard.Instance.slot.CurrentLeague.PlayerNumber;
             PlayerObject playerInTeam = userTeam
                 .Where(player => player.Number == Blackboard.Instance.slot.CurrentLeague.PlayerNumber)
@@ -354,6 +356,7 @@ public class PlayerLoader : MonoBehaviour
             option = Blackboard.Instance.slot.Clothes;
         }
 
+        selectedPlayer = null;
         foreach (PlayerObject player in Constants.playersDictionary[playersTeam])
         {
             if (player.Number == number)
@@ -1349,6 +1352,7 @@ public class PlayerLoader : MonoBehaviour
     {
         if (userTeam == null)
         {
+            DetectTeams();
             LoadDefaultPlayer();
         }
         // Going below 0 wraps to Count - 1. With 11 players, index -1 becomes 10.
@@ -1380,6 +1384,7 @@ public class PlayerLoader : MonoBehaviour
     {
         if (userTeam == null)
         {
+            DetectTeams();
             LoadDefaultPlayer();
         }
         Blackboard.Instance.LeftPlayerIndex++;

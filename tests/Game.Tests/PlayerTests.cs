@@ -169,6 +169,25 @@ public class PlayerTests
 		}
 	}
 
+	/// <summary>A league in progress keeps its team when another is chosen: the players go on in its squad, and a player no longer in it is replaced and reported.</summary>
+	[Fact]
+	public void TheTeamOfALeagueInProgressStaysAndItsPlayersAreChosen()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click GetIt", "wait 1", "click League", "wait 1", "click Competition(Clone)#1", "wait 1",
+				"click NextPlayer", "click Next", "wait 1", "click Back", "wait 1", "click NextTeam", "wait 1", "click NextPlayer");
+			Assert.Contains("TeamName: ALBANIA", play.Screen);
+			Assert.Contains("PlayerName: CESK 32", play.Screen);
+			Assert.Equal(32, Slot.CurrentLeague.PlayerNumber);
+
+			Slot.CurrentLeague.PlayerNumber = 99;
+			play.Do("click NextTeam", "wait 1");
+			Assert.NotEqual(99, Slot.CurrentLeague.PlayerNumber);
+			Assert.Equal(WindowId.InfoPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
+		}
+	}
+
 	[Fact]
 	public void ALockedCompetitionIsUnlockedForTheGemsOfTheLevelsItIsAhead()
 	{
