@@ -18,7 +18,10 @@ public class PlayerTests
 			Assert.Contains("Name: CESK 32", play.Screen);
 			play.Do("click NextPlayer", "click NextPlayer");
 			Assert.Contains("Name: ADRI 1", play.Screen);
-			play.Do("click PreviousPlayer", "click NextOpponentPlayer");
+			play.Do("click PreviousPlayer", "click OpponentKit2");
+			Assert.Equal(0, Slot.Clothes);
+			Assert.Equal(1, Slot.EnemyClothes);
+			play.Do("click NextOpponentPlayer");
 			Assert.Contains("Name: DANI 10", play.Screen);
 			Assert.DoesNotContain("GABO 10", play.Screen);
 
