@@ -50,7 +50,7 @@ public class PopupWindow : Window
 	/// <summary>
 	/// The view goes at the front of the list, ahead of the base objects.
 	/// </summary>
-	internal virtual List<UnityEngine.Object> GetObjectsToDestroy()
+	internal override List<UnityEngine.Object> GetObjectsToDestroy()
 	{
 		List<UnityEngine.Object> objectsToBeDestroyed = base.GetObjectsToDestroy();
 		objectsToBeDestroyed.Insert(0, PopupWindowView);
