@@ -135,9 +135,14 @@ public class NavigationWindow : Window
 		}
 
 		Debugger.LogWarning("No way to go back using history. Trying to go back using window level. Are you sure that your flow chart is properly configured?");
-		// As a fallback, it picks the history entry with the highest level among the back windows.
+		// As a fallback, it picks the history entry with the highest level among the back windows,
+		// or None when the history holds none.
 		List<NavigationWindow> backWindows = history.Where(windowHistory => IsBackWindow(windowHistory.WindowId)).ToList();		
 		backWindows = backWindows.OrderByDescending(w => w.Level).ToList();
+		if (backWindows.Count == 0)
+		{
+			return WindowId.None;
+		}
 		Debugger.LogDebug("Top back candidate of " + WindowId + " :" + backWindows[0].WindowId);
 
 		return backWindows[0].WindowId;
