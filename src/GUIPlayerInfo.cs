@@ -42,7 +42,7 @@ public class GUIPlayerInfo : MonoBehaviour
 
     public void SetLevel(int numericLevel, float percentage, string level){
         numericLevelLabel.text = numericLevel.ToString();
-        progressBarImage.fillAmount = percentage;
+        progressBarImage.fillAmount = percentage / 100f;
         percentageLabel.text = Mathf.RoundToInt(percentage) + "%";
         stringLevelLabel.text = level;
     }
