@@ -24,9 +24,9 @@ public class BestFitWithoutCutting : MonoBehaviour
     
      void FixTextSize()
      {
-       // Skips layout until the rect has a real size, so the ratios below are never computed
-       // against zero.
-       if (rectTransform.rect.width != 0 && rectTransform.rect.height != 0)
+       // Skips layout until the rect has a real size and the text a preferred size on one axis at
+       // least (an empty text has none), so the smaller ratio below is never computed against zero.
+       if (rectTransform.rect.width != 0 && rectTransform.rect.height != 0 && (text.preferredWidth != 0 || text.preferredHeight != 0))
        {
          if (lastText != text.text) //Only do this if text has been changed
          {
