@@ -8,6 +8,7 @@ public class WindowAnimator : MonoBehaviour {
 
 	[SerializeField] private GUIAnimation guiAnimation;
 	[SerializeField] private Animator animator;
+	private Coroutine waitDelay;
 
 	private void Awake() {
 		this.animator = this.GetComponent<Animator>();
@@ -18,14 +19,19 @@ public class WindowAnimator : MonoBehaviour {
 
 	/// <summary>
 	/// Stores the animation so that the tween callbacks and LogicDelay act on the most recent one.
+	/// An animation still waiting for its delay is dropped, and its held first frame released.
 	/// </summary>
 	public void Play(GUIAnimationContext currentAnimation, GUIAnimation animationToPlay) {
 		this.guiAnimation = animationToPlay;
+		if (this.waitDelay != null) {
+			StopCoroutine(this.waitDelay);
+			this.animator.speed = 1;
+		}
 
 		animationToPlay.delay = Mathf.Clamp(animationToPlay.delay, 0, float.PositiveInfinity);
 
 		if (animationToPlay.delay != 0) {
-			StartCoroutine(this.WaitDelay(currentAnimation, animationToPlay));
+			this.waitDelay = StartCoroutine(this.WaitDelay(currentAnimation, animationToPlay));
 		} else {
 			this.PlayAnimation(currentAnimation, animationToPlay);
 		}
