@@ -90,12 +90,10 @@ public class EditorPlayerLoader : PlayerEditorFather
                 Blackboard.Instance.slot.BodyParts[pathsKeys.Beard_path.ToString()] = beardSelected;
                 break;
             case BodyPart.Skin:
-                // SkinChange may rewrite headSelected and eyesSelected, and the next line then
-                // overwrites headSelected with the raw path, so the saved head and eyes come from
-                // this order.
+                // SkinChange rewrites headSelected (the current head shape in the new skin) and
+                // eyesSelected, and those are what is saved.
                 SkinChange(path);
-                PlayerEditorFather.headSelected = path;
-                Blackboard.Instance.slot.BodyParts[pathsKeys.Head_path.ToString()] = path;
+                Blackboard.Instance.slot.BodyParts[pathsKeys.Head_path.ToString()] = headSelected;
                 Blackboard.Instance.slot.BodyParts[pathsKeys.Skin_path.ToString()] = skinColorSelected.ToString();
                 Blackboard.Instance.slot.BodyParts[pathsKeys.Eyes_path.ToString()] = eyesSelected;
                 break;
