@@ -636,8 +636,8 @@ public class EditorPlayerLoader : PlayerEditorFather
             if (renderer.transform.tag == tag)
             {
                 Sprite sprite = (Sprite)Resources.Load(assetPath, typeof(Sprite));
-                renderer.sprite = null;
                 Resources.UnloadAsset(renderer.sprite);
+                renderer.sprite = null;
                 renderer.sprite = sprite;
                 return;
             }
@@ -654,8 +654,8 @@ public class EditorPlayerLoader : PlayerEditorFather
         {
             if (renderer.transform.tag == tag)
             {
-                renderer.sprite = null;
                 Resources.UnloadAsset(renderer.sprite);
+                renderer.sprite = null;
             }
         }
     }

@@ -1318,8 +1318,8 @@ public class PlayerLoader : MonoBehaviour
             if (spriteR.transform.tag == tag)
             {
                 Sprite sprite = Resources.Load(assetPath, typeof(Sprite)) as Sprite;
-                spriteR.sprite = null;
                 Resources.UnloadAsset(spriteR.sprite);
+                spriteR.sprite = null;
                 spriteR.sprite = sprite;
                 break;
             }
@@ -1338,8 +1338,8 @@ public class PlayerLoader : MonoBehaviour
         {
             if (spriteR.transform.tag == tag)
             {
-                spriteR.sprite = null;
                 Resources.UnloadAsset(spriteR.sprite);
+                spriteR.sprite = null;
             }
         }
     }
