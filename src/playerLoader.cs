@@ -61,11 +61,12 @@ public class PlayerLoader : MonoBehaviour
 
     private void Start()
     {
-        // In TeamChallenge with a team set, IndexTeam is moved to the custom player's team before
-        // the first Refresh reads it.
+        // In TeamChallenge with a team set, IndexTeam is moved to the custom player's team, and
+        // its kit key added, before the first Refresh reads them.
         if(Blackboard.Instance.gameMode == Blackboard.GameMode.TeamChallenge && Blackboard.Instance.slot.PlayerTeamIndex != -1)
         {
             Blackboard.Instance.IndexTeam = Array.IndexOf(Constants.teams, Team.GetTeamByID(Blackboard.Instance.slot.CustomPlayer.TeamId));
+            UpdateKitsKeys();
         }
 
         // The setup order matters: widgets are configured first, then Refresh reads the indexes
@@ -178,9 +179,10 @@ public class PlayerLoader : MonoBehaviour
             Blackboard.Instance.slot.CurrentTournament.Active &&
             Blackboard.Instance.slot.CurrentTournament.CurrentPhase != Phase.Ended)
         {
-            // The tournament team replaces IndexTeam, but userTeam is still the list from the last
-            // DetectTeams call. The number is looked up there.
+            // The tournament team replaces IndexTeam, and userTeam is detected again for it. The
+            // number is looked up there.
             Blackboard.Instance.IndexTeam = Array.IndexOf(Constants.teams, Blackboard.Instance.slot.CurrentTournament.PlayerTeam);
+            DetectTeams();
             PlayerObject playerInTeam = userTeam
                 .Where(player => player.Number == Blackboard.Instance.slot.CurrentTournament.PlayerNumber)
                 .FirstOrDefault();
@@ -194,6 +196,7 @@ public class PlayerLoader : MonoBehaviour
             Blackboard.Instance.slot.CurrentLeague.CurrentStage <= Blackboard.Instance.slot.CurrentLeague.Stages.Count)
         {
             Blackboard.Instance.IndexTeam = Array.IndexOf(Constants.teams, Blackboard.Instance.slot.CurrentLeague.PlayerTeam);
+            DetectTeams();
             Blackboard.Instance.userPlayerSelectedID = Blackboard.Instance.slot.CurrentLeague.PlayerNumber;
             PlayerObject playerInTeam = userTeam
                 .Where(player => player.Number == Blackboard.Instance.slot.CurrentLeague.PlayerNumber)
@@ -353,6 +356,7 @@ public class PlayerLoader : MonoBehaviour
             option = Blackboard.Instance.slot.Clothes;
         }
 
+        selectedPlayer = null;
         foreach (PlayerObject player in Constants.playersDictionary[playersTeam])
         {
             if (player.Number == number)
@@ -1314,8 +1318,8 @@ public class PlayerLoader : MonoBehaviour
             if (spriteR.transform.tag == tag)
             {
                 Sprite sprite = Resources.Load(assetPath, typeof(Sprite)) as Sprite;
-                spriteR.sprite = null;
                 Resources.UnloadAsset(spriteR.sprite);
+                spriteR.sprite = null;
                 spriteR.sprite = sprite;
                 break;
             }
@@ -1334,8 +1338,8 @@ public class PlayerLoader : MonoBehaviour
         {
             if (spriteR.transform.tag == tag)
             {
-                spriteR.sprite = null;
                 Resources.UnloadAsset(spriteR.sprite);
+                spriteR.sprite = null;
             }
         }
     }
@@ -1348,6 +1352,7 @@ public class PlayerLoader : MonoBehaviour
     {
         if (userTeam == null)
         {
+            DetectTeams();
             LoadDefaultPlayer();
         }
         // Going below 0 wraps to Count - 1. With 11 players, index -1 becomes 10.
@@ -1379,6 +1384,7 @@ public class PlayerLoader : MonoBehaviour
     {
         if (userTeam == null)
         {
+            DetectTeams();
             LoadDefaultPlayer();
         }
         Blackboard.Instance.LeftPlayerIndex++;

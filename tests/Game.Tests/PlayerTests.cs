@@ -18,7 +18,10 @@ public class PlayerTests
 			Assert.Contains("Name: CESK 32", play.Screen);
 			play.Do("click NextPlayer", "click NextPlayer");
 			Assert.Contains("Name: ADRI 1", play.Screen);
-			play.Do("click PreviousPlayer", "click NextOpponentPlayer");
+			play.Do("click PreviousPlayer", "click OpponentKit2");
+			Assert.Equal(0, Slot.Clothes);
+			Assert.Equal(1, Slot.EnemyClothes);
+			play.Do("click NextOpponentPlayer");
 			Assert.Contains("Name: DANI 10", play.Screen);
 			Assert.DoesNotContain("GABO 10", play.Screen);
 
@@ -129,6 +132,21 @@ public class PlayerTests
 		}
 	}
 
+	/// <summary>A save from before the last power-ups were added shows them locked, and one of them is bought all the same.</summary>
+	[Fact]
+	public void APowerUpMissingFromTheSaveIsBoughtWithGems()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click GetIt", "wait 1", "click Friendly", "wait 1", "click Continue", "wait 1");
+			Slot.PowerupsLocked.Clear();
+			Slot.Gold = 30;
+			play.Do("click ChoosePowerUp", "wait 1", "click Buy#1", "wait 1");
+			Assert.False(Slot.PowerupsLocked[0]);
+			Assert.Equal(0, Slot.Gold);
+		}
+	}
+
 	[Fact]
 	public void TheEditedPlayerIsSavedAndLeadsHisTeam()
 	{
@@ -148,8 +166,28 @@ public class PlayerTests
 			Assert.Equal("TOM", Constants.playersDictionary["MAL"][0].NickName);
 			Assert.Single(Constants.playersDictionary["MAL"], player => player.Number == Constants.CustomPlayerID);
 			Constants.playersDictionary["MAL"].RemoveAt(0);
-			play.Do("click TeamChallenge", "wait 1", "click OK", "wait 1", "click Austria", "wait 1");
+			Slot.PlayerTeamIndex = 0;
+			Assert.DoesNotContain("KeyNotFoundException", play.Printed("click TeamChallenge", "wait 1", "click OK", "wait 1", "click Austria", "wait 1"));
 			Assert.Contains("Name: TOM", play.Screen);
+		}
+	}
+
+	/// <summary>A league in progress keeps its team when another is chosen: the players go on in its squad, and a player no longer in it is replaced and reported.</summary>
+	[Fact]
+	public void TheTeamOfALeagueInProgressStaysAndItsPlayersAreChosen()
+	{
+		using (var play = new Play())
+		{
+			play.Do("wait 8", "click GetIt", "wait 1", "click League", "wait 1", "click Competition(Clone)#1", "wait 1",
+				"click NextPlayer", "click Next", "wait 1", "click Back", "wait 1", "click NextTeam", "wait 1", "click NextPlayer");
+			Assert.Contains("TeamName: ALBANIA", play.Screen);
+			Assert.Contains("PlayerName: CESK 32", play.Screen);
+			Assert.Equal(32, Slot.CurrentLeague.PlayerNumber);
+
+			Slot.CurrentLeague.PlayerNumber = 99;
+			play.Do("click NextTeam", "wait 1");
+			Assert.NotEqual(99, Slot.CurrentLeague.PlayerNumber);
+			Assert.Equal(WindowId.InfoPopup, Singleton<WindowManager>.Instance.CurrentPopup.WindowId);
 		}
 	}
 
