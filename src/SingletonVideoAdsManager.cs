@@ -687,5 +687,6 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
         {
             SingletonManagerStateChanged(SingletonVideoAdsState.Watched);
         }
+        requestInProgress = false;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using ElmeNex.Core.Utils;
+using FyberPlugin;
 using Prime31;
 using Xunit;
 
@@ -94,14 +95,15 @@ public class ShopTests
 			Assert.Equal(coins + 2 * reward, Slot.Money);
 			Assert.Equal(reward, Constants.dailyRewardList[0]);
 
-			// The last day taken yesterday: the cycle starts again at the first day.
+			// The last day taken yesterday: the cycle starts again at the first day, doubled by an ad the library already holds.
 			Slot.LastDailyRewardDateString = DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy");
 			Slot.LastDailyRewardAchieved = Constants.dailyRewardList.Count - 1;
 			coins = Slot.Money;
+			RewardedVideoRequester.Create().Request();
 			Singleton<InternetManager>.Instance.CheckInternetConnectionAsync();
-			play.Do("wait 3", "click GetIt", "wait 1");
+			play.Do("wait 3", "click DoubleIt", "wait 3", "click GetIt", "wait 1");
 			Assert.Equal(0, Slot.LastDailyRewardAchieved);
-			Assert.Equal(coins + reward, Slot.Money);
+			Assert.Equal(coins + 2 * reward, Slot.Money);
 		}
 	}
 
