@@ -22,8 +22,8 @@ public class RetryMatchVideoPopup : WindowLogic
     #region private fields
 
     /// <summary>
-    /// Set once a video is watched or gems are paid; WindowHidden reads it to choose between
-    /// restarting the match and ending the game.
+    /// Set once a video is watched or gems are paid; WindowHidden reads and clears it to choose
+    /// between restarting the match and ending the game.
     /// </summary>
     private bool videoWatchedOrPayMade;
     
@@ -205,6 +205,7 @@ public class RetryMatchVideoPopup : WindowLogic
     {
         if (this.videoWatchedOrPayMade)
         {
+            this.videoWatchedOrPayMade = false;
             Singleton<GameManager>.Instance.RestartMatch();
         }
         else
