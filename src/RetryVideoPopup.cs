@@ -67,6 +67,7 @@ public class RetryVideoPopup : WindowLogic
     /// </summary>
     public void ButtonYesPressed()
     {
+        this.accepted = false;
         Singleton<SingletonVideoAdsManager>.Instance.requestInProgress = false;
 
         if ((bool)this.Window.WindowViewConfigurator.Configuration.parameters[2])
@@ -102,7 +103,7 @@ public class RetryVideoPopup : WindowLogic
 
     /// <summary>
     /// A hide without AcceptQuestion, such as a back press, takes the No path, because accepted
-    /// defaults to false.
+    /// defaults to false and each path clears it.
     /// </summary>
     protected override void WindowHidden(Window window)
     {
