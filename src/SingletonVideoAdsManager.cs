@@ -432,7 +432,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
         System.DateTime previousDate = System.DateTime.Now;
         // If parsing fails, previousDate becomes DateTime.MinValue, so days is large and the count
         // is reset.
-        System.DateTime.TryParse(date, out previousDate);
+        System.DateTime.TryParseExact(date, "MM/dd/yyyy", null, System.Globalization.DateTimeStyles.None, out previousDate);
 
         bool resetDate = false;
         // Counts whole 24-hour spans, not calendar days. For example, 23:00 to 09:00 the next day

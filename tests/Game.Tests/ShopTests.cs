@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ElmeNex.Core.Utils;
 using FyberPlugin;
 using Prime31;
@@ -74,6 +75,18 @@ public class ShopTests
 			Assert.Contains("[Yes]", play.Screen);
 
 			Slot.ShopVideo = Singleton<Blackboard>.Instance.config.serverDataSave.videosPerDay;
+			// A day-first device keeps the limit on the month/day/year date it stored today.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			try
+			{
+				Slot.ShopVideoDate = DateTime.Now.ToString("MM/dd/yyyy");
+				Assert.False(Singleton<SingletonVideoAdsManager>.Instance.IsAvailableByUser());
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 			play.Do("click No", "wait 1", "click Close", "wait 1", "click Shop", "wait 1");
 			Assert.DoesNotContain("[WatchVideo]", play.Screen);
 			Slot.ShopVideoDate = DateTime.Now.AddDays(-1).ToString("MM/dd/yyyy");
