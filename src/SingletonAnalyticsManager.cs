@@ -81,7 +81,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
         }
         else
         {
-            // -1 marks a user who has never been assigned a mode; it is set to 0 here.
+            // -1 marks a user who has never been assigned a mode; it is set to 0 or 1 at random here.
             // userTestABMode is filled only on the branch below, so after a first assignment or a
             // server push it stays unset.
             if (Blackboard.Instance.user.TestABMode == -1)
@@ -89,7 +89,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
                 // Seeds Unity's global random generator from the clock, which also affects every
                 // other use of Random in the game. The tick count is truncated to int.
                 UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
-                Blackboard.Instance.user.TestABMode = 0;
+                Blackboard.Instance.user.TestABMode = Random.Range(0, 2);
             }
             else
             {

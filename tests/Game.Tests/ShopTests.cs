@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using ElmeNex.Core.Utils;
 using FyberPlugin;
@@ -233,6 +234,22 @@ public class ShopTests
 			Assert.Contains("GameAnalytics: NewDesignEvent Start_app", printed);
 			Assert.Contains("GameAnalytics: NewResourceEvent Source 100 mainCurrency Reward:Daily00", printed);
 		}
+	}
+
+	/// <summary>Each new user is put at random in test mode A or B.</summary>
+	[Fact]
+	public void NewUsersAreSplitBetweenTheTwoTestModes()
+	{
+		var modes = new HashSet<int>();
+		for (int i = 0; i < 20 && modes.Count < 2; i++)
+		{
+			using (var play = new Play())
+			{
+				play.Do("wait 3");
+				modes.Add(Singleton<Blackboard>.Instance.user.TestABMode);
+			}
+		}
+		Assert.Equal(new HashSet<int> { 0, 1 }, modes);
 	}
 
 	[Fact]
