@@ -171,14 +171,19 @@ public class AdsManager : PersistentSingleton<AdsManager>
     private bool timeoutInitCounting;
 
     /// <summary>
-    /// On expiry this reports an SDK exception, so a slow start is handled the same as a failed
-    /// one.
+    /// On expiry listeners get the timeout in seconds, and this reports an SDK exception, so a slow
+    /// start is handled the same as a failed one.
     /// </summary>
     private IEnumerator TimeoutInitCounter(float timeout)
     {
         timeoutInitCounting = true;
         yield return new WaitForSeconds(timeout);
         Debugger.LogInfo("Init timeout reached: " + timeout + " seconds.");
+
+        if (OnInitTimeoutReached != null)
+        {
+            OnInitTimeoutReached(timeout);
+        }
         // Cleared before OnExceptionFromSDK so that method does not stop the coroutine that is
         // calling it.
         timeoutInitCounting = false;

@@ -252,6 +252,20 @@ public class ShopTests
 		Assert.Equal(new HashSet<int> { 0, 1 }, modes);
 	}
 
+	/// <summary>An ads start that the library does not answer in time tells its listeners of the timeout.</summary>
+	[Fact]
+	public void AdsStartNotAnsweredInTimeReportsTheTimeout()
+	{
+		using (var play = new Play())
+		{
+			float reported = 0;
+			Singleton<AdsManager>.Instance.OnInitTimeoutReached += time => reported = time;
+			Singleton<AdsManager>.Instance.Init(0.25f);
+			play.Do("wait 1");
+			Assert.Equal(0.25f, reported);
+		}
+	}
+
 	[Fact]
 	public void RestoringPurchasesReleasesTheInputWhenItsPopupCloses()
 	{
