@@ -289,6 +289,7 @@ public class AdsManager : PersistentSingleton<AdsManager>
             }
 
             Debugger.LogInfo("AdsLib initialized. OnStartFromSDK.");
+            Initialized = true;
             AdsManagerState = States.Ready;
         }
     }

@@ -229,6 +229,7 @@ public class ShopTests
 		using (var play = new Play())
 		{
 			string printed = play.Printed(ToMain);
+			Assert.True(Singleton<AdsManager>.Instance.Initialized);
 			Assert.Contains("Interstitial displayed", printed);
 			Assert.Contains("Interstitial dismissed", printed);
 			Assert.Contains("GameAnalytics: NewDesignEvent Start_app", printed);
