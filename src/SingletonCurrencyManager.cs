@@ -96,11 +96,13 @@ public class SingletonCurrencyManager : PersistentSingleton<SingletonCurrencyMan
 
     private void UpdateGoldCounter() {
         // Counts the displayed gold to the current total over 1.5 seconds with InOutQuad and
-        // reports each step through GoldTweenStep.
+        // reports each step through GoldTweenStep; a tween still running is killed first.
+        _goldTween.Kill();
         _goldTween = DOTween.To(() => { return _displayGold; }, x => { _displayGold = x; }, Gold, tweenTime).SetEase(tweenEase).OnUpdate(GoldTweenStep);
     }
 
     private void UpdateMoneyCounter() {
+        _moneyTween.Kill();
         _moneyTween = DOTween.To(() => { return _displayMoney; }, x => { _displayMoney = x; }, Money, tweenTime).SetEase(tweenEase).OnUpdate(MoneyTweenStep);
     }
 
