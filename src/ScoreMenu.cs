@@ -534,6 +534,7 @@ public class ScoreMenu : WindowLogic
         tex.Apply();
 
         var screenshot = tex.EncodeToPNG();
+        Destroy(tex);
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "headSoccer.png");
         facebookText = string.Empty;
