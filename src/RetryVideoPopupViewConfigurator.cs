@@ -46,11 +46,11 @@ public class RetryVideoPopupViewConfigurator : WindowViewConfigurator
             this.coinsQuantity.text = configuration.parameters[0] as string;
         }
 
-        // With no more videos available, the No button's parent is hidden and the question text is
-        // replaced; the button labels are still set below.
+        // The No button's parent shows only while more videos are available; with none, the
+        // question text is replaced too. The button labels are still set below.
+        redButton.transform.parent.gameObject.SetActive((bool)configuration.parameters[2]);
         if (!((bool)configuration.parameters[2]))
         {
-            redButton.transform.parent.gameObject.SetActive(false);
             question.text = Localization.Get("NOMOREVIDEOS");
         }
 
