@@ -77,8 +77,6 @@ public class SingletonEngagementManager : PersistentSingleton<SingletonEngagemen
         sharedVideosState = new Dictionary<int, bool>();
 
         InitListeners();
-        Everyplay.ReadyForRecording += OnReadyForRecording;
-        Everyplay.ReadyForRecording += EveryplayIsReadyEventListener;
     }
 
     public void OnReadyForRecording(bool isReady) {
