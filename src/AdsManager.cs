@@ -147,7 +147,8 @@ public class AdsManager : PersistentSingleton<AdsManager>
         // A negative timeout is clamped to 0, which means no timeout timer at all.
         var clampTime = Mathf.Clamp(timeout, 0f, float.MaxValue);
 
-        // Start resumes the stopwatch without zeroing it; only a successful cache resets it.
+        // Each request times itself from zero.
+        cacheTime.Reset();
         cacheTime.Start();
 
         if (clampTime != 0)
