@@ -238,6 +238,7 @@ public class AdsManager : PersistentSingleton<AdsManager>
             if (timeoutCacheCounting)
             {
                 StopCoroutine(timeoutCacheCorutine);
+                timeoutCacheCounting = false;
                 Debugger.LogInfo("Interstitial cached in: " + cacheTime.Elapsed.TotalSeconds + " and timeout not reached.");
             }
             else
@@ -272,6 +273,7 @@ public class AdsManager : PersistentSingleton<AdsManager>
         if (timeoutCacheCounting)
         {
             StopCoroutine(timeoutCacheCorutine);
+            timeoutCacheCounting = false;
         }
 
         Debugger.LogWarning("Interstitial failed to load.");
