@@ -178,7 +178,8 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     void VideoNotAvailable()
     {
         rewardedVideoAd = null;
-        if (SingletonManagerStateChanged != null)
+        // The other zones get their Error event from VideoNotFecthed.
+        if (SingletonManagerStateChanged != null && (requestZone == VideoRequestZone.None || requestZone == VideoRequestZone.Match))
         {
             SingletonManagerStateChanged(SingletonVideoAdsState.Error);
         }
