@@ -355,7 +355,8 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     {
         Debugger.LogDebug("[SINGLETONVIDEOADS] - Error : " + message, LogColor.green);
         ResetLoadingVideoVariables();
-        if (SingletonManagerStateChanged != null)
+        // The other zones get their Error event from VideoNotFecthed.
+        if (SingletonManagerStateChanged != null && (requestZone == VideoRequestZone.None || requestZone == VideoRequestZone.Match))
         {
             SingletonManagerStateChanged(SingletonVideoAdsState.Error);
         }
