@@ -144,7 +144,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
                 GameAnalytics.NewProgressionEvent(
             GAProgressionStatus.Start,
             "Survival_" + Blackboard.Instance.slot.CurrentSurvival.Round.ToString(),
-            "Survival_",
+            "Survival",
             PlayerLevelIntToString(Blackboard.Instance.slot.TotalLevels)
         );
                 break;
