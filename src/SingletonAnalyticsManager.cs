@@ -458,9 +458,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
     */
     public void DesignRankingCup(float phase)
     {
-        // Sent under the same "Ranking:League" id as RankingLeague, so these values land in that
-        // same event stream.
-        GameAnalytics.NewDesignEvent("Ranking:League", phase);
+        GameAnalytics.NewDesignEvent("Ranking:Cup", phase);
     }
 
     // Number Starts and number ends for Leagues.
