@@ -147,7 +147,8 @@ public class AdsManager : PersistentSingleton<AdsManager>
         // A negative timeout is clamped to 0, which means no timeout timer at all.
         var clampTime = Mathf.Clamp(timeout, 0f, float.MaxValue);
 
-        // Start resumes the stopwatch without zeroing it; only a successful cache resets it.
+        // Each request times itself from zero.
+        cacheTime.Reset();
         cacheTime.Start();
 
         if (clampTime != 0)
@@ -171,14 +172,19 @@ public class AdsManager : PersistentSingleton<AdsManager>
     private bool timeoutInitCounting;
 
     /// <summary>
-    /// On expiry this reports an SDK exception, so a slow start is handled the same as a failed
-    /// one.
+    /// On expiry listeners get the timeout in seconds, and this reports an SDK exception, so a slow
+    /// start is handled the same as a failed one.
     /// </summary>
     private IEnumerator TimeoutInitCounter(float timeout)
     {
         timeoutInitCounting = true;
         yield return new WaitForSeconds(timeout);
         Debugger.LogInfo("Init timeout reached: " + timeout + " seconds.");
+
+        if (OnInitTimeoutReached != null)
+        {
+            OnInitTimeoutReached(timeout);
+        }
         // Cleared before OnExceptionFromSDK so that method does not stop the coroutine that is
         // calling it.
         timeoutInitCounting = false;
@@ -232,6 +238,7 @@ public class AdsManager : PersistentSingleton<AdsManager>
             if (timeoutCacheCounting)
             {
                 StopCoroutine(timeoutCacheCorutine);
+                timeoutCacheCounting = false;
                 Debugger.LogInfo("Interstitial cached in: " + cacheTime.Elapsed.TotalSeconds + " and timeout not reached.");
             }
             else
@@ -266,6 +273,7 @@ public class AdsManager : PersistentSingleton<AdsManager>
         if (timeoutCacheCounting)
         {
             StopCoroutine(timeoutCacheCorutine);
+            timeoutCacheCounting = false;
         }
 
         Debugger.LogWarning("Interstitial failed to load.");
@@ -284,6 +292,7 @@ public class AdsManager : PersistentSingleton<AdsManager>
             }
 
             Debugger.LogInfo("AdsLib initialized. OnStartFromSDK.");
+            Initialized = true;
             AdsManagerState = States.Ready;
         }
     }

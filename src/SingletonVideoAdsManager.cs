@@ -178,7 +178,8 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     void VideoNotAvailable()
     {
         rewardedVideoAd = null;
-        if (SingletonManagerStateChanged != null)
+        // The other zones get their Error event from VideoNotFecthed.
+        if (SingletonManagerStateChanged != null && (requestZone == VideoRequestZone.None || requestZone == VideoRequestZone.Match))
         {
             SingletonManagerStateChanged(SingletonVideoAdsState.Error);
         }
@@ -354,7 +355,8 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     {
         Debugger.LogDebug("[SINGLETONVIDEOADS] - Error : " + message, LogColor.green);
         ResetLoadingVideoVariables();
-        if (SingletonManagerStateChanged != null)
+        // The other zones get their Error event from VideoNotFecthed.
+        if (SingletonManagerStateChanged != null && (requestZone == VideoRequestZone.None || requestZone == VideoRequestZone.Match))
         {
             SingletonManagerStateChanged(SingletonVideoAdsState.Error);
         }
@@ -432,7 +434,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
         System.DateTime previousDate = System.DateTime.Now;
         // If parsing fails, previousDate becomes DateTime.MinValue, so days is large and the count
         // is reset.
-        System.DateTime.TryParse(date, out previousDate);
+        System.DateTime.TryParseExact(date, "MM/dd/yyyy", null, System.Globalization.DateTimeStyles.None, out previousDate);
 
         bool resetDate = false;
         // Counts whole 24-hour spans, not calendar days. For example, 23:00 to 09:00 the next day
@@ -687,5 +689,6 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
         {
             SingletonManagerStateChanged(SingletonVideoAdsState.Watched);
         }
+        requestInProgress = false;
     }
 }

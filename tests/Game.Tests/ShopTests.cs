@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using ElmeNex.Core.Utils;
+using FyberPlugin;
 using Prime31;
 using Xunit;
 
@@ -73,6 +76,18 @@ public class ShopTests
 			Assert.Contains("[Yes]", play.Screen);
 
 			Slot.ShopVideo = Singleton<Blackboard>.Instance.config.serverDataSave.videosPerDay;
+			// A day-first device keeps the limit on the month/day/year date it stored today.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			try
+			{
+				Slot.ShopVideoDate = DateTime.Now.ToString("MM/dd/yyyy");
+				Assert.False(Singleton<SingletonVideoAdsManager>.Instance.IsAvailableByUser());
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 			play.Do("click No", "wait 1", "click Close", "wait 1", "click Shop", "wait 1");
 			Assert.DoesNotContain("[WatchVideo]", play.Screen);
 			Slot.ShopVideoDate = DateTime.Now.AddDays(-1).ToString("MM/dd/yyyy");
@@ -94,14 +109,15 @@ public class ShopTests
 			Assert.Equal(coins + 2 * reward, Slot.Money);
 			Assert.Equal(reward, Constants.dailyRewardList[0]);
 
-			// The last day taken yesterday: the cycle starts again at the first day.
+			// The last day taken yesterday: the cycle starts again at the first day, doubled by an ad the library already holds.
 			Slot.LastDailyRewardDateString = DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy");
 			Slot.LastDailyRewardAchieved = Constants.dailyRewardList.Count - 1;
 			coins = Slot.Money;
+			RewardedVideoRequester.Create().Request();
 			Singleton<InternetManager>.Instance.CheckInternetConnectionAsync();
-			play.Do("wait 3", "click GetIt", "wait 1");
+			play.Do("wait 3", "click DoubleIt", "wait 3", "click GetIt", "wait 1");
 			Assert.Equal(0, Slot.LastDailyRewardAchieved);
-			Assert.Equal(coins + reward, Slot.Money);
+			Assert.Equal(coins + 2 * reward, Slot.Money);
 		}
 	}
 
@@ -213,10 +229,41 @@ public class ShopTests
 		using (var play = new Play())
 		{
 			string printed = play.Printed(ToMain);
+			Assert.True(Singleton<AdsManager>.Instance.Initialized);
 			Assert.Contains("Interstitial displayed", printed);
 			Assert.Contains("Interstitial dismissed", printed);
 			Assert.Contains("GameAnalytics: NewDesignEvent Start_app", printed);
 			Assert.Contains("GameAnalytics: NewResourceEvent Source 100 mainCurrency Reward:Daily00", printed);
+		}
+	}
+
+	/// <summary>Each new user is put at random in test mode A or B.</summary>
+	[Fact]
+	public void NewUsersAreSplitBetweenTheTwoTestModes()
+	{
+		var modes = new HashSet<int>();
+		for (int i = 0; i < 20 && modes.Count < 2; i++)
+		{
+			using (var play = new Play())
+			{
+				play.Do("wait 3");
+				modes.Add(Singleton<Blackboard>.Instance.user.TestABMode);
+			}
+		}
+		Assert.Equal(new HashSet<int> { 0, 1 }, modes);
+	}
+
+	/// <summary>An ads start that the library does not answer in time tells its listeners of the timeout.</summary>
+	[Fact]
+	public void AdsStartNotAnsweredInTimeReportsTheTimeout()
+	{
+		using (var play = new Play())
+		{
+			float reported = 0;
+			Singleton<AdsManager>.Instance.OnInitTimeoutReached += time => reported = time;
+			Singleton<AdsManager>.Instance.Init(0.25f);
+			play.Do("wait 1");
+			Assert.Equal(0.25f, reported);
 		}
 	}
 
