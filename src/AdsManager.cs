@@ -33,18 +33,18 @@ public class AdsManager : PersistentSingleton<AdsManager>
 
     public event AdsManagerTimeoutHandler OnInitTimeoutReached;
 
-    private States adsManagerStates;
+    private States adsManagerState;
 
     public States AdsManagerState
     {
-        get { return adsManagerStates; }
+        get { return adsManagerState; }
         // Every assignment raises OnStateChanged, even when the new state equals the old one.
         private set
         {
-            adsManagerStates = value;
+            adsManagerState = value;
             if (OnStateChanged != null)
             {
-                OnStateChanged(adsManagerStates);
+                OnStateChanged(adsManagerState);
             }
         }
     }
