@@ -19,8 +19,8 @@ public class DefaultRewardPopupLogic : WindowLogic
 
 	public void AcceptReward ()
 	{
-		// Gems maps to currency value 0 and otherwise to 1.
-		Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Add, (Currency)(Gems?0:1), amount);
+		// Gems maps to Gold and otherwise to Money.
+		Singleton<SingletonCurrencyManager>.Instance.ModifyCurrency(CurrencyAction.Add, Gems?Currency.Gold:Currency.Money, amount);
 
 		if(Gems){
 			// The analytics source is picked by comparing the shown description with localized
