@@ -410,9 +410,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
 
     public void DesignAdVideoWatched(string where)
     {
-        string adLocation = where;
-
-        GameAnalytics.NewDesignEvent("Navigation:Ad:Video:" + adLocation);
+        GameAnalytics.NewDesignEvent("Navigation:Ad:Video:" + where);
     }
 
     public void DesignVideoRetry(bool canWatchVideo)
