@@ -750,7 +750,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
         // Strips every non-digit from the localized price and parses the rest, so "$1.99" becomes
         // 199 and "1,99 €" also becomes 199; the decimal separator is lost and the digits read as
         // minor units. A price with no digits makes int.Parse throw.
-        int floatPrice = int.Parse(new string(stringPrice.Where(c => char.IsDigit(c)).ToArray()));
+        int priceInCents = int.Parse(new string(stringPrice.Where(c => char.IsDigit(c)).ToArray()));
 
         // Keeps only the text after the last dot and drops "_v3", so
         // "com.peltara.headsoccerlaliga.doublecoins_v3" is sent as "doublecoins". An id with no
@@ -760,7 +760,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
 
         GameAnalytics.NewBusinessEventGooglePlay(
             product.priceCurrencyCode,
-            floatPrice,
+            priceInCents,
             premiumCurrency,
             productId,
             WindowManager.Instance.CurrentWindow.WindowId.ToString(),
