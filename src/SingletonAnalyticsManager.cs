@@ -732,15 +732,15 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
     {
         // Falls back to "premiumCurrency" for any product not matched below; only the two listed
         // ids get their own item type.
-        string premiumCurrency = "premiumCurrency";
+        string itemType = "premiumCurrency";
 
         switch (product.productId)
         {
             case "com.peltara.headsoccerlaliga.doublecoins_v3":
-                premiumCurrency = "DoubleCash";
+                itemType = "DoubleCash";
                 break;
             case "com.peltara.headsoccerlaliga.removeads":
-                premiumCurrency = "RemoveAds";
+                itemType = "RemoveAds";
                 break;
             default:
                 break;
@@ -761,7 +761,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
         GameAnalytics.NewBusinessEventGooglePlay(
             product.priceCurrencyCode,
             priceInCents,
-            premiumCurrency,
+            itemType,
             productId,
             WindowManager.Instance.CurrentWindow.WindowId.ToString(),
             purchase.signature,
