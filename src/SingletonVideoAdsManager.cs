@@ -413,8 +413,8 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     {
         // A cached ad counts only while the timeout has not been reached.
         bool canShowVideo = !timeoutReached && rewardedVideoAd != null;
-        bool encodeRV = rewardedVideoAd == null;
-        Debugger.LogDebug("[SINGLETONVIDEOADS] - CanShowVideo status: (timeoutReached, rewardedVideoAd != null) - (" + timeoutReached + ", " + !encodeRV +
+        bool noRewardedVideoAd = rewardedVideoAd == null;
+        Debugger.LogDebug("[SINGLETONVIDEOADS] - CanShowVideo status: (timeoutReached, rewardedVideoAd != null) - (" + timeoutReached + ", " + !noRewardedVideoAd +
             "). Returning: " + canShowVideo, LogColor.green);
         return canShowVideo;
     }
