@@ -31,7 +31,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     /// Setting this to true raises SingletonVideoAdsCampaingsReady; setting it to false raises
     /// nothing.
     /// </summary>
-    private bool _campaignsAvailable
+    private bool CampaignsAvailable
     {
         get
         {
@@ -67,7 +67,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
 
     public bool GetCampaignsAvailable()
     {
-        return _campaignsAvailable;
+        return CampaignsAvailable;
     }
 
     private void Awake()
@@ -295,7 +295,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
         requestVideoStarted = false;
         timeWaitingVideo = 0;
         timeoutReached = false;
-        _campaignsAvailable = false;
+        CampaignsAvailable = false;
         timeoutReached = false;
     }
     void Update()
@@ -336,7 +336,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     public void OnSPBrandEngageResponseReceived(bool offersAvailable)
     {
         Debugger.LogDebug("[SINGLETONVIDEOADS] - Received response. Available offers: " + offersAvailable + ". Request done from: " + requestZone, LogColor.green);
-        _campaignsAvailable = offersAvailable;
+        CampaignsAvailable = offersAvailable;
         switch (requestZone)
         {
             case VideoRequestZone.None:
@@ -344,7 +344,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
                 break;
             default:
                 // if we have an info popup showed, we close it in order to display the brandengage video player
-                if (_campaignsAvailable && Singleton<WindowManager>.Instance.CurrentPopup.WindowId == WindowId.InfoPopup)
+                if (CampaignsAvailable && Singleton<WindowManager>.Instance.CurrentPopup.WindowId == WindowId.InfoPopup)
                 {
                     Singleton<WindowManager>.Instance.Back(true);
                 }
