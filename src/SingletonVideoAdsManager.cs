@@ -138,8 +138,7 @@ public class SingletonVideoAdsManager : PersistentSingleton<SingletonVideoAdsMan
     }
     void OnAdStarted(Ad ad)
     {
-        AdFormat format = ad.AdFormat;
-        switch (format)
+        switch (ad.AdFormat)
         {
             case AdFormat.REWARDED_VIDEO:
                 // The ad can only be started once, so the cached reference is dropped when
