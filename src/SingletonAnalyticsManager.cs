@@ -410,9 +410,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
 
     public void DesignAdVideoWatched(string where)
     {
-        string adLocation = where;
-
-        GameAnalytics.NewDesignEvent("Navigation:Ad:Video:" + adLocation);
+        GameAnalytics.NewDesignEvent("Navigation:Ad:Video:" + where);
     }
 
     public void DesignVideoRetry(bool canWatchVideo)
@@ -734,15 +732,15 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
     {
         // Falls back to "premiumCurrency" for any product not matched below; only the two listed
         // ids get their own item type.
-        string premiumCurrency = "premiumCurrency";
+        string itemType = "premiumCurrency";
 
         switch (product.productId)
         {
             case "com.peltara.headsoccerlaliga.doublecoins_v3":
-                premiumCurrency = "DoubleCash";
+                itemType = "DoubleCash";
                 break;
             case "com.peltara.headsoccerlaliga.removeads":
-                premiumCurrency = "RemoveAds";
+                itemType = "RemoveAds";
                 break;
             default:
                 break;
@@ -752,7 +750,7 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
         // Strips every non-digit from the localized price and parses the rest, so "$1.99" becomes
         // 199 and "1,99 €" also becomes 199; the decimal separator is lost and the digits read as
         // minor units. A price with no digits makes int.Parse throw.
-        int floatPrice = int.Parse(new string(stringPrice.Where(c => char.IsDigit(c)).ToArray()));
+        int priceInCents = int.Parse(new string(stringPrice.Where(c => char.IsDigit(c)).ToArray()));
 
         // Keeps only the text after the last dot and drops "_v3", so
         // "com.peltara.headsoccerlaliga.doublecoins_v3" is sent as "doublecoins". An id with no
@@ -762,8 +760,8 @@ public class SingletonAnalyticsManager : PersistentSingleton<SingletonAnalyticsM
 
         GameAnalytics.NewBusinessEventGooglePlay(
             product.priceCurrencyCode,
-            floatPrice,
-            premiumCurrency,
+            priceInCents,
+            itemType,
             productId,
             WindowManager.Instance.CurrentWindow.WindowId.ToString(),
             purchase.signature,
