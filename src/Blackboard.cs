@@ -182,8 +182,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
 			if (Singleton<WindowManager>.Instance.CurrentWindow.WindowId != WindowId.ScoreMenu)
 			{
 				WindowId windowId = Singleton<WindowManager>.Instance.CurrentWindow.WindowId;
-				WindowId windowId2 = windowId;
-				if (windowId2 == WindowId.ScoreMenuTeamChallenge)
+				if (windowId == WindowId.ScoreMenuTeamChallenge)
 				{
 					return;
 				}
