@@ -426,26 +426,26 @@ public class Blackboard : PersistentSingleton<Blackboard>
 		// fetch gives no reward.
 		if (SceneManager.GetActiveScene().name == "Menu Scene")
 		{
-			string text = now.ToString("dd-MM-yyyy");
-			DateTime dateTime = DateTime.ParseExact(text, "dd-MM-yyyy", CultureInfo.InvariantCulture);
-			slot.NowDateCache = text;
-			DateTime dateTime2 = DateTime.ParseExact(slot.LastDailyRewardDateString, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+			string today = now.ToString("dd-MM-yyyy");
+			DateTime todayDate = DateTime.ParseExact(today, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+			slot.NowDateCache = today;
+			DateTime lastRewardDate = DateTime.ParseExact(slot.LastDailyRewardDateString, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 			// The day count is taken from dates rebuilt from "dd-MM-yyyy" strings, so the time of
 			// day is dropped. For example, 10-03 against 09-03 gives 1 and 12-03 against 09-03
 			// gives 3. Math.Abs makes the result zero or positive, so the -1 and <0 tests never
 			// match.
-			int num = Math.Abs(Mathf.FloorToInt((float)dateTime.Subtract(dateTime2).TotalDays));
+			int days = Math.Abs(Mathf.FloorToInt((float)todayDate.Subtract(lastRewardDate).TotalDays));
 			// Exactly one day since the last reward continues the streak and stores today's date.
-			if (num == 1 || num == -1)
+			if (days == 1 || days == -1)
 			{
-				slot.LastDailyRewardDateString = text;
+				slot.LastDailyRewardDateString = today;
 				return true;
 			}
 			// A gap of more than one day restarts the streak. A gap of zero, the same day, returns
 			// false and shows no reward.
-			if (num > 1 || num < 0)
+			if (days > 1 || days < 0)
 			{
-				ResetDailyRewardCounter(text);
+				ResetDailyRewardCounter(today);
 				return true;
 			}
 		}
