@@ -480,12 +480,12 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
 	public void UpdatePlayerInformation()
 	{
-		bool flag = false;
+		bool leveledUp = false;
 		// Read before UserLevel is clamped to 1, so the clamp alone never shows the level-up
 		// popup.
 		if (slot.UserLevel > slot.LastLevel)
 		{
-			flag = true;
+			leveledUp = true;
 		}
 		if (slot.UserLevel < 1)
 		{
@@ -493,7 +493,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
 			Singleton<SingletonAnalyticsManager>.Instance.DesignSlotSave("UpdatePlayerInformation-MenuManager");
 			Save();
 		}
-		if (flag)
+		if (leveledUp)
 		{
 			Singleton<WindowManager>.Instance.NavigateTo(WindowId.LevelUpPopup, new WindowViewConfiguration(WindowContext.LevelUp, new List<object>
 			{
