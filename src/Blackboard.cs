@@ -538,9 +538,9 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     public void HandleLanguages()
     {
-        string text = GetSystemLanguage();
+        string systemLanguage = GetSystemLanguage();
 
-        Debugger.LogDebug("Application System Language is:  " + text, LogColor.White, LogStyle.None);
+        Debugger.LogDebug("Application System Language is:  " + systemLanguage, LogColor.White, LogStyle.None);
         // A language file already saved for the user wins over the system language. Otherwise the
         // system language is used when it is known, and English when it is not.
         if (FileUtils.Exists(Instance.user.Language, "json"))
@@ -551,9 +551,9 @@ public class Blackboard : PersistentSingleton<Blackboard>
         Instance.user.Language = "English";
         for (int i = 0; i < Constants.knownLanguages.Length; i++)
         {
-            if (Constants.knownLanguages[i] == text)
+            if (Constants.knownLanguages[i] == systemLanguage)
             {
-                Instance.user.Language = text;
+                Instance.user.Language = systemLanguage;
                 break;
             }
         }
@@ -594,21 +594,21 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     private string GetSystemLanguage()
     {
-        string text = Application.systemLanguage.ToString();
+        string language = Application.systemLanguage.ToString();
         // When Unity reports Unknown, the language is read from java.util.Locale, so this path
         // needs an Android runtime.
-        if (text.ToLower() == "unknown")
+        if (language.ToLower() == "unknown")
         {
-            text = GetSystemLanguageFromJNDI();
+            language = GetSystemLanguageFromJNDI();
         }
-        return text;
+        return language;
     }
 
     private string GetSystemLanguageFromJNDI()
     {
-        AndroidJavaClass androidJavaClass = new AndroidJavaClass("java/util/Locale");
-        AndroidJavaObject androidJavaObject = androidJavaClass.CallStatic<AndroidJavaObject>("getDefault", new object[0]);
-        return androidJavaObject.Call<string>("getLanguage", new object[0]);
+        AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale");
+        AndroidJavaObject defaultLocale = localeClass.CallStatic<AndroidJavaObject>("getDefault", new object[0]);
+        return defaultLocale.Call<string>("getLanguage", new object[0]);
     }
 
     public void LoadPlayersInfo()
