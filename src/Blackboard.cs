@@ -617,19 +617,19 @@ public class Blackboard : PersistentSingleton<Blackboard>
         // and when it has a team id and that id is not "BRIBERIX".
         if (!string.IsNullOrEmpty(slot.CustomPlayer.PlayerId) && !string.IsNullOrEmpty(slot.CustomPlayer.TeamId) && slot.CustomPlayer.TeamId != "BRIBERIX")
         {
-            List<PlayerObject> list;
-            if (!Constants.playersDictionary.TryGetValue(slot.CustomPlayer.TeamId, out list))
+            List<PlayerObject> teamPlayers;
+            if (!Constants.playersDictionary.TryGetValue(slot.CustomPlayer.TeamId, out teamPlayers))
             {
-                list = new List<PlayerObject>();
+                teamPlayers = new List<PlayerObject>();
             }
             // string.Replace returns a new string, and the result is discarded here, so PlayerId
             // does not change.
             slot.CustomPlayer.PlayerId.Replace(slot.CustomPlayer.PlayerId.Substring(0, 3), slot.CustomPlayer.TeamId);
             // The custom player goes to index 0, so it comes first in its team's player list, in
             // place of the one saved before.
-            list.RemoveAll(player => player.Number == Constants.CustomPlayerID);
-            list.Insert(0, slot.CustomPlayer);
-            Constants.playersDictionary[slot.CustomPlayer.TeamId] = list;
+            teamPlayers.RemoveAll(player => player.Number == Constants.CustomPlayerID);
+            teamPlayers.Insert(0, slot.CustomPlayer);
+            Constants.playersDictionary[slot.CustomPlayer.TeamId] = teamPlayers;
         }
     }
 
