@@ -336,7 +336,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
 	{
 		PlayerObject playerObject = new PlayerObject();
 		playerObject.TeamId = slot.CustomPlayer.TeamId;
-		playerObject.Number = 100;
+		playerObject.Number = Constants.CustomPlayerID;
 		playerObject.NickName = slot.EditorPlayerName;
 		// The player id is the team id followed by the number, 100, which is what LoadPlayersInfo
 		// later finds as the custom player.
