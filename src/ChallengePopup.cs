@@ -20,7 +20,7 @@ public class ChallengePopup : WindowLogic {
 
         // Challenge state is keyed by the rival's ID, with one entry per challenge index.
         string idRival = Constants.teams[Singleton<Blackboard>.Instance.IndexOpponent].ID;
-        int po = 0;
+        int position = 0;
 
         // The widget list and Constants.challenges are indexed together, so both need at least as
         // many entries.
@@ -36,9 +36,9 @@ public class ChallengePopup : WindowLogic {
                     // Marked as shown before the animation runs, so the unlock plays only once per
                     // rival challenge.
                     Singleton<Blackboard>.Instance.slot.Challenges[idRival][i].Showed = true;
-                    // po counts only newly unlocked challenges, so they animate in sequence with
+                    // position counts only newly unlocked challenges, so they animate in sequence with
                     // delays of 0, delayToShow, 2 times delayToShow and so on.
-                    StartCoroutine(DelayAnimation(challenges[i].GetComponent<Animator>(), po++));
+                    StartCoroutine(DelayAnimation(challenges[i].GetComponent<Animator>(), position++));
                 }
 
             }
