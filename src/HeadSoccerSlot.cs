@@ -465,11 +465,11 @@ public class HeadSoccerSlot : DataContainer
 
 	private void InitializePowerups()
 	{
-		foreach(Dictionary<string, string> obj in Constants.powerUpsDictionary)
+		foreach(Dictionary<string, string> powerUp in Constants.powerUpsDictionary)
 		{
 			// One entry per power-up, in Constants order. An entry is true only when its "locked"
 			// value is exactly "true".
-			this.PowerupsLocked.Add(obj["locked"] == "true");
+			this.PowerupsLocked.Add(powerUp["locked"] == "true");
 		}
 	}
 
