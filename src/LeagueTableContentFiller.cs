@@ -70,14 +70,14 @@ public class LeagueTableContentFiller : MonoBehaviour {
     /// </summary>
     public void SetCupTableContent(int index){
 
-        League h = new League();
+        League playerGroup = new League();
         List<Team> orderList = new List<Team>();
         Dictionary<string, int> rankingList = new Dictionary<string, int>();
         int group = -1;
         for (int i = 0; i < Blackboard.Instance.slot.CurrentTournament.Groups.Count; i++)
         {
             if(Blackboard.Instance.slot.CurrentTournament.Groups[i].Clasification.ContainsKey(Blackboard.Instance.slot.CurrentTournament.PlayerTeam.ID)){
-                h = Blackboard.Instance.slot.CurrentTournament.Groups[i];
+                playerGroup = Blackboard.Instance.slot.CurrentTournament.Groups[i];
                 orderList = Blackboard.Instance.slot.CurrentTournament.Groups[i].GetClasificationOrder();
                 rankingList = Blackboard.Instance.slot.CurrentTournament.Groups[i].Clasification;
                 group = i;
@@ -107,10 +107,10 @@ public class LeagueTableContentFiller : MonoBehaviour {
         // Group stats come from the same group found above, so rows must be filled from that one
         // group.
         played.text = Blackboard.Instance.slot.CurrentTournament.Groups[group].CurrentStage + "";
-        goalsScored.text = h.teamDataInTheCurrentLeague[orderList[index].ID]["Favor"] + "";
-        goalsAgainst.text = h.teamDataInTheCurrentLeague[orderList[index].ID]["Against"] + "";
-        loses.text = h.teamDataInTheCurrentLeague[orderList[index].ID]["Lost"] + "";
-        tie.text = h.teamDataInTheCurrentLeague[orderList[index].ID]["Draw"] + "";
-        wins.text = h.teamDataInTheCurrentLeague[orderList[index].ID]["Won"] + "";
+        goalsScored.text = playerGroup.teamDataInTheCurrentLeague[orderList[index].ID]["Favor"] + "";
+        goalsAgainst.text = playerGroup.teamDataInTheCurrentLeague[orderList[index].ID]["Against"] + "";
+        loses.text = playerGroup.teamDataInTheCurrentLeague[orderList[index].ID]["Lost"] + "";
+        tie.text = playerGroup.teamDataInTheCurrentLeague[orderList[index].ID]["Draw"] + "";
+        wins.text = playerGroup.teamDataInTheCurrentLeague[orderList[index].ID]["Won"] + "";
     }
 }
