@@ -432,7 +432,7 @@ public class Tournament : DataContainer
 	{
 		// Index 4 is taken to be the final's phase key, and this throws until the final has been
 		// played.
-		return Team.GetTeamByID( this.Historic[4][0].Winner);
+		return Team.GetTeamByID( this.Historic[(int)Phase.Final][0].Winner);
 	}
 
 	/// <summary>
@@ -443,10 +443,10 @@ public class Tournament : DataContainer
 	{
 		// Index 2 is taken to be the first knock-out phase after the groups; reaching it means the
 		// group stage was passed.
-		for( int i = 0; i < this.Historic[2].Count; i++)
+		for( int i = 0; i < this.Historic[(int)Phase.QuarterFinal].Count; i++)
 		{
-			if(this.Historic[2][i].Local.Name == this.PlayerTeam.Name || 
-				this.Historic[2][i].Visitor.Name == this.PlayerTeam.Name)
+			if(this.Historic[(int)Phase.QuarterFinal][i].Local.Name == this.PlayerTeam.Name || 
+				this.Historic[(int)Phase.QuarterFinal][i].Visitor.Name == this.PlayerTeam.Name)
 				return true;
 		}
 

@@ -143,7 +143,7 @@ public class TournamentTable : WindowLogic
                 {
 					// Past the quarters, Historic[2] holds the quarter results, Historic[3] the
 					// semis and Historic[4] the final.
-					SetTeamData(quarter.Find(teamName), teamName.Equals(teamNames[0]), Singleton<Blackboard>.Instance.slot.CurrentTournament.Historic[2][i]);
+					SetTeamData(quarter.Find(teamName), teamName.Equals(teamNames[0]), Singleton<Blackboard>.Instance.slot.CurrentTournament.Historic[(int)Phase.QuarterFinal][i]);
                 }
             }
 
@@ -185,7 +185,7 @@ public class TournamentTable : WindowLogic
 
 					foreach (string teamName in teamNames)
 					{
-						SetTeamData(semi.Find(teamName), teamName.Equals(teamNames[0]), Singleton<Blackboard>.Instance.slot.CurrentTournament.Historic[3][i]);
+						SetTeamData(semi.Find(teamName), teamName.Equals(teamNames[0]), Singleton<Blackboard>.Instance.slot.CurrentTournament.Historic[(int)Phase.SemiFinal][i]);
 					}
 				}
 
@@ -201,7 +201,7 @@ public class TournamentTable : WindowLogic
                 {
                     foreach (string teamName in teamNames)
                     {
-                        SetTeamData(final.Find(teamName), teamName.Equals(teamNames[0]), Singleton<Blackboard>.Instance.slot.CurrentTournament.Historic[4][0]);
+                        SetTeamData(final.Find(teamName), teamName.Equals(teamNames[0]), Singleton<Blackboard>.Instance.slot.CurrentTournament.Historic[(int)Phase.Final][0]);
                     }
                 }
             }
