@@ -182,8 +182,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
 			if (Singleton<WindowManager>.Instance.CurrentWindow.WindowId != WindowId.ScoreMenu)
 			{
 				WindowId windowId = Singleton<WindowManager>.Instance.CurrentWindow.WindowId;
-				WindowId windowId2 = windowId;
-				if (windowId2 == WindowId.ScoreMenuTeamChallenge)
+				if (windowId == WindowId.ScoreMenuTeamChallenge)
 				{
 					return;
 				}
@@ -337,7 +336,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
 	{
 		PlayerObject playerObject = new PlayerObject();
 		playerObject.TeamId = slot.CustomPlayer.TeamId;
-		playerObject.Number = 100;
+		playerObject.Number = Constants.CustomPlayerID;
 		playerObject.NickName = slot.EditorPlayerName;
 		// The player id is the team id followed by the number, 100, which is what LoadPlayersInfo
 		// later finds as the custom player.
@@ -427,26 +426,26 @@ public class Blackboard : PersistentSingleton<Blackboard>
 		// fetch gives no reward.
 		if (SceneManager.GetActiveScene().name == "Menu Scene")
 		{
-			string text = now.ToString("dd-MM-yyyy");
-			DateTime dateTime = DateTime.ParseExact(text, "dd-MM-yyyy", CultureInfo.InvariantCulture);
-			slot.NowDateCache = text;
-			DateTime dateTime2 = DateTime.ParseExact(slot.LastDailyRewardDateString, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+			string today = now.ToString("dd-MM-yyyy");
+			DateTime todayDate = DateTime.ParseExact(today, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+			slot.NowDateCache = today;
+			DateTime lastRewardDate = DateTime.ParseExact(slot.LastDailyRewardDateString, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 			// The day count is taken from dates rebuilt from "dd-MM-yyyy" strings, so the time of
 			// day is dropped. For example, 10-03 against 09-03 gives 1 and 12-03 against 09-03
 			// gives 3. Math.Abs makes the result zero or positive, so the -1 and <0 tests never
 			// match.
-			int num = Math.Abs(Mathf.FloorToInt((float)dateTime.Subtract(dateTime2).TotalDays));
+			int days = Math.Abs(Mathf.FloorToInt((float)todayDate.Subtract(lastRewardDate).TotalDays));
 			// Exactly one day since the last reward continues the streak and stores today's date.
-			if (num == 1 || num == -1)
+			if (days == 1 || days == -1)
 			{
-				slot.LastDailyRewardDateString = text;
+				slot.LastDailyRewardDateString = today;
 				return true;
 			}
 			// A gap of more than one day restarts the streak. A gap of zero, the same day, returns
 			// false and shows no reward.
-			if (num > 1 || num < 0)
+			if (days > 1 || days < 0)
 			{
-				ResetDailyRewardCounter(text);
+				ResetDailyRewardCounter(today);
 				return true;
 			}
 		}
@@ -481,12 +480,12 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
 	public void UpdatePlayerInformation()
 	{
-		bool flag = false;
+		bool leveledUp = false;
 		// Read before UserLevel is clamped to 1, so the clamp alone never shows the level-up
 		// popup.
 		if (slot.UserLevel > slot.LastLevel)
 		{
-			flag = true;
+			leveledUp = true;
 		}
 		if (slot.UserLevel < 1)
 		{
@@ -494,7 +493,7 @@ public class Blackboard : PersistentSingleton<Blackboard>
 			Singleton<SingletonAnalyticsManager>.Instance.DesignSlotSave("UpdatePlayerInformation-MenuManager");
 			Save();
 		}
-		if (flag)
+		if (leveledUp)
 		{
 			Singleton<WindowManager>.Instance.NavigateTo(WindowId.LevelUpPopup, new WindowViewConfiguration(WindowContext.LevelUp, new List<object>
 			{
@@ -539,9 +538,9 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     public void HandleLanguages()
     {
-        string text = GetSystemLanguage();
+        string systemLanguage = GetSystemLanguage();
 
-        Debugger.LogDebug("Application System Language is:  " + text, LogColor.White, LogStyle.None);
+        Debugger.LogDebug("Application System Language is:  " + systemLanguage, LogColor.White, LogStyle.None);
         // A language file already saved for the user wins over the system language. Otherwise the
         // system language is used when it is known, and English when it is not.
         if (FileUtils.Exists(Instance.user.Language, "json"))
@@ -552,9 +551,9 @@ public class Blackboard : PersistentSingleton<Blackboard>
         Instance.user.Language = "English";
         for (int i = 0; i < Constants.knownLanguages.Length; i++)
         {
-            if (Constants.knownLanguages[i] == text)
+            if (Constants.knownLanguages[i] == systemLanguage)
             {
-                Instance.user.Language = text;
+                Instance.user.Language = systemLanguage;
                 break;
             }
         }
@@ -595,21 +594,21 @@ public class Blackboard : PersistentSingleton<Blackboard>
 
     private string GetSystemLanguage()
     {
-        string text = Application.systemLanguage.ToString();
+        string language = Application.systemLanguage.ToString();
         // When Unity reports Unknown, the language is read from java.util.Locale, so this path
         // needs an Android runtime.
-        if (text.ToLower() == "unknown")
+        if (language.ToLower() == "unknown")
         {
-            text = GetSystemLanguageFromJNDI();
+            language = GetSystemLanguageFromJNDI();
         }
-        return text;
+        return language;
     }
 
     private string GetSystemLanguageFromJNDI()
     {
-        AndroidJavaClass androidJavaClass = new AndroidJavaClass("java/util/Locale");
-        AndroidJavaObject androidJavaObject = androidJavaClass.CallStatic<AndroidJavaObject>("getDefault", new object[0]);
-        return androidJavaObject.Call<string>("getLanguage", new object[0]);
+        AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale");
+        AndroidJavaObject defaultLocale = localeClass.CallStatic<AndroidJavaObject>("getDefault", new object[0]);
+        return defaultLocale.Call<string>("getLanguage", new object[0]);
     }
 
     public void LoadPlayersInfo()
@@ -618,19 +617,19 @@ public class Blackboard : PersistentSingleton<Blackboard>
         // and when it has a team id and that id is not "BRIBERIX".
         if (!string.IsNullOrEmpty(slot.CustomPlayer.PlayerId) && !string.IsNullOrEmpty(slot.CustomPlayer.TeamId) && slot.CustomPlayer.TeamId != "BRIBERIX")
         {
-            List<PlayerObject> list;
-            if (!Constants.playersDictionary.TryGetValue(slot.CustomPlayer.TeamId, out list))
+            List<PlayerObject> teamPlayers;
+            if (!Constants.playersDictionary.TryGetValue(slot.CustomPlayer.TeamId, out teamPlayers))
             {
-                list = new List<PlayerObject>();
+                teamPlayers = new List<PlayerObject>();
             }
             // string.Replace returns a new string, and the result is discarded here, so PlayerId
             // does not change.
             slot.CustomPlayer.PlayerId.Replace(slot.CustomPlayer.PlayerId.Substring(0, 3), slot.CustomPlayer.TeamId);
             // The custom player goes to index 0, so it comes first in its team's player list, in
             // place of the one saved before.
-            list.RemoveAll(player => player.Number == Constants.CustomPlayerID);
-            list.Insert(0, slot.CustomPlayer);
-            Constants.playersDictionary[slot.CustomPlayer.TeamId] = list;
+            teamPlayers.RemoveAll(player => player.Number == Constants.CustomPlayerID);
+            teamPlayers.Insert(0, slot.CustomPlayer);
+            Constants.playersDictionary[slot.CustomPlayer.TeamId] = teamPlayers;
         }
     }
 
