@@ -24,7 +24,7 @@ namespace UnityEngine.Events
 			object[] args;
 			if (parameters.Length == 0)
 				args = new object[0];
-			else if ((object)argument != null)
+			else if (argument != null)
 				args = new[] { Convert(argument, parameters[0].ParameterType) };
 			else
 				args = eventArgs;
@@ -40,7 +40,7 @@ namespace UnityEngine.Events
 
 		MethodInfo Find(object[] eventArgs)
 		{
-			var count = (object)argument != null ? 1 : eventArgs.Length;
+			var count = argument != null ? 1 : eventArgs.Length;
 			MethodInfo fallback = null;
 			for (var t = target.GetType(); t != null; t = t.BaseType)
 				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
