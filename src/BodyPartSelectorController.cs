@@ -67,7 +67,7 @@ public class BodyPartSelectorController : MonoBehaviour
 		this.content.DestroyChildren();
 		foreach (string path in Choices())
 		{
-			GameObject button = (GameObject)Instantiate(this.partButtonPrefab);
+			GameObject button = Instantiate(this.partButtonPrefab);
 			button.name = path.Substring(path.LastIndexOf('/') + 1);
 			button.transform.SetParent(this.content);
 			button.transform.localScale = Vector3.one;

@@ -41,7 +41,7 @@ public class TeamsDisplayer : EmblemFather
         {
             return;
         }
-        GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/EditorEmblems")) as GameObject;
+        GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/EditorEmblems"));
         go.transform.parent = transform.GetChild(0);
         go.transform.localScale = Vector3.one;
         // Copies the world position into the local position, so the prefab's own position is kept

@@ -60,7 +60,7 @@ public class Window
 			throw new InvalidOperationException("No view for window " + WindowId + " at Resources/" + PrefabPath);
 		}
 		prefab.SetActive(false);
-		GameObject = (GameObject)UnityEngine.Object.Instantiate(prefab, parent);
+		GameObject = UnityEngine.Object.Instantiate(prefab, parent);
 		GameObject.name = WindowId.ToString();
 		CheckComponents();
 		InitComponents();

@@ -55,7 +55,7 @@ public class WindowManager : PersistentSingleton<WindowManager>
 		this.memoryManagement = memoryManagement;
 		this.preloadCount = preloadCount;
 		database = Resources.Load(WindowManagerSettingsManager.Settings.databasePath, typeof(WindowManagerDatabase)) as WindowManagerDatabase;
-		canvas = (GameObject)Instantiate(database.canvas);
+		canvas = Instantiate(database.canvas);
 		canvas.name = database.canvas.name;
 		DontDestroyOnLoad(canvas);
 		CreateWindows();
