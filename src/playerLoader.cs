@@ -1444,35 +1444,35 @@ public class PlayerLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the kit choice only when teamIndex already equals the side's current kit. In
+    /// Stores the kit choice only when equipmentIndex already equals the side's current kit. In
     /// TeamChallenge the user's choice always goes to EditorPlayerEQ.
     /// </summary>
-    public void SelectEquipment(int teamIndex)
+    public void SelectEquipment(int equipmentIndex)
     {
-        if (!isCpu && Blackboard.Instance.slot.Clothes == teamIndex && Blackboard.Instance.gameMode != Blackboard.GameMode.TeamChallenge)
+        if (!isCpu && Blackboard.Instance.slot.Clothes == equipmentIndex && Blackboard.Instance.gameMode != Blackboard.GameMode.TeamChallenge)
         {
             if(Blackboard.Instance.slot.UserEquipation.ContainsKey(Constants.teams[Blackboard.Instance.IndexTeam].ID))
             {
-                Blackboard.Instance.slot.UserEquipation[Constants.teams[Blackboard.Instance.IndexTeam].ID] = teamIndex;
+                Blackboard.Instance.slot.UserEquipation[Constants.teams[Blackboard.Instance.IndexTeam].ID] = equipmentIndex;
             }
             else
             {
-                Blackboard.Instance.slot.UserEquipation.Add(Constants.teams[Blackboard.Instance.IndexTeam].ID, teamIndex);
+                Blackboard.Instance.slot.UserEquipation.Add(Constants.teams[Blackboard.Instance.IndexTeam].ID, equipmentIndex);
             }
         }
         else if (!isCpu && Blackboard.Instance.gameMode == Blackboard.GameMode.TeamChallenge)
         {
-            Blackboard.Instance.slot.EditorPlayerEQ = teamIndex;
+            Blackboard.Instance.slot.EditorPlayerEQ = equipmentIndex;
         }
-        else if (isCpu && Blackboard.Instance.slot.EnemyClothes == teamIndex)
+        else if (isCpu && Blackboard.Instance.slot.EnemyClothes == equipmentIndex)
         {
             if (Blackboard.Instance.slot.CpuEquipation.ContainsKey(Constants.teams[Blackboard.Instance.IndexOpponent].ID))
             {
-                Blackboard.Instance.slot.CpuEquipation[Constants.teams[Blackboard.Instance.IndexOpponent].ID] = teamIndex;
+                Blackboard.Instance.slot.CpuEquipation[Constants.teams[Blackboard.Instance.IndexOpponent].ID] = equipmentIndex;
             }
             else
             {
-                Blackboard.Instance.slot.CpuEquipation.Add(Constants.teams[Blackboard.Instance.IndexOpponent].ID, teamIndex);
+                Blackboard.Instance.slot.CpuEquipation.Add(Constants.teams[Blackboard.Instance.IndexOpponent].ID, equipmentIndex);
             }
         }
     }
