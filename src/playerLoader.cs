@@ -380,7 +380,7 @@ public class PlayerLoader : MonoBehaviour
         // Custom players keep their sprites in a folder named after the team and a two-digit
         // number. For example, team "ABC" with number 7 gives
         // "Tex/Team/EURO/ABC/Players/ABC_07/<part>".
-        string number2 = number.ToString("D2");
+        string twoDigitNumber = number.ToString("D2");
 
         // The true argument includes inactive children, so the hidden eye and mouth variants are
         // also found and refilled.
@@ -434,7 +434,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/"  + selectedPlayer.Head;
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/"  + selectedPlayer.Head;
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                 }
@@ -457,7 +457,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Eyes;
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Eyes;
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     spriteR.gameObject.SetActive(true);
@@ -484,7 +484,7 @@ public class PlayerLoader : MonoBehaviour
                     // Expression variants are found by swapping "Normal" in the sprite name. For
                     // example "Eyes_Normal_1" becomes "Eyes_Angry_1", so variant sprites must
                     // follow that naming.
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     // Angry and happy eyes start hidden and the normal eyes are shown. Only the
@@ -511,7 +511,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     spriteR.gameObject.SetActive(false);
@@ -536,7 +536,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     spriteR.gameObject.SetActive(false);
@@ -561,7 +561,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     spriteR.gameObject.SetActive(false);
@@ -586,7 +586,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     spriteR.gameObject.SetActive(false);
@@ -611,7 +611,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Mouth;
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Mouth;
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                     // The normal mouth is the only mouth sprite left active. The angry, happy and
@@ -638,7 +638,7 @@ public class PlayerLoader : MonoBehaviour
                 {
                     spriteR.sprite = null;
                     Resources.UnloadAsset(spriteR.sprite);
-                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + number2 + "/" + selectedPlayer.Nose;
+                    string resourcePath = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + twoDigitNumber + "/" + selectedPlayer.Nose;
                     Sprite sprite = Resources.Load(resourcePath, typeof(Sprite)) as Sprite;
                     spriteR.sprite = sprite;
                 }
