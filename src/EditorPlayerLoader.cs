@@ -106,9 +106,9 @@ public class EditorPlayerLoader : PlayerEditorFather
         Singleton<WindowManager>.Instance.Back();
     }
 
-    void HandleOnMenuChanged(string obj)
+    void HandleOnMenuChanged(string menuName)
     {
-        if (obj.Equals("Editor Menu"))
+        if (menuName.Equals("Editor Menu"))
         {
             InitialPlayerLoader();
         }
