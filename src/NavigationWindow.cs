@@ -55,9 +55,9 @@ public class NavigationWindow : Window
 		ConnectedWindows = ConnectedWindows.OrderByDescending(w => w.Level).ToList();
 	}
 
-	internal bool IsConnectedTo(NavigationWindow getWindow)
+	internal bool IsConnectedTo(NavigationWindow window)
 	{
-		return ConnectedWindows.Contains(getWindow);
+		return ConnectedWindows.Contains(window);
 	}
 	
 	/// <summary>
