@@ -52,28 +52,28 @@ public class InputSelectTeam : GUIInput {
 	void TeamSelector (Func<Team,bool> predicate) {
 		int teamIndex = opponent ? Singleton<Blackboard>.Instance.IndexOpponent : Singleton<Blackboard>.Instance.IndexTeam;
 		int sublistIndex;
-		List<Team> initList = Constants.teams.ToList ();
-		List<Team> newList = Constants.teams.Where (predicate).ToList();
+		List<Team> allTeams = Constants.teams.ToList ();
+		List<Team> allowedTeams = Constants.teams.Where (predicate).ToList();
 		// If the current team is not allowed in this mode, stepping starts from the first allowed
 		// team, so "next" lands on the second one. An empty filtered list makes the lookup below
 		// throw.
-		if (newList.Contains (initList [teamIndex]))
-			sublistIndex = newList.IndexOf (initList [teamIndex]);
+		if (allowedTeams.Contains (allTeams [teamIndex]))
+			sublistIndex = allowedTeams.IndexOf (allTeams [teamIndex]);
 		else
 			sublistIndex = 0;
 
 		if (next) {
 			sublistIndex++;
-			if (sublistIndex >= newList.Count)
+			if (sublistIndex >= allowedTeams.Count)
 				sublistIndex = 0;
 		} else {
 			sublistIndex--;
 			if (sublistIndex < 0)
-				sublistIndex = newList.Count - 1;
+				sublistIndex = allowedTeams.Count - 1;
 		}
 		// Example: full list A,B,C,D with B,D allowed and C stored; C maps to 0, next gives 1,
 		// which is D, stored as 3.
-		teamIndex = initList.IndexOf (newList [sublistIndex]);
+		teamIndex = allTeams.IndexOf (allowedTeams [sublistIndex]);
 
 		if (opponent)
 			Singleton<Blackboard>.Instance.IndexOpponent = teamIndex;
@@ -88,16 +88,16 @@ public class InputSelectTeam : GUIInput {
 	void CorrectSelection(Func<Team,bool> predicate) {
 		int teamIndex = opponent ? Singleton<Blackboard>.Instance.IndexOpponent : Singleton<Blackboard>.Instance.IndexTeam;
 
-		List<Team> initList = Constants.teams.ToList ();
-		List<Team> newList = Constants.teams.Where (predicate).ToList ();
+		List<Team> allTeams = Constants.teams.ToList ();
+		List<Team> allowedTeams = Constants.teams.Where (predicate).ToList ();
 
 		int sublistIndex;
-		if (newList.Contains (initList [teamIndex]))
-			sublistIndex = newList.IndexOf (initList [teamIndex]);
+		if (allowedTeams.Contains (allTeams [teamIndex]))
+			sublistIndex = allowedTeams.IndexOf (allTeams [teamIndex]);
 		else
 			sublistIndex = 0;
 
-		teamIndex = initList.IndexOf (newList[sublistIndex]);
+		teamIndex = allTeams.IndexOf (allowedTeams[sublistIndex]);
 
 		if (opponent)
 			Singleton<Blackboard>.Instance.IndexOpponent = teamIndex;
