@@ -13,13 +13,11 @@ public class InputSelectTeam : GUIInput {
 	public bool next;
 
 	void Start () {
-		Func<Team,bool> filter = FilterSelector ();
-		CorrectSelection (filter);
+		CorrectSelection (FilterSelector ());
 	}
 
 	public override void Action() {
-		Func<Team,bool> filter = FilterSelector ();
-		TeamSelector (filter);
+		TeamSelector (FilterSelector ());
 	}
 
 	static private Func<Team,bool> FilterSelector() {
