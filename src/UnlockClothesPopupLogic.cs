@@ -39,8 +39,7 @@ public class UnlockClothesPopupLogic : WindowLogic {
 	/// and the Refresh calls throw.
 	/// </summary>
 	protected override void WindowPreHide(Window window, bool forward) {
-		WindowLogic windowLogic = Singleton<WindowManager>.Instance.CurrentWindow.WindowLogic;
-		MatchPlayers matchPlayersWindow = windowLogic as MatchPlayers;
+		MatchPlayers matchPlayersWindow = Singleton<WindowManager>.Instance.CurrentWindow.WindowLogic as MatchPlayers;
 
 		matchPlayersWindow.player.Refresh();
 		matchPlayersWindow.opponent.Refresh();
