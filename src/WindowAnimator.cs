@@ -21,7 +21,7 @@ public class WindowAnimator : MonoBehaviour {
 	/// Stores the animation so that the tween callbacks and LogicDelay act on the most recent one.
 	/// An animation still waiting for its delay is dropped, and its held first frame released.
 	/// </summary>
-	public void Play(GUIAnimationContext currentAnimation, GUIAnimation animationToPlay) {
+	public void Play(GUIAnimationContext context, GUIAnimation animationToPlay) {
 		this.guiAnimation = animationToPlay;
 		if (this.waitDelay != null) {
 			StopCoroutine(this.waitDelay);
@@ -31,9 +31,9 @@ public class WindowAnimator : MonoBehaviour {
 		animationToPlay.delay = Mathf.Clamp(animationToPlay.delay, 0, float.PositiveInfinity);
 
 		if (animationToPlay.delay != 0) {
-			this.waitDelay = StartCoroutine(this.WaitDelay(currentAnimation, animationToPlay));
+			this.waitDelay = StartCoroutine(this.WaitDelay(context, animationToPlay));
 		} else {
-			this.PlayAnimation(currentAnimation, animationToPlay);
+			this.PlayAnimation(context, animationToPlay);
 		}
 	}
 
@@ -41,7 +41,7 @@ public class WindowAnimator : MonoBehaviour {
 	/// Holds the first frame with speed 0 during the delay, so the window does not appear at its
 	/// unanimated pose.
 	/// </summary>
-	public IEnumerator WaitDelay(GUIAnimationContext currentAnimation, GUIAnimation animationToPlay) {
+	public IEnumerator WaitDelay(GUIAnimationContext context, GUIAnimation animationToPlay) {
 		this.animator.Play(animationToPlay.GetGUIAnimationName());
 		this.animator.speed = 0;
 
@@ -51,13 +51,13 @@ public class WindowAnimator : MonoBehaviour {
 
 		animator.speed = 1;
 		animator.StopPlayback();
-		this.PlayAnimation(currentAnimation, animationToPlay);
+		this.PlayAnimation(context, animationToPlay);
 	}
 
-	private void PlayAnimation(GUIAnimationContext currentAnimation, GUIAnimation animationToPlay) {
+	private void PlayAnimation(GUIAnimationContext context, GUIAnimation animationToPlay) {
 		if (this.animator != null) {
 			this.animator.enabled = true;
-			if (currentAnimation == GUIAnimationContext.Loop) {
+			if (context == GUIAnimationContext.Loop) {
 				// Looping clips blend in over 5% of the duration. For example, a duration of 2
 				// gives a 0.1 s crossfade.
 				animator.CrossFade(animationToPlay.GetGUIAnimationName(), animationToPlay.duration * 0.05f);
