@@ -223,7 +223,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 	private bool interstitialCachedCalled;									//To know if the interstitial has already been sent to cache.
 
-	private bool test;														//To run PauseWillLoad only once a pause.
+	private bool pauseWillLoadCalled;										//To run PauseWillLoad only once a pause.
 
 	private void Awake() {
 
@@ -891,7 +891,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 			gameState = Game.Running;                                               		//Change the game state to Running.
 
-			test = false;																	//So that the next pause runs PauseWillLoad again.
+			pauseWillLoadCalled = false;													//So that the next pause runs PauseWillLoad again.
 
 			SingletonEngagementManager.Instance.EveryplayResumeRecording();				    //Resumimos la grabación de Everyplay cuando el usuario sale de la pausa del juego.
 
@@ -1379,16 +1379,16 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	}
 	
 	/// <summary>
-	/// The test flag is cleared when the game is unpaused, so the game is frozen here once each
+	/// pauseWillLoadCalled is cleared when the game is unpaused, so the game is frozen here once each
 	/// time Paused is reached.
 	/// </summary>
 	private void PauseWillLoad() {
 
-		if (test) {
+		if (pauseWillLoadCalled) {
 			return;
 		}
 
-		test = true;
+		pauseWillLoadCalled = true;
 
 		if (Time.timeScale != 0) {
 
