@@ -1901,12 +1901,12 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 				}
 				break;
 			case 2:
-				if ((long)userScore >= Constants.challenges[i].COUNTER) {
+				if (userScore >= Constants.challenges[i].COUNTER) {
 					challenges[i].Completed = true;
 				}
 				break;
 			case 3:
-				if ((long)(userScore - cpuScore) >= Constants.challenges[i].COUNTER) {
+				if (userScore - cpuScore >= Constants.challenges[i].COUNTER) {
 					challenges[i].Completed = true;
 				}
 				break;
