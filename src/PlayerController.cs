@@ -3366,18 +3366,17 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private bool CanUseThePowerUp()
     {
-        bool b = (  !poison &&
-                    playerState != PlayerStates.Stunned &&
-                    playerState != PlayerStates.Frozen &&
-                    playerState != PlayerStates.Electrocuted &&
-                    playerState != PlayerStates.Bubbled &&
-                    playerState != PlayerStates.Burn &&
-                    ballController.ballState == BallController.BallState.Normal &&
-                    Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
-                    Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&
-                    Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready &&
-                    Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Starting);
-        return b;
+        return !poison &&
+               playerState != PlayerStates.Stunned &&
+               playerState != PlayerStates.Frozen &&
+               playerState != PlayerStates.Electrocuted &&
+               playerState != PlayerStates.Bubbled &&
+               playerState != PlayerStates.Burn &&
+               ballController.ballState == BallController.BallState.Normal &&
+               Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
+               Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&
+               Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready &&
+               Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Starting;
     }
 
     private void OnTriggerStay2D(Collider2D collider)
