@@ -1186,7 +1186,7 @@ public class PlayerController : MonoBehaviour
 
         // Player number in two digits, e.g. 7 becomes "07", matching the custom player folder
         // names.
-        string num = selectedPlayer.Number.ToString("D2");
+        string playerNumber = selectedPlayer.Number.ToString("D2");
         // Only active renderers are found here; LoadAssetToPlayer includes inactive ones.
         SpriteRenderer[] spriteRenders = gameObject.GetComponentsInChildren<SpriteRenderer>();
         foreach(SpriteRenderer s in spriteRenders)
@@ -1208,7 +1208,7 @@ public class PlayerController : MonoBehaviour
                 // the shared body part library.
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                                     selectedPlayer.Head;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1224,7 +1224,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                                     selectedPlayer.Eyes;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1244,7 +1244,7 @@ public class PlayerController : MonoBehaviour
                 // visible; the others are switched on elsewhere.
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Eyes.Replace("Normal", "Angry");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1262,7 +1262,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Eyes.Replace("Normal", "Happy");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1280,7 +1280,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth.Replace("Normal", "Angry");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1298,7 +1298,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth.Replace("Normal", "Happy");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1316,7 +1316,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth.Replace("Normal", "Mouth");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1334,7 +1334,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1352,7 +1352,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Nose;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
