@@ -2111,11 +2111,11 @@ public class PlayerController : MonoBehaviour
     {
         // -1 for left, 1 for right. With both held the right branch runs last, so the player moves
         // right.
-        int runVelocity = 0;
+        int runDirection = 0;
 
         if(playerInputLeft)
         {
-            runVelocity = -1;
+            runDirection = -1;
 
             if(playerState == PlayerStates.OnGround) // do not change when jumping
             {
@@ -2144,7 +2144,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            playerGrabbedRigidbody.velocity = new Vector2(runVelocity * speedVelocity, playerGrabbedRigidbody.velocity.y);
+            playerGrabbedRigidbody.velocity = new Vector2(runDirection * speedVelocity, playerGrabbedRigidbody.velocity.y);
             if(Singleton<Blackboard>.Instance.gameType == Blackboard.GameType.Online)
             {
                 onlineComponent.ActionRunWithVelocity(playerGrabbedRigidbody.velocity);
@@ -2153,7 +2153,7 @@ public class PlayerController : MonoBehaviour
 
         if(playerInputRight)
         {
-            runVelocity = 1;
+            runDirection = 1;
 
             if(playerState == PlayerStates.OnGround) // do not change when jumping
             {
@@ -2180,7 +2180,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            playerGrabbedRigidbody.velocity = new Vector2(runVelocity * speedVelocity, playerGrabbedRigidbody.velocity.y);
+            playerGrabbedRigidbody.velocity = new Vector2(runDirection * speedVelocity, playerGrabbedRigidbody.velocity.y);
             if(Singleton<Blackboard>.Instance.gameType == Blackboard.GameType.Online)
             {
                 onlineComponent.ActionRunWithVelocity(playerGrabbedRigidbody.velocity);
