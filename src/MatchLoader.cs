@@ -62,16 +62,16 @@ public class MatchLoader : WindowLogic {
 			stadiumNameLabel.text = "Stadium_EDITOR";
 			stadiumNameLabel.gameObject.SetActive (false);
 		} else {
-			string stadiumName1 = Constants.teams [Singleton<Blackboard>.Instance.IndexTeam].Stadium;
-			string stadiumName2 = Constants.teams [Singleton<Blackboard>.Instance.IndexOpponent].Stadium;
+			string teamStadium = Constants.teams [Singleton<Blackboard>.Instance.IndexTeam].Stadium;
+			string opponentStadium = Constants.teams [Singleton<Blackboard>.Instance.IndexOpponent].Stadium;
 			// Reseeds from the current generator, then takes a 0 to 99 value; below 50 picks the
 			// home stadium, so each side has about even odds.
 			Random.seed = Random.Range (0, 101);
 			int random = (int)(Random.value * 100);
 			if (random < 50) {
-				Singleton<Blackboard>.Instance.selectedStadiumName = stadiumName1;
+				Singleton<Blackboard>.Instance.selectedStadiumName = teamStadium;
 			} else {
-				Singleton<Blackboard>.Instance.selectedStadiumName = stadiumName2;
+				Singleton<Blackboard>.Instance.selectedStadiumName = opponentStadium;
 			}
 
 			stadiumNameLabel.text = Team.GetTeamWithStadium (Singleton<Blackboard>.Instance.selectedStadiumName).StadiumNickname;
