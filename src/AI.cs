@@ -2315,7 +2315,7 @@ public class AI : MonoBehaviour {
 		grabbedRigidbody.gravityScale = -0.1f;
 		bubbleCage = Instantiate(Resources.Load("Prefabs/Bubble_Cage")) as GameObject;
 		
-		bubbleCage.transform.position = base.gameObject.transform.position + Vector3.up * 0.35f;
+		bubbleCage.transform.position = gameObject.transform.position + Vector3.up * 0.35f;
 		
 		cpuPlayerGrabbedAnimator.StopPlayback();
 		
@@ -2414,8 +2414,8 @@ public class AI : MonoBehaviour {
 		
 		// The CPU cannot be teleported while it holds one of these two power-up components among
 		// its children.
-		if( ( base.gameObject.GetComponentInChildren<PowerUpTypeE>() != null && base.gameObject.GetComponentInChildren<PowerUpTypeE>().name.Contains("MediumHeadTele")  )  ||   
-		   ( base.gameObject.GetComponentInChildren<PowerUpTypeC>() != null && base.gameObject.GetComponentInChildren<PowerUpTypeC>().name.Contains("MultiKick") ) ) {
+		if( ( gameObject.GetComponentInChildren<PowerUpTypeE>() != null && gameObject.GetComponentInChildren<PowerUpTypeE>().name.Contains("MediumHeadTele")  )  ||   
+		   ( gameObject.GetComponentInChildren<PowerUpTypeC>() != null && gameObject.GetComponentInChildren<PowerUpTypeC>().name.Contains("MultiKick") ) ) {
 			return false;
 		}
 		
@@ -2545,7 +2545,7 @@ public class AI : MonoBehaviour {
 		
 		iceCage = Instantiate(Resources.Load("Prefabs/Ice_Cage")) as GameObject;
 		
-		iceCage.transform.position = base.gameObject.transform.position + Vector3.up * 0.35f;
+		iceCage.transform.position = gameObject.transform.position + Vector3.up * 0.35f;
 	}
 	
 	public void UnfreezeThePlayer() {
@@ -2883,7 +2883,7 @@ public class AI : MonoBehaviour {
 			}
 
 			powerUpFX = powerUpPrefab.GetComponent ("PowerUpFX") as PowerUpFX;
-			powerUpFX.ConfigureThePowerUp(base.gameObject, playerPosition, selectedPowerUp, powerUpPrefab, powerUpTransform.position);
+			powerUpFX.ConfigureThePowerUp(gameObject, playerPosition, selectedPowerUp, powerUpPrefab, powerUpTransform.position);
 			powerUpFX.StartThePowerUp();
 			
 			// Put the velocity of the ball into zero
@@ -3106,7 +3106,7 @@ public class AI : MonoBehaviour {
 			// Effects and power-up starts run only when the distance check in GetDistances marked
 			// the CPU as touching. Overlapping the trigger alone is not enough.
 			if(ballController.cpuPlayerIsTouchingTheBall) {
-				ballController.lastObjectThatTouchedTheBall = base.gameObject;
+				ballController.lastObjectThatTouchedTheBall = gameObject;
 				ballController.distanceToTheGoalWhereTheBallWasTouched = -1f;
 				
 				if(!ballInsideTheTrigger) {
@@ -3243,7 +3243,7 @@ public class AI : MonoBehaviour {
 			// The same contact rules as in OnTriggerEnter2D run every frame while the ball stays
 			// inside, so an effect is caught even if the entry frame was blocked.
 			if(ballController.cpuPlayerIsTouchingTheBall) {
-				ballController.lastObjectThatTouchedTheBall = base.gameObject;
+				ballController.lastObjectThatTouchedTheBall = gameObject;
 				ballController.distanceToTheGoalWhereTheBallWasTouched = -1f;
 				
 				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {

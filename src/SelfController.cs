@@ -20,7 +20,7 @@ public class SelfController : MonoBehaviour, ILayoutSelfController {
 	}
 
 	private Rect GetRect(){
-		return base.gameObject.GetComponent<RectTransform>().rect;
+		return gameObject.GetComponent<RectTransform>().rect;
 	}
 
 }
