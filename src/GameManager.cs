@@ -1702,11 +1702,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 						Localization.Get("OK")
 					};
 
-					WindowViewConfiguration configurator = new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters);
-
 					//We now launch the popup of this partiluar window.
 
-					WindowManager.Instance.NavigateTo(WindowId.TeamChallengeResultPopup, configurator);
+					WindowManager.Instance.NavigateTo(WindowId.TeamChallengeResultPopup, new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters));
 
 				} else if(userScore < cpuScore) {
 
@@ -1759,11 +1757,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 						};
 
-						WindowViewConfiguration configurator = new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters);
-
 						//We now launch the popup of this partiluar window.
 
-						WindowManager.Instance.NavigateTo(WindowId.TeamChallengeLostPopup, configurator);
+						WindowManager.Instance.NavigateTo(WindowId.TeamChallengeLostPopup, new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters));
 					}
 				}
 			} else {
@@ -1962,7 +1958,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 				default: gems = 400;break;
 				}
 
-				WindowViewConfiguration configurator = new WindowViewConfiguration(new List<object>() {
+				WindowManager.Instance.NavigateTo(WindowId.DefaultRewardPopup, new WindowViewConfiguration(new List<object>() {
 					
 					"CONGRATULATIONS!",
 					
@@ -1975,9 +1971,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 					"Sounds/FX_Menu_Button_Coins",
 
 					false
-				});
-				
-				WindowManager.Instance.NavigateTo(WindowId.DefaultRewardPopup, configurator);
+				}));
 			}
 		}
 	}
