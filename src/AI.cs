@@ -892,14 +892,14 @@ public class AI : MonoBehaviour {
 			else if(spriteRen.transform.tag == "Eye_Normal") {
 				// change eyes
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes;
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes;
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(true);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes;
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes;
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 				}
 			}
@@ -909,14 +909,14 @@ public class AI : MonoBehaviour {
 					// The mood variants share the normal sprite's name, with "Normal" replaced by
 					// the mood, for example "Eyes_Normal" becomes "Eyes_Angry". Only the normal
 					// face parts start visible.
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -924,14 +924,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Eye_Happy") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
-					Sprite eye = (Sprite)Resources.Load(theHairPath, typeof(Sprite)); 
+					string theEyesPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
+					Sprite eye = (Sprite)Resources.Load(theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -939,14 +939,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Angry") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -954,14 +954,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Happy") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -969,14 +969,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Mouth") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -984,14 +984,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Normal") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth;
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth;
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(true);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth;
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth;
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(true);
 				}
@@ -999,13 +999,13 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Nose") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Nose;
-					Sprite nose = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theNosePath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Nose;
+					Sprite nose = (Sprite)Resources.Load (theNosePath, typeof(Sprite)); 
 					spriteRen.sprite = nose;
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Noses/" + selectedPlayer.Nose;
-					Sprite nose = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theNosePath = "Tex/BodyParts/Noses/" + selectedPlayer.Nose;
+					Sprite nose = (Sprite)Resources.Load (theNosePath, typeof(Sprite)); 
 					spriteRen.sprite = nose;
 				}
 			}
