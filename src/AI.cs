@@ -230,13 +230,13 @@ public class AI : MonoBehaviour {
 	/// stats as text to a file. It changes the live stats while it runs.
 	/// </summary>
 	private void PrintLevels () {
-		FootController[] aux = gameObject.GetComponentsInChildren<FootController>();
-		for(int i=0; i<aux.Length; i++) {
-			if(aux[i].gameObject.transform.tag == "Head") {
-				footControllerInTheHead = aux[i];
+		FootController[] footControllers = gameObject.GetComponentsInChildren<FootController>();
+		for(int i=0; i<footControllers.Length; i++) {
+			if(footControllers[i].gameObject.transform.tag == "Head") {
+				footControllerInTheHead = footControllers[i];
 			}
-			if(aux[i].gameObject.transform.tag == "Foot") {
-				footControllerInTheFoot = aux[i];
+			if(footControllers[i].gameObject.transform.tag == "Foot") {
+				footControllerInTheFoot = footControllers[i];
 			}
 		}
 		
@@ -658,13 +658,13 @@ public class AI : MonoBehaviour {
 	/// </summary>
 	private void SetPlayerStats() {
 		if (!ElmeNex.Core.Utils.Singleton<GameManager>.Instance.testMode) {
-			FootController[] aux = gameObject.GetComponentsInChildren<FootController> ();
-			for (int i = 0; i < aux.Length; i++) {
-				if(aux[i].gameObject.transform.tag == "Head") {
-					footControllerInTheHead = aux[i];
+			FootController[] footControllers = gameObject.GetComponentsInChildren<FootController> ();
+			for (int i = 0; i < footControllers.Length; i++) {
+				if(footControllers[i].gameObject.transform.tag == "Head") {
+					footControllerInTheHead = footControllers[i];
 				}
-				if(aux[i].gameObject.transform.tag == "Foot") {
-					footControllerInTheFoot = aux[i];
+				if(footControllers[i].gameObject.transform.tag == "Foot") {
+					footControllerInTheFoot = footControllers[i];
 				}
 			}
 			
@@ -2005,12 +2005,12 @@ public class AI : MonoBehaviour {
 		// With the default minDistanceToAttack of 0.1 the margin is 0. A right-side CPU "sees" the
 		// ball when the ball is to its left (positive ballDistance.x), and a left-side CPU when it
 		// is to its right.
-		float aux = minDistanceToAttack - 0.1f;
+		float margin = minDistanceToAttack - 0.1f;
 		if(playerPosition == GameManager.SidePositions.Left) {
-			return ballDistance.x < -aux ? true : false;
+			return ballDistance.x < -margin ? true : false;
 		}
 		else {
-			return ballDistance.x > aux ? true : false;
+			return ballDistance.x > margin ? true : false;
 		}
 	}
 	
@@ -3083,13 +3083,13 @@ public class AI : MonoBehaviour {
 		if(activateOnGUI) {
 			
 			int screenWidth = Screen.width;
-			float aux = (screenWidth / 2f) - 100;
+			float labelX = (screenWidth / 2f) - 100;
 			
 			GUIStyle style = new GUIStyle();
 			style.fontStyle = FontStyle.Bold;			
 			
-			GUI.Label(new Rect(aux, 650, 200, 100), string.Format("Stats"), style);
-			GUI.Label(new Rect(aux, 670, 200, 100), string.Format("CPU PU State:  " + ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState));
+			GUI.Label(new Rect(labelX, 650, 200, 100), string.Format("Stats"), style);
+			GUI.Label(new Rect(labelX, 670, 200, 100), string.Format("CPU PU State:  " + ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState));
 		}
 	}
 		
