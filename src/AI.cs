@@ -710,8 +710,8 @@ public class AI : MonoBehaviour {
 					dashVelocity += 0.3f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
 					// The power-up charge shrinks by 1.5 s per round, at most 15 s. Round 4 cuts
 					// 30 to 24, and round 12 or later cuts it to 15.
-					float auxPUTime = (1.5f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
-					timeToPowerUp -= auxPUTime < 15 ? auxPUTime : 15;
+					float powerUpTimeCut = (1.5f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
+					timeToPowerUp -= powerUpTimeCut < 15 ? powerUpTimeCut : 15;
 					footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + .275f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheFoot.kickForce.y + .200f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
 					footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.x * .01f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheHead.headshotForce.y + ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.y * .95f);
 				} else if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament) {
@@ -784,14 +784,14 @@ public class AI : MonoBehaviour {
 	}
 	
 	private void LoadSelectedTeam() {
-		GameObject auxEmblem;
-		GameObject auxTeamName;
+		GameObject teamEmblem;
+		GameObject teamName;
 		if(playerPosition == GameManager.SidePositions.Left) {
-			auxEmblem = GameObject.FindGameObjectWithTag ("Left Player Emblem");
-			auxTeamName = GameObject.FindGameObjectWithTag ("Left Player Team");
+			teamEmblem = GameObject.FindGameObjectWithTag ("Left Player Emblem");
+			teamName = GameObject.FindGameObjectWithTag ("Left Player Team");
 		} else {
-			auxEmblem = GameObject.FindGameObjectWithTag ("Right Player Emblem");
-			auxTeamName = GameObject.FindGameObjectWithTag ("Right Player Team");
+			teamEmblem = GameObject.FindGameObjectWithTag ("Right Player Emblem");
+			teamName = GameObject.FindGameObjectWithTag ("Right Player Team");
 		}
 
 		Debugger.LogDebug("Teams dict: " + Constants.teams.Length);
@@ -1450,20 +1450,20 @@ public class AI : MonoBehaviour {
 	}
 	
 	void DrawPlayerShadow() {
-		float auxDifference = gameObject.transform.position.y - hit.point.y;
+		float height = gameObject.transform.position.y - hit.point.y;
 		
 
 		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended) {
 			// Above 0.6 units of height the shadow shrinks by height × 0.125 per frame until its x
 			// scale falls to 0.65. For example, at 1 unit it shrinks by 0.125. Lower than that it
 			// grows back by height × 0.25 per frame while under 0.8.
-			if(auxDifference > .6f) {
+			if(height > .6f) {
 				if(shadow.transform.localScale.x > 0.65f) {
-					shadow.transform.localScale = new Vector3(shadow.transform.localScale.x - (auxDifference - auxDifference/2) * 0.25f, shadow.transform.localScale.y - (auxDifference - auxDifference/2) * 0.25f, shadow.transform.localScale.z - (auxDifference - auxDifference/2) * 0.25f);
+					shadow.transform.localScale = new Vector3(shadow.transform.localScale.x - (height - height/2) * 0.25f, shadow.transform.localScale.y - (height - height/2) * 0.25f, shadow.transform.localScale.z - (height - height/2) * 0.25f);
 				}
 			}
 			else if(shadow.transform.localScale.x < 0.8f) {
-				shadow.transform.localScale = new Vector3(shadow.transform.localScale.x + (auxDifference - auxDifference/2) * 0.5f, shadow.transform.localScale.y + (auxDifference - auxDifference/2) * 0.5f, shadow.transform.localScale.z + (auxDifference - auxDifference/2) * 0.5f);
+				shadow.transform.localScale = new Vector3(shadow.transform.localScale.x + (height - height/2) * 0.5f, shadow.transform.localScale.y + (height - height/2) * 0.5f, shadow.transform.localScale.z + (height - height/2) * 0.5f);
 			}
 		}
 		else {
