@@ -271,14 +271,14 @@ public class AI : MonoBehaviour {
 		timeAttacking = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeAttacking;
 		timeWaiting = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeWaiting;
 
-		float aux1 = 0.05f;
-		float aux2 = 0.05f;
-		float aux3 = 0.05f;
-		float aux4 = 0.05f;
-		float aux5 = 0.05f;
-		float aux6 = 0.05f;
-		float aux7 = 0.05f;
-		float aux8 = 0.05f;
+		float speedRate = 0.05f;
+		float jumpRate = 0.05f;
+		float dashRate = 0.05f;
+		float powerUpRate = 0.05f;
+		float kickXRate = 0.05f;
+		float kickYRate = 0.05f;
+		float headXRate = 0.05f;
+		float headYRate = 0.05f;
 		
 		// Each level starts again from the same base. For example, level 0 speed is 2.25 + 2.25 ×
 		// 0.05 = 2.3625.
@@ -296,26 +296,26 @@ public class AI : MonoBehaviour {
 			
 			switch(i) {
 			case 0:
-				aux1 = 0.05f;
-				aux2 = 0.05f;
-				aux3 = 0.05f;
-				aux4 = 0.05f;
-				aux5 = 0.05f;
-				aux6 = 0.05f;
-				aux7 = 0.05f;
-				aux8 = 0.05f;
+				speedRate = 0.05f;
+				jumpRate = 0.05f;
+				dashRate = 0.05f;
+				powerUpRate = 0.05f;
+				kickXRate = 0.05f;
+				kickYRate = 0.05f;
+				headXRate = 0.05f;
+				headYRate = 0.05f;
 
 				// Each line caps its value once the next step would cross the limit, and the
 				// capped value is set above that limit (speed 4.4 after passing 4). Levels 6 and 7
 				// cap at the limit itself.
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -328,23 +328,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 1:
-				aux1 = 0.075f;
-				aux2 = 0.0775f;
-				aux3 = 0.075f;
-				aux4 = 0.08f;
-				aux5 = 0.075f;
-				aux6 = 0.1f;
-				aux7 = 0.075f;
-				aux8 = 0.1f;
+				speedRate = 0.075f;
+				jumpRate = 0.0775f;
+				dashRate = 0.075f;
+				powerUpRate = 0.08f;
+				kickXRate = 0.075f;
+				kickYRate = 0.1f;
+				headXRate = 0.075f;
+				headYRate = 0.1f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -357,23 +357,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 2:
-				aux1 = 0.15f;
-				aux2 = 0.15f;
-				aux3 = 0.1f;
-				aux4 = 0.125f;
-				aux5 = 0.18f;
-				aux6 = 0.15f;
-				aux7 = 0.125f;
-				aux8 = 0.15f;
+				speedRate = 0.15f;
+				jumpRate = 0.15f;
+				dashRate = 0.1f;
+				powerUpRate = 0.125f;
+				kickXRate = 0.18f;
+				kickYRate = 0.15f;
+				headXRate = 0.125f;
+				headYRate = 0.15f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -386,23 +386,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 3:
-				aux1 = 0.3f;
-				aux2 = 0.225f;
-				aux3 = 0.125f;
-				aux4 = 0.2f;
-				aux5 = 0.3f;
-				aux6 = 0.2f;
-				aux7 = 0.15f;
-				aux8 = 0.2f;
+				speedRate = 0.3f;
+				jumpRate = 0.225f;
+				dashRate = 0.125f;
+				powerUpRate = 0.2f;
+				kickXRate = 0.3f;
+				kickYRate = 0.2f;
+				headXRate = 0.15f;
+				headYRate = 0.2f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -415,23 +415,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 4:
-				aux1 = 0.4f;
-				aux2 = 0.32f;
-				aux3 = 0.175f;
-				aux4 = 0.25f;
-				aux5 = 0.375f;
-				aux6 = 0.275f;
-				aux7 = 0.175f;
-				aux8 = 0.275f;
+				speedRate = 0.4f;
+				jumpRate = 0.32f;
+				dashRate = 0.175f;
+				powerUpRate = 0.25f;
+				kickXRate = 0.375f;
+				kickYRate = 0.275f;
+				headXRate = 0.175f;
+				headYRate = 0.275f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				minHeightToJump = 1.25f;
 				
 				speedVelocities[i] = speedVelocity;
@@ -445,23 +445,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;	
 				break;
 			case 5:
-				aux1 = 0.55f;
-				aux2 = 0.45f;
-				aux3 = 0.25f;
-				aux4 = 0.325f;
-				aux5 = 0.45f;
-				aux6 = 0.325f;
-				aux7 = 0.2f;
-				aux8 = 0.325f;
+				speedRate = 0.55f;
+				jumpRate = 0.45f;
+				dashRate = 0.25f;
+				powerUpRate = 0.325f;
+				kickXRate = 0.45f;
+				kickYRate = 0.325f;
+				headXRate = 0.2f;
+				headYRate = 0.325f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				minHeightToJump = 1.25f;
 				
 				speedVelocities[i] = speedVelocity;
@@ -475,24 +475,24 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;				
 				break;
 			case 6:
-				aux1 = 0.675f;
-				aux2 = 0.575f;
-				aux3 = 0.35f;
-				aux4 = 0.4f;
-				aux5 = 0.5f;
-				aux6 = 0.39f;
-				aux7 = 0.25f;
-				aux8 = 0.39f;
+				speedRate = 0.675f;
+				jumpRate = 0.575f;
+				dashRate = 0.35f;
+				powerUpRate = 0.4f;
+				kickXRate = 0.5f;
+				kickYRate = 0.39f;
+				headXRate = 0.25f;
+				headYRate = 0.39f;
 				
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
 				minHeightToJump = 1.25f;
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2: timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * aux1;
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2: timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * speedRate;
 
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -505,23 +505,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 7:
-				aux1 = 0.75f;
-				aux2 = 0.65f;
-				aux3 = 0.4f;
-				aux4 = 0.45f;
-				aux5 = 0.55f;
-				aux6 = 0.41f;
-				aux7 = 0.28f;
-				aux8 = 0.41f;
+				speedRate = 0.75f;
+				jumpRate = 0.65f;
+				dashRate = 0.4f;
+				powerUpRate = 0.45f;
+				kickXRate = 0.55f;
+				kickYRate = 0.41f;
+				headXRate = 0.28f;
+				headYRate = 0.41f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2: timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2: timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * speedRate;
 				minHeightToJump = 1f;
 				
 				speedVelocities[i] = speedVelocity;
