@@ -2297,9 +2297,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	public void PlayCrowdSound() {                                                  //Plays the sound of the crowd murmus.
 		
 		// Next(0, 2) returns 0 or 1, which selects one of two crowd loops.
-		System.Random sounds = new System.Random();									//Instanciation of the class ramdom.
+		System.Random random = new System.Random();									//Instanciation of the class ramdom.
 		
-		int crowdSound = sounds.Next(0, 2);											//Random value between 0 (ini) and 1 (end).
+		int crowdSound = random.Next(0, 2);											//Random value between 0 (ini) and 1 (end).
 		
 		if (crowdSound == 0) {														//If it is 0:
 			
@@ -2318,24 +2318,24 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		AmbienceSounds selectedAmbienceSound = AmbienceSounds.None;					//Local AmbienceSound variable (initially set as None).
 		
-		System.Random sounds = new System.Random();									//Instanciation of the class ramdom.
+		System.Random random = new System.Random();									//Instanciation of the class ramdom.
 
 		// Assign random to the selectedAmbienceSound variable format 0 - 4.
 
 		do {
 
-			sounds = new System.Random();
+			random = new System.Random();
 
-			selectedAmbienceSound = (AmbienceSounds)sounds.Next(0, 5);				//Store the random selected (format decimal).
+			selectedAmbienceSound = (AmbienceSounds)random.Next(0, 5);				//Store the random selected (format decimal).
 		} while (selectedAmbienceSound == currentAmbienceSound);					//Read about random (ramdom) in the official Unity site.
 
 		currentAmbienceSound = selectedAmbienceSound;								//Allow us to know which ambience sound is playing (case for the next match).
 
-		sounds = new System.Random();                                                       	//Instanciation of the class ramdom.
+		random = new System.Random();                                                       	//Instanciation of the class ramdom.
 
 		// Next(3, 10) gives 3 to 9. The Pitos sound, for example, therefore repeats every 10 to 16
 		// seconds.
-		uint extraRandomSeconds = (uint)sounds.Next(3, 10);                                     //Random value between 3 and 10 to adjust the duration of the sound depending of the stadium.
+		uint extraRandomSeconds = (uint)random.Next(3, 10);                                     //Random value between 3 and 10 to adjust the duration of the sound depending of the stadium.
 
 		if (selectedAmbienceSound == AmbienceSounds.Batukada1) {                        		//Reproduce the first sound "Ambience_batukada1":
 
