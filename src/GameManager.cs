@@ -585,15 +585,15 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		// The value from 0 to 99 selects the weather. In December to February, 0–29 gives snow,
 		// 30–49 gives rain and the rest gives none. In other months, 0–39 gives rain.
-		int randomSeed = (int) (UnityEngine.Random.value * 100);								//Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
+		int randomDraw = (int) (UnityEngine.Random.value * 100);								//Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
 
 		if(ItsDecemberJanuaryOrFebruary()) {													//Si estamos en el invierno:
 
-			if (randomSeed < 30) {																//--> hay un 30% probabilidades de que sea nieve.
+			if (randomDraw < 30) {																//--> hay un 30% probabilidades de que sea nieve.
 
 				ManageSnow();
 
-			} else if (randomSeed < 50) {														//--> hay un 20% probabilidades de que sea lluvia.
+			} else if (randomDraw < 50) {														//--> hay un 20% probabilidades de que sea lluvia.
 
 				ManageRain();
 
@@ -601,7 +601,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		} else {																				//Si no estamos en el invierno:
 
-			if (randomSeed < 40) {																//--> hay un 40% probabilidades de que sea lluvia.
+			if (randomDraw < 40) {																//--> hay un 40% probabilidades de que sea lluvia.
 
 				ManageRain();
 			}
@@ -642,13 +642,13 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	
 	private void ManageRain() {
 		// Range(0, 101) gives 0 to 100.
-		int randomSeed = UnityEngine.Random.Range(0, 101);                              
+		int randomDraw = UnityEngine.Random.Range(0, 101);                              
 
 		// Draws of 35 or below start the rain between 60 and 25 seconds left. For example, 20
 		// gives 40. Any higher draw starts it at 59.
-		if (randomSeed <= 35) {
+		if (randomDraw <= 35) {
 
-			secondsToTheRainToStart = 60 - randomSeed;                                  
+			secondsToTheRainToStart = 60 - randomDraw;                                  
 		} else {
 
 			secondsToTheRainToStart = 59;                                               
@@ -661,17 +661,17 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		UnityEngine.Random.seed = UnityEngine.Random.Range(0, 101);                     //Generador de números aleatorios entre 0 y 101.
 
-		int randomSeed = (int) (UnityEngine.Random.value * 100);                        //Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
+		int randomDraw = (int) (UnityEngine.Random.value * 100);                        //Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
 
 		// The same rule applies to snow: a draw of 35 or below gives 60 minus the draw, and
 		// anything higher gives 59.
-		if (randomSeed <= 35) {                                                         //Si el número random es menor a... --> comenzará nieve en los segundos obtenidos con esta fórmula: 60 - randomSeed.
+		if (randomDraw <= 35) {                                                         //Si el número random es menor a... --> comenzará nieve en los segundos obtenidos con esta fórmula: 60 - randomDraw.
 
-			secondsToTheSnowToStart = 60 - randomSeed;                                  //Set the number of secondsToTheSnowToStart per 60 - randomSeed.
+			secondsToTheSnowToStart = 60 - randomDraw;                                  //Set the number of secondsToTheSnowToStart per 60 - randomDraw.
 
 		} else {
 			
-			secondsToTheSnowToStart = 59;                                               //Set the number of secondsToTheSnowToStart per 59 - randomSeed.
+			secondsToTheSnowToStart = 59;                                               //Set the number of secondsToTheSnowToStart per 59 - randomDraw.
 		}
 
 		Debugger.LogDebug("Starting snow in second " + secondsToTheSnowToStart);       //Write on the Unity console (Instance --> Game_Code).
