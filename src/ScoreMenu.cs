@@ -125,23 +125,23 @@ public class ScoreMenu : WindowLogic
 		opponentScore.text = opponentGoals.ToString ();
 
         // FB RANDOM MESSAGE RATE
-        float total = 0f;
+        float outcomeMultiplier = 0f;
         // Fraction of the match coins offered as the share prize.
         float rate = 0.5f;
         if (playerGoals > opponentGoals)
         {
             // Outcome multiplier on the match award: 1 for a win, 0.5 for a draw, 0 for a loss.
-            total = 1.0f;
+            outcomeMultiplier = 1.0f;
             facebookText = SingletonAlertManager.Instance.facebookMessageVictory();
         }
         else if (playerGoals == opponentGoals)
         {
-            total = 0.5f;
+            outcomeMultiplier = 0.5f;
             facebookText = SingletonAlertManager.Instance.facebookMessageDraw();
         }
         else
         {
-            total = 0.0f;
+            outcomeMultiplier = 0.0f;
             facebookText = SingletonAlertManager.Instance.facebookMessageLost();
         }
         
@@ -154,7 +154,7 @@ public class ScoreMenu : WindowLogic
 		else if (Blackboard.Instance.gameMode == Blackboard.GameMode.Friendly)
 		{
 			// UserLevel is 1-based, so subtract one to index the friendly award table.
-			matchCoins = (int) (Constants.awardsFriendlyList[Blackboard.Instance.slot.UserLevel - 1] * total);
+			matchCoins = (int) (Constants.awardsFriendlyList[Blackboard.Instance.slot.UserLevel - 1] * outcomeMultiplier);
             
             // Calculamos el 50% de lo conseguido
 	        if (matchCoins != 0)
@@ -177,7 +177,7 @@ public class ScoreMenu : WindowLogic
             // just played. For example, winning round 3 leaves Round at 3 and currentRound at 2,
             // paying 50 + 25*2 = 100 coins. A loss has already reset Round to 0, so currentRound
             // is -1 and the base is 25.
-            matchCoins = Mathf.RoundToInt((50f + (25f * currentRound)) * total);
+            matchCoins = Mathf.RoundToInt((50f + (25f * currentRound)) * outcomeMultiplier);
             
             // Calculamos el 50% de lo conseguido
 	        if (matchCoins != 0)
@@ -190,7 +190,7 @@ public class ScoreMenu : WindowLogic
 		}
 		else if (Blackboard.Instance.gameMode == Blackboard.GameMode.League)
 		{
-			matchCoins = (int) (Constants.awardsLeagueList[Blackboard.Instance.slot.SelectedLeague] * total);
+			matchCoins = (int) (Constants.awardsLeagueList[Blackboard.Instance.slot.SelectedLeague] * outcomeMultiplier);
             
             // Calculamos el 50% de lo conseguido
 	        if (matchCoins != 0)
@@ -203,7 +203,7 @@ public class ScoreMenu : WindowLogic
 		}
 		else if (Blackboard.Instance.gameMode == Blackboard.GameMode.Tournament)
 		{
-			matchCoins = (int) (Constants.awardsTournamentList[Blackboard.Instance.slot.SelectedTournament] * total);
+			matchCoins = (int) (Constants.awardsTournamentList[Blackboard.Instance.slot.SelectedTournament] * outcomeMultiplier);
             
             // Calculamos el 50% de lo conseguido
 	        if (matchCoins != 0)
