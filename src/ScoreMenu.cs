@@ -62,22 +62,22 @@ public class ScoreMenu : WindowLogic
 
 		UpdateLabelChallengeAndMedal();
         // Find the teams
-        var localID = string.Empty;
-        var visitorID = string.Empty;
+        var localName = string.Empty;
+        var visitorName = string.Empty;
         // The loop only reads two fixed indices and stops on its first pass, so both names come
         // from IndexTeam and IndexOpponent.
         for (var i = 0; i < Constants.teams.Length; i++)
         {
-            if (localID == string.Empty)
+            if (localName == string.Empty)
             {
-                localID = Constants.teams[Blackboard.Instance.IndexTeam].Name;
+                localName = Constants.teams[Blackboard.Instance.IndexTeam].Name;
             }
-            if (visitorID == string.Empty)
+            if (visitorName == string.Empty)
             {
-                visitorID = Constants.teams[Blackboard.Instance.IndexOpponent].Name;
+                visitorName = Constants.teams[Blackboard.Instance.IndexOpponent].Name;
             }
             i++;
-            if (localID != string.Empty && visitorID != string.Empty)
+            if (localName != string.Empty && visitorName != string.Empty)
             {
                 break;
             }
