@@ -122,7 +122,7 @@ public class PowerUpFX : MonoBehaviour {
 
 	private void ShootAFakeBall(Vector2 velocity) {
 
-		GameObject fakeBall = Instantiate(ball) as GameObject;
+		GameObject fakeBall = Instantiate(ball);
 
 		fakeBall.GetComponent<BallController>().theBallIsFake = true;
 
