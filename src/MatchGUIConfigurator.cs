@@ -100,9 +100,9 @@ public class MatchGUIConfigurator : WindowViewConfigurator {
         if (Singleton<Blackboard>.Instance.slot.PlayerTeamIndex == -1
             && Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.TeamChallenge)
         {
-            string teamEmblemFolder = "Teams/EURO/" + Singleton<Blackboard>.Instance.slot.CustomPlayer.TeamId + "_Emblem";
+            string teamEmblemPath = "Teams/EURO/" + Singleton<Blackboard>.Instance.slot.CustomPlayer.TeamId + "_Emblem";
             LeftTeamName.text = "AlleRo";
-            LeftEmblem.sprite = (Sprite)Resources.Load(teamEmblemFolder, typeof(Sprite));
+            LeftEmblem.sprite = (Sprite)Resources.Load(teamEmblemPath, typeof(Sprite));
             
             
         } else {
@@ -110,8 +110,8 @@ public class MatchGUIConfigurator : WindowViewConfigurator {
             // blackboard's team index.
             Team team = Constants.teams [Singleton<Blackboard>.Instance.IndexTeam];
             LeftTeamName.text = team.Name;
-            string teamEmblemFolder = "Teams/EURO/" + team.ID + "_Emblem";
-            LeftEmblem.sprite = (Sprite)Resources.Load(teamEmblemFolder, typeof(Sprite));
+            string teamEmblemPath = "Teams/EURO/" + team.ID + "_Emblem";
+            LeftEmblem.sprite = (Sprite)Resources.Load(teamEmblemPath, typeof(Sprite));
         }
 
         
@@ -121,8 +121,8 @@ public class MatchGUIConfigurator : WindowViewConfigurator {
         Team team = Constants.teams [Singleton<Blackboard>.Instance.IndexOpponent];
         RightTeamName.text = team.Name;
 
-        string teamEmblemFolder = "Teams/EURO/" + team.ID + "_Emblem";
-        RightEmblem.sprite = (Sprite)Resources.Load(teamEmblemFolder, typeof(Sprite));
+        string teamEmblemPath = "Teams/EURO/" + team.ID + "_Emblem";
+        RightEmblem.sprite = (Sprite)Resources.Load(teamEmblemPath, typeof(Sprite));
     }
 
     public void SetLeftPlayerName(string name) {
