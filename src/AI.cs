@@ -230,13 +230,13 @@ public class AI : MonoBehaviour {
 	/// stats as text to a file. It changes the live stats while it runs.
 	/// </summary>
 	private void PrintLevels () {
-		FootController[] aux = gameObject.GetComponentsInChildren<FootController>();
-		for(int i=0; i<aux.Length; i++) {
-			if(aux[i].gameObject.transform.tag == "Head") {
-				footControllerInTheHead = aux[i];
+		FootController[] footControllers = gameObject.GetComponentsInChildren<FootController>();
+		for(int i=0; i<footControllers.Length; i++) {
+			if(footControllers[i].gameObject.transform.tag == "Head") {
+				footControllerInTheHead = footControllers[i];
 			}
-			if(aux[i].gameObject.transform.tag == "Foot") {
-				footControllerInTheFoot = aux[i];
+			if(footControllers[i].gameObject.transform.tag == "Foot") {
+				footControllerInTheFoot = footControllers[i];
 			}
 		}
 		
@@ -271,14 +271,14 @@ public class AI : MonoBehaviour {
 		timeAttacking = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeAttacking;
 		timeWaiting = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeWaiting;
 
-		float aux1 = 0.05f;
-		float aux2 = 0.05f;
-		float aux3 = 0.05f;
-		float aux4 = 0.05f;
-		float aux5 = 0.05f;
-		float aux6 = 0.05f;
-		float aux7 = 0.05f;
-		float aux8 = 0.05f;
+		float speedRate = 0.05f;
+		float jumpRate = 0.05f;
+		float dashRate = 0.05f;
+		float powerUpRate = 0.05f;
+		float kickXRate = 0.05f;
+		float kickYRate = 0.05f;
+		float headXRate = 0.05f;
+		float headYRate = 0.05f;
 		
 		// Each level starts again from the same base. For example, level 0 speed is 2.25 + 2.25 ×
 		// 0.05 = 2.3625.
@@ -296,26 +296,26 @@ public class AI : MonoBehaviour {
 			
 			switch(i) {
 			case 0:
-				aux1 = 0.05f;
-				aux2 = 0.05f;
-				aux3 = 0.05f;
-				aux4 = 0.05f;
-				aux5 = 0.05f;
-				aux6 = 0.05f;
-				aux7 = 0.05f;
-				aux8 = 0.05f;
+				speedRate = 0.05f;
+				jumpRate = 0.05f;
+				dashRate = 0.05f;
+				powerUpRate = 0.05f;
+				kickXRate = 0.05f;
+				kickYRate = 0.05f;
+				headXRate = 0.05f;
+				headYRate = 0.05f;
 
 				// Each line caps its value once the next step would cross the limit, and the
 				// capped value is set above that limit (speed 4.4 after passing 4). Levels 6 and 7
 				// cap at the limit itself.
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -328,23 +328,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 1:
-				aux1 = 0.075f;
-				aux2 = 0.0775f;
-				aux3 = 0.075f;
-				aux4 = 0.08f;
-				aux5 = 0.075f;
-				aux6 = 0.1f;
-				aux7 = 0.075f;
-				aux8 = 0.1f;
+				speedRate = 0.075f;
+				jumpRate = 0.0775f;
+				dashRate = 0.075f;
+				powerUpRate = 0.08f;
+				kickXRate = 0.075f;
+				kickYRate = 0.1f;
+				headXRate = 0.075f;
+				headYRate = 0.1f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.5f ? timeWaiting = 0.55f : timeWaiting - 2f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -357,23 +357,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 2:
-				aux1 = 0.15f;
-				aux2 = 0.15f;
-				aux3 = 0.1f;
-				aux4 = 0.125f;
-				aux5 = 0.18f;
-				aux6 = 0.15f;
-				aux7 = 0.125f;
-				aux8 = 0.15f;
+				speedRate = 0.15f;
+				jumpRate = 0.15f;
+				dashRate = 0.1f;
+				powerUpRate = 0.125f;
+				kickXRate = 0.18f;
+				kickYRate = 0.15f;
+				headXRate = 0.125f;
+				headYRate = 0.15f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -386,23 +386,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 3:
-				aux1 = 0.3f;
-				aux2 = 0.225f;
-				aux3 = 0.125f;
-				aux4 = 0.2f;
-				aux5 = 0.3f;
-				aux6 = 0.2f;
-				aux7 = 0.15f;
-				aux8 = 0.2f;
+				speedRate = 0.3f;
+				jumpRate = 0.225f;
+				dashRate = 0.125f;
+				powerUpRate = 0.2f;
+				kickXRate = 0.3f;
+				kickYRate = 0.2f;
+				headXRate = 0.15f;
+				headYRate = 0.2f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -415,23 +415,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 4:
-				aux1 = 0.4f;
-				aux2 = 0.32f;
-				aux3 = 0.175f;
-				aux4 = 0.25f;
-				aux5 = 0.375f;
-				aux6 = 0.275f;
-				aux7 = 0.175f;
-				aux8 = 0.275f;
+				speedRate = 0.4f;
+				jumpRate = 0.32f;
+				dashRate = 0.175f;
+				powerUpRate = 0.25f;
+				kickXRate = 0.375f;
+				kickYRate = 0.275f;
+				headXRate = 0.175f;
+				headYRate = 0.275f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				minHeightToJump = 1.25f;
 				
 				speedVelocities[i] = speedVelocity;
@@ -445,23 +445,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;	
 				break;
 			case 5:
-				aux1 = 0.55f;
-				aux2 = 0.45f;
-				aux3 = 0.25f;
-				aux4 = 0.325f;
-				aux5 = 0.45f;
-				aux6 = 0.325f;
-				aux7 = 0.2f;
-				aux8 = 0.325f;
+				speedRate = 0.55f;
+				jumpRate = 0.45f;
+				dashRate = 0.25f;
+				powerUpRate = 0.325f;
+				kickXRate = 0.45f;
+				kickYRate = 0.325f;
+				headXRate = 0.2f;
+				headYRate = 0.325f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4.4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5.5f : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 9.35f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2.2f : timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.66f : timeWaiting - 0.1f * speedRate;
 				minHeightToJump = 1.25f;
 				
 				speedVelocities[i] = speedVelocity;
@@ -475,24 +475,24 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;				
 				break;
 			case 6:
-				aux1 = 0.675f;
-				aux2 = 0.575f;
-				aux3 = 0.35f;
-				aux4 = 0.4f;
-				aux5 = 0.5f;
-				aux6 = 0.39f;
-				aux7 = 0.25f;
-				aux8 = 0.39f;
+				speedRate = 0.675f;
+				jumpRate = 0.575f;
+				dashRate = 0.35f;
+				powerUpRate = 0.4f;
+				kickXRate = 0.5f;
+				kickYRate = 0.39f;
+				headXRate = 0.25f;
+				headYRate = 0.39f;
 				
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
 				minHeightToJump = 1.25f;
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2: timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * aux1;
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2: timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * speedRate;
 
 				speedVelocities[i] = speedVelocity;
 				jumpVelocities[i] = jumpVelocity;
@@ -505,23 +505,23 @@ public class AI : MonoBehaviour {
 				minHeightsToJump[i] = minHeightToJump;
 				break;
 			case 7:
-				aux1 = 0.75f;
-				aux2 = 0.65f;
-				aux3 = 0.4f;
-				aux4 = 0.45f;
-				aux5 = 0.55f;
-				aux6 = 0.41f;
-				aux7 = 0.28f;
-				aux8 = 0.41f;
+				speedRate = 0.75f;
+				jumpRate = 0.65f;
+				dashRate = 0.4f;
+				powerUpRate = 0.45f;
+				kickXRate = 0.55f;
+				kickYRate = 0.41f;
+				headXRate = 0.28f;
+				headYRate = 0.41f;
 
-				speedVelocity = speedVelocity + 2.25f * aux1 > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * aux1;
-				jumpVelocity = jumpVelocity + 3.25f * aux2 > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * aux2;
-				dashVelocity = dashVelocity + 6f * aux3 > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * aux3;
-				timeToPowerUp = timeToPowerUp - 30f * aux4 < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * aux4;
-				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * aux5, footControllerInTheFoot.kickForce.y - 7f * aux6);
-				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * aux7, footControllerInTheHead.headshotForce.y - 0.1f * aux8);
-				timeAttacking = timeAttacking + 0.5f * aux1 > 2f ? timeAttacking = 2: timeAttacking + 0.5f * aux1;		
-				timeWaiting = timeWaiting - 0.1f * aux1 < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * aux1;
+				speedVelocity = speedVelocity + 2.25f * speedRate > 4f ? speedVelocity = 4f : speedVelocity = speedVelocity + 2.25f * speedRate;
+				jumpVelocity = jumpVelocity + 3.25f * jumpRate > 5f ? jumpVelocity = 5 : jumpVelocity = jumpVelocity + 3.25f * jumpRate;
+				dashVelocity = dashVelocity + 6f * dashRate > 8.5f ? dashVelocity = 8.5f : dashVelocity = dashVelocity + 6f * dashRate;
+				timeToPowerUp = timeToPowerUp - 30f * powerUpRate < 15f ? timeToPowerUp = 15f : timeToPowerUp = timeToPowerUp - 30f * powerUpRate;
+				footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + 5.5f * kickXRate, footControllerInTheFoot.kickForce.y - 7f * kickYRate);
+				footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + 10f * headXRate, footControllerInTheHead.headshotForce.y - 0.1f * headYRate);
+				timeAttacking = timeAttacking + 0.5f * speedRate > 2f ? timeAttacking = 2: timeAttacking + 0.5f * speedRate;		
+				timeWaiting = timeWaiting - 0.1f * speedRate < 0.6f ? timeWaiting = 0.6f : timeWaiting - 0.1f * speedRate;
 				minHeightToJump = 1f;
 				
 				speedVelocities[i] = speedVelocity;
@@ -658,13 +658,13 @@ public class AI : MonoBehaviour {
 	/// </summary>
 	private void SetPlayerStats() {
 		if (!ElmeNex.Core.Utils.Singleton<GameManager>.Instance.testMode) {
-			FootController[] aux = gameObject.GetComponentsInChildren<FootController> ();
-			for (int i = 0; i < aux.Length; i++) {
-				if(aux[i].gameObject.transform.tag == "Head") {
-					footControllerInTheHead = aux[i];
+			FootController[] footControllers = gameObject.GetComponentsInChildren<FootController> ();
+			for (int i = 0; i < footControllers.Length; i++) {
+				if(footControllers[i].gameObject.transform.tag == "Head") {
+					footControllerInTheHead = footControllers[i];
 				}
-				if(aux[i].gameObject.transform.tag == "Foot") {
-					footControllerInTheFoot = aux[i];
+				if(footControllers[i].gameObject.transform.tag == "Foot") {
+					footControllerInTheFoot = footControllers[i];
 				}
 			}
 			
@@ -710,8 +710,8 @@ public class AI : MonoBehaviour {
 					dashVelocity += 0.3f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
 					// The power-up charge shrinks by 1.5 s per round, at most 15 s. Round 4 cuts
 					// 30 to 24, and round 12 or later cuts it to 15.
-					float auxPUTime = (1.5f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
-					timeToPowerUp -= auxPUTime < 15 ? auxPUTime : 15;
+					float powerUpTimeCut = (1.5f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
+					timeToPowerUp -= powerUpTimeCut < 15 ? powerUpTimeCut : 15;
 					footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + .275f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheFoot.kickForce.y + .200f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
 					footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.x * .01f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheHead.headshotForce.y + ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.y * .95f);
 				} else if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament) {
@@ -784,14 +784,14 @@ public class AI : MonoBehaviour {
 	}
 	
 	private void LoadSelectedTeam() {
-		GameObject auxEmblem;
-		GameObject auxTeamName;
+		GameObject teamEmblem;
+		GameObject teamName;
 		if(playerPosition == GameManager.SidePositions.Left) {
-			auxEmblem = GameObject.FindGameObjectWithTag ("Left Player Emblem");
-			auxTeamName = GameObject.FindGameObjectWithTag ("Left Player Team");
+			teamEmblem = GameObject.FindGameObjectWithTag ("Left Player Emblem");
+			teamName = GameObject.FindGameObjectWithTag ("Left Player Team");
 		} else {
-			auxEmblem = GameObject.FindGameObjectWithTag ("Right Player Emblem");
-			auxTeamName = GameObject.FindGameObjectWithTag ("Right Player Team");
+			teamEmblem = GameObject.FindGameObjectWithTag ("Right Player Emblem");
+			teamName = GameObject.FindGameObjectWithTag ("Right Player Team");
 		}
 
 		Debugger.LogDebug("Teams dict: " + Constants.teams.Length);
@@ -892,14 +892,14 @@ public class AI : MonoBehaviour {
 			else if(spriteRen.transform.tag == "Eye_Normal") {
 				// change eyes
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes;
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes;
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(true);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes;
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes;
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 				}
 			}
@@ -909,14 +909,14 @@ public class AI : MonoBehaviour {
 					// The mood variants share the normal sprite's name, with "Normal" replaced by
 					// the mood, for example "Eyes_Normal" becomes "Eyes_Angry". Only the normal
 					// face parts start visible.
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Angry");
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -924,14 +924,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Eye_Happy") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
-					Sprite eye = (Sprite)Resources.Load(theHairPath, typeof(Sprite)); 
+					string theEyesPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
+					Sprite eye = (Sprite)Resources.Load(theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
-					Sprite eye = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theEyesPath = "Tex/BodyParts/Eyes/" + selectedPlayer.Eyes.Replace("Normal", "Happy");
+					Sprite eye = (Sprite)Resources.Load (theEyesPath, typeof(Sprite)); 
 					spriteRen.sprite = eye;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -939,14 +939,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Angry") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Angry");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -954,14 +954,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Happy") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Happy");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -969,14 +969,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Mouth") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth.Replace("Normal", "Mouth");
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(false);
 				}
@@ -984,14 +984,14 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Mouth_Normal") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth;
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Mouth;
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(true);
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth;
-					Sprite mouth = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theMouthPath = "Tex/BodyParts/Mouths/" + selectedPlayer.Mouth;
+					Sprite mouth = (Sprite)Resources.Load (theMouthPath, typeof(Sprite)); 
 					spriteRen.sprite = mouth;
 					spriteRen.gameObject.SetActive(true);
 				}
@@ -999,13 +999,13 @@ public class AI : MonoBehaviour {
 			
 			else if(spriteRen.transform.tag == "Nose") {
 				if(selectedPlayer.Custom) {
-					string theHairPath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Nose;
-					Sprite nose = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theNosePath = euroPath + playersTeam + "/Players/" + playersTeam + "_" + number + "/" + selectedPlayer.Nose;
+					Sprite nose = (Sprite)Resources.Load (theNosePath, typeof(Sprite)); 
 					spriteRen.sprite = nose;
 				}
 				else {
-					string theHairPath = "Tex/BodyParts/Noses/" + selectedPlayer.Nose;
-					Sprite nose = (Sprite)Resources.Load (theHairPath, typeof(Sprite)); 
+					string theNosePath = "Tex/BodyParts/Noses/" + selectedPlayer.Nose;
+					Sprite nose = (Sprite)Resources.Load (theNosePath, typeof(Sprite)); 
 					spriteRen.sprite = nose;
 				}
 			}
@@ -1450,20 +1450,20 @@ public class AI : MonoBehaviour {
 	}
 	
 	void DrawPlayerShadow() {
-		float auxDifference = gameObject.transform.position.y - hit.point.y;
+		float height = gameObject.transform.position.y - hit.point.y;
 		
 
 		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended) {
 			// Above 0.6 units of height the shadow shrinks by height × 0.125 per frame until its x
 			// scale falls to 0.65. For example, at 1 unit it shrinks by 0.125. Lower than that it
 			// grows back by height × 0.25 per frame while under 0.8.
-			if(auxDifference > .6f) {
+			if(height > .6f) {
 				if(shadow.transform.localScale.x > 0.65f) {
-					shadow.transform.localScale = new Vector3(shadow.transform.localScale.x - (auxDifference - auxDifference/2) * 0.25f, shadow.transform.localScale.y - (auxDifference - auxDifference/2) * 0.25f, shadow.transform.localScale.z - (auxDifference - auxDifference/2) * 0.25f);
+					shadow.transform.localScale = new Vector3(shadow.transform.localScale.x - (height - height/2) * 0.25f, shadow.transform.localScale.y - (height - height/2) * 0.25f, shadow.transform.localScale.z - (height - height/2) * 0.25f);
 				}
 			}
 			else if(shadow.transform.localScale.x < 0.8f) {
-				shadow.transform.localScale = new Vector3(shadow.transform.localScale.x + (auxDifference - auxDifference/2) * 0.5f, shadow.transform.localScale.y + (auxDifference - auxDifference/2) * 0.5f, shadow.transform.localScale.z + (auxDifference - auxDifference/2) * 0.5f);
+				shadow.transform.localScale = new Vector3(shadow.transform.localScale.x + (height - height/2) * 0.5f, shadow.transform.localScale.y + (height - height/2) * 0.5f, shadow.transform.localScale.z + (height - height/2) * 0.5f);
 			}
 		}
 		else {
@@ -2005,12 +2005,12 @@ public class AI : MonoBehaviour {
 		// With the default minDistanceToAttack of 0.1 the margin is 0. A right-side CPU "sees" the
 		// ball when the ball is to its left (positive ballDistance.x), and a left-side CPU when it
 		// is to its right.
-		float aux = minDistanceToAttack - 0.1f;
+		float margin = minDistanceToAttack - 0.1f;
 		if(playerPosition == GameManager.SidePositions.Left) {
-			return ballDistance.x < -aux ? true : false;
+			return ballDistance.x < -margin ? true : false;
 		}
 		else {
-			return ballDistance.x > aux ? true : false;
+			return ballDistance.x > margin ? true : false;
 		}
 	}
 	
@@ -2315,7 +2315,7 @@ public class AI : MonoBehaviour {
 		grabbedRigidbody.gravityScale = -0.1f;
 		bubbleCage = Instantiate(Resources.Load("Prefabs/Bubble_Cage")) as GameObject;
 		
-		bubbleCage.transform.position = base.gameObject.transform.position + Vector3.up * 0.35f;
+		bubbleCage.transform.position = gameObject.transform.position + Vector3.up * 0.35f;
 		
 		cpuPlayerGrabbedAnimator.StopPlayback();
 		
@@ -2414,8 +2414,8 @@ public class AI : MonoBehaviour {
 		
 		// The CPU cannot be teleported while it holds one of these two power-up components among
 		// its children.
-		if( ( base.gameObject.GetComponentInChildren<PowerUpTypeE>() != null && base.gameObject.GetComponentInChildren<PowerUpTypeE>().name.Contains("MediumHeadTele")  )  ||   
-		   ( base.gameObject.GetComponentInChildren<PowerUpTypeC>() != null && base.gameObject.GetComponentInChildren<PowerUpTypeC>().name.Contains("MultiKick") ) ) {
+		if( ( gameObject.GetComponentInChildren<PowerUpTypeE>() != null && gameObject.GetComponentInChildren<PowerUpTypeE>().name.Contains("MediumHeadTele")  )  ||   
+		   ( gameObject.GetComponentInChildren<PowerUpTypeC>() != null && gameObject.GetComponentInChildren<PowerUpTypeC>().name.Contains("MultiKick") ) ) {
 			return false;
 		}
 		
@@ -2545,7 +2545,7 @@ public class AI : MonoBehaviour {
 		
 		iceCage = Instantiate(Resources.Load("Prefabs/Ice_Cage")) as GameObject;
 		
-		iceCage.transform.position = base.gameObject.transform.position + Vector3.up * 0.35f;
+		iceCage.transform.position = gameObject.transform.position + Vector3.up * 0.35f;
 	}
 	
 	public void UnfreezeThePlayer() {
@@ -2883,7 +2883,7 @@ public class AI : MonoBehaviour {
 			}
 
 			powerUpFX = powerUpPrefab.GetComponent ("PowerUpFX") as PowerUpFX;
-			powerUpFX.ConfigureThePowerUp(base.gameObject, playerPosition, selectedPowerUp, powerUpPrefab, powerUpTransform.position);
+			powerUpFX.ConfigureThePowerUp(gameObject, playerPosition, selectedPowerUp, powerUpPrefab, powerUpTransform.position);
 			powerUpFX.StartThePowerUp();
 			
 			// Put the velocity of the ball into zero
@@ -3083,13 +3083,13 @@ public class AI : MonoBehaviour {
 		if(activateOnGUI) {
 			
 			int screenWidth = Screen.width;
-			float aux = (screenWidth / 2f) - 100;
+			float labelX = (screenWidth / 2f) - 100;
 			
 			GUIStyle style = new GUIStyle();
 			style.fontStyle = FontStyle.Bold;			
 			
-			GUI.Label(new Rect(aux, 650, 200, 100), string.Format("Stats"), style);
-			GUI.Label(new Rect(aux, 670, 200, 100), string.Format("CPU PU State:  " + ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState));
+			GUI.Label(new Rect(labelX, 650, 200, 100), string.Format("Stats"), style);
+			GUI.Label(new Rect(labelX, 670, 200, 100), string.Format("CPU PU State:  " + ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState));
 		}
 	}
 		
@@ -3106,7 +3106,7 @@ public class AI : MonoBehaviour {
 			// Effects and power-up starts run only when the distance check in GetDistances marked
 			// the CPU as touching. Overlapping the trigger alone is not enough.
 			if(ballController.cpuPlayerIsTouchingTheBall) {
-				ballController.lastObjectThatTouchedTheBall = base.gameObject;
+				ballController.lastObjectThatTouchedTheBall = gameObject;
 				ballController.distanceToTheGoalWhereTheBallWasTouched = -1f;
 				
 				if(!ballInsideTheTrigger) {
@@ -3243,7 +3243,7 @@ public class AI : MonoBehaviour {
 			// The same contact rules as in OnTriggerEnter2D run every frame while the ball stays
 			// inside, so an effect is caught even if the entry frame was blocked.
 			if(ballController.cpuPlayerIsTouchingTheBall) {
-				ballController.lastObjectThatTouchedTheBall = base.gameObject;
+				ballController.lastObjectThatTouchedTheBall = gameObject;
 				ballController.distanceToTheGoalWhereTheBallWasTouched = -1f;
 				
 				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {

@@ -223,7 +223,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 	private bool interstitialCachedCalled;									//To know if the interstitial has already been sent to cache.
 
-	private bool test;														//To run PauseWillLoad only once a pause.
+	private bool pauseWillLoadCalled;										//To run PauseWillLoad only once a pause.
 
 	private void Awake() {
 
@@ -585,15 +585,15 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		// The value from 0 to 99 selects the weather. In December to February, 0–29 gives snow,
 		// 30–49 gives rain and the rest gives none. In other months, 0–39 gives rain.
-		int randomSeed = (int) (UnityEngine.Random.value * 100);								//Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
+		int randomDraw = (int) (UnityEngine.Random.value * 100);								//Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
 
 		if(ItsDecemberJanuaryOrFebruary()) {													//Si estamos en el invierno:
 
-			if (randomSeed < 30) {																//--> hay un 30% probabilidades de que sea nieve.
+			if (randomDraw < 30) {																//--> hay un 30% probabilidades de que sea nieve.
 
 				ManageSnow();
 
-			} else if (randomSeed < 50) {														//--> hay un 20% probabilidades de que sea lluvia.
+			} else if (randomDraw < 50) {														//--> hay un 20% probabilidades de que sea lluvia.
 
 				ManageRain();
 
@@ -601,7 +601,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		} else {																				//Si no estamos en el invierno:
 
-			if (randomSeed < 40) {																//--> hay un 40% probabilidades de que sea lluvia.
+			if (randomDraw < 40) {																//--> hay un 40% probabilidades de que sea lluvia.
 
 				ManageRain();
 			}
@@ -642,13 +642,13 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	
 	private void ManageRain() {
 		// Range(0, 101) gives 0 to 100.
-		int randomSeed = UnityEngine.Random.Range(0, 101);                              
+		int randomDraw = UnityEngine.Random.Range(0, 101);                              
 
 		// Draws of 35 or below start the rain between 60 and 25 seconds left. For example, 20
 		// gives 40. Any higher draw starts it at 59.
-		if (randomSeed <= 35) {
+		if (randomDraw <= 35) {
 
-			secondsToTheRainToStart = 60 - randomSeed;                                  
+			secondsToTheRainToStart = 60 - randomDraw;                                  
 		} else {
 
 			secondsToTheRainToStart = 59;                                               
@@ -661,17 +661,17 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		UnityEngine.Random.seed = UnityEngine.Random.Range(0, 101);                     //Generador de números aleatorios entre 0 y 101.
 
-		int randomSeed = (int) (UnityEngine.Random.value * 100);                        //Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
+		int randomDraw = (int) (UnityEngine.Random.value * 100);                        //Generamos un número aleatorio entre 0 y 1, y obtenemos su porcentaje de aparición.
 
 		// The same rule applies to snow: a draw of 35 or below gives 60 minus the draw, and
 		// anything higher gives 59.
-		if (randomSeed <= 35) {                                                         //Si el número random es menor a... --> comenzará nieve en los segundos obtenidos con esta fórmula: 60 - randomSeed.
+		if (randomDraw <= 35) {                                                         //Si el número random es menor a... --> comenzará nieve en los segundos obtenidos con esta fórmula: 60 - randomDraw.
 
-			secondsToTheSnowToStart = 60 - randomSeed;                                  //Set the number of secondsToTheSnowToStart per 60 - randomSeed.
+			secondsToTheSnowToStart = 60 - randomDraw;                                  //Set the number of secondsToTheSnowToStart per 60 - randomDraw.
 
 		} else {
 			
-			secondsToTheSnowToStart = 59;                                               //Set the number of secondsToTheSnowToStart per 59 - randomSeed.
+			secondsToTheSnowToStart = 59;                                               //Set the number of secondsToTheSnowToStart per 59 - randomDraw.
 		}
 
 		Debugger.LogDebug("Starting snow in second " + secondsToTheSnowToStart);       //Write on the Unity console (Instance --> Game_Code).
@@ -891,7 +891,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 			gameState = Game.Running;                                               		//Change the game state to Running.
 
-			test = false;																	//So that the next pause runs PauseWillLoad again.
+			pauseWillLoadCalled = false;													//So that the next pause runs PauseWillLoad again.
 
 			SingletonEngagementManager.Instance.EveryplayResumeRecording();				    //Resumimos la grabación de Everyplay cuando el usuario sale de la pausa del juego.
 
@@ -1379,16 +1379,16 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	}
 	
 	/// <summary>
-	/// The test flag is cleared when the game is unpaused, so the game is frozen here once each
+	/// pauseWillLoadCalled is cleared when the game is unpaused, so the game is frozen here once each
 	/// time Paused is reached.
 	/// </summary>
 	private void PauseWillLoad() {
 
-		if (test) {
+		if (pauseWillLoadCalled) {
 			return;
 		}
 
-		test = true;
+		pauseWillLoadCalled = true;
 
 		if (Time.timeScale != 0) {
 
@@ -1702,11 +1702,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 						Localization.Get("OK")
 					};
 
-					WindowViewConfiguration configurator = new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters);
-
 					//We now launch the popup of this partiluar window.
 
-					WindowManager.Instance.NavigateTo(WindowId.TeamChallengeResultPopup, configurator);
+					WindowManager.Instance.NavigateTo(WindowId.TeamChallengeResultPopup, new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters));
 
 				} else if(userScore < cpuScore) {
 
@@ -1759,11 +1757,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 						};
 
-						WindowViewConfiguration configurator = new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters);
-
 						//We now launch the popup of this partiluar window.
 
-						WindowManager.Instance.NavigateTo(WindowId.TeamChallengeLostPopup, configurator);
+						WindowManager.Instance.NavigateTo(WindowId.TeamChallengeLostPopup, new WindowViewConfiguration(WindowContext.EditorTeamMatch, parameters));
 					}
 				}
 			} else {
@@ -1901,12 +1897,12 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 				}
 				break;
 			case 2:
-				if ((long)userScore >= Constants.challenges[i].COUNTER) {
+				if (userScore >= Constants.challenges[i].COUNTER) {
 					challenges[i].Completed = true;
 				}
 				break;
 			case 3:
-				if ((long)(userScore - cpuScore) >= Constants.challenges[i].COUNTER) {
+				if (userScore - cpuScore >= Constants.challenges[i].COUNTER) {
 					challenges[i].Completed = true;
 				}
 				break;
@@ -1962,7 +1958,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 				default: gems = 400;break;
 				}
 
-				WindowViewConfiguration configurator = new WindowViewConfiguration(new List<object>() {
+				WindowManager.Instance.NavigateTo(WindowId.DefaultRewardPopup, new WindowViewConfiguration(new List<object>() {
 					
 					"CONGRATULATIONS!",
 					
@@ -1975,9 +1971,7 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 					"Sounds/FX_Menu_Button_Coins",
 
 					false
-				});
-				
-				WindowManager.Instance.NavigateTo(WindowId.DefaultRewardPopup, configurator);
+				}));
 			}
 		}
 	}
@@ -2303,9 +2297,9 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 	public void PlayCrowdSound() {                                                  //Plays the sound of the crowd murmus.
 		
 		// Next(0, 2) returns 0 or 1, which selects one of two crowd loops.
-		System.Random sounds = new System.Random();									//Instanciation of the class ramdom.
+		System.Random random = new System.Random();									//Instanciation of the class ramdom.
 		
-		int crowdSound = sounds.Next(0, 2);											//Random value between 0 (ini) and 1 (end).
+		int crowdSound = random.Next(0, 2);											//Random value between 0 (ini) and 1 (end).
 		
 		if (crowdSound == 0) {														//If it is 0:
 			
@@ -2324,24 +2318,24 @@ public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
 
 		AmbienceSounds selectedAmbienceSound = AmbienceSounds.None;					//Local AmbienceSound variable (initially set as None).
 		
-		System.Random sounds = new System.Random();									//Instanciation of the class ramdom.
+		System.Random random = new System.Random();									//Instanciation of the class ramdom.
 
 		// Assign random to the selectedAmbienceSound variable format 0 - 4.
 
 		do {
 
-			sounds = new System.Random();
+			random = new System.Random();
 
-			selectedAmbienceSound = (AmbienceSounds)sounds.Next(0, 5);				//Store the random selected (format decimal).
+			selectedAmbienceSound = (AmbienceSounds)random.Next(0, 5);				//Store the random selected (format decimal).
 		} while (selectedAmbienceSound == currentAmbienceSound);					//Read about random (ramdom) in the official Unity site.
 
 		currentAmbienceSound = selectedAmbienceSound;								//Allow us to know which ambience sound is playing (case for the next match).
 
-		sounds = new System.Random();                                                       	//Instanciation of the class ramdom.
+		random = new System.Random();                                                       	//Instanciation of the class ramdom.
 
 		// Next(3, 10) gives 3 to 9. The Pitos sound, for example, therefore repeats every 10 to 16
 		// seconds.
-		uint extraRandomSeconds = (uint)sounds.Next(3, 10);                                     //Random value between 3 and 10 to adjust the duration of the sound depending of the stadium.
+		uint extraRandomSeconds = (uint)random.Next(3, 10);                                     //Random value between 3 and 10 to adjust the duration of the sound depending of the stadium.
 
 		if (selectedAmbienceSound == AmbienceSounds.Batukada1) {                        		//Reproduce the first sound "Ambience_batukada1":
 

@@ -1186,7 +1186,7 @@ public class PlayerController : MonoBehaviour
 
         // Player number in two digits, e.g. 7 becomes "07", matching the custom player folder
         // names.
-        string num = selectedPlayer.Number.ToString("D2");
+        string playerNumber = selectedPlayer.Number.ToString("D2");
         // Only active renderers are found here; LoadAssetToPlayer includes inactive ones.
         SpriteRenderer[] spriteRenders = gameObject.GetComponentsInChildren<SpriteRenderer>();
         foreach(SpriteRenderer s in spriteRenders)
@@ -1208,7 +1208,7 @@ public class PlayerController : MonoBehaviour
                 // the shared body part library.
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                                     selectedPlayer.Head;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1224,7 +1224,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                                     selectedPlayer.Eyes;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1244,7 +1244,7 @@ public class PlayerController : MonoBehaviour
                 // visible; the others are switched on elsewhere.
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Eyes.Replace("Normal", "Angry");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1262,7 +1262,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Eyes.Replace("Normal", "Happy");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1280,7 +1280,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth.Replace("Normal", "Angry");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1298,7 +1298,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth.Replace("Normal", "Happy");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1316,7 +1316,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth.Replace("Normal", "Mouth");
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1334,7 +1334,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Mouth;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -1352,7 +1352,7 @@ public class PlayerController : MonoBehaviour
             {
                 if(selectedPlayer.Custom)
                 {
-                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + num + "/" +
+                    string path = "Tex/Team/EURO/" + playersTeam + "/Players/" + playersTeam + "_" + playerNumber + "/" +
                                                     selectedPlayer.Nose;
                     Sprite sprite = (Sprite)Resources.Load(path, typeof(Sprite));
                     s.sprite = sprite;
@@ -2111,11 +2111,11 @@ public class PlayerController : MonoBehaviour
     {
         // -1 for left, 1 for right. With both held the right branch runs last, so the player moves
         // right.
-        int runVelocity = 0;
+        int runDirection = 0;
 
         if(playerInputLeft)
         {
-            runVelocity = -1;
+            runDirection = -1;
 
             if(playerState == PlayerStates.OnGround) // do not change when jumping
             {
@@ -2144,7 +2144,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            playerGrabbedRigidbody.velocity = new Vector2(runVelocity * speedVelocity, playerGrabbedRigidbody.velocity.y);
+            playerGrabbedRigidbody.velocity = new Vector2(runDirection * speedVelocity, playerGrabbedRigidbody.velocity.y);
             if(Singleton<Blackboard>.Instance.gameType == Blackboard.GameType.Online)
             {
                 onlineComponent.ActionRunWithVelocity(playerGrabbedRigidbody.velocity);
@@ -2153,7 +2153,7 @@ public class PlayerController : MonoBehaviour
 
         if(playerInputRight)
         {
-            runVelocity = 1;
+            runDirection = 1;
 
             if(playerState == PlayerStates.OnGround) // do not change when jumping
             {
@@ -2180,7 +2180,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            playerGrabbedRigidbody.velocity = new Vector2(runVelocity * speedVelocity, playerGrabbedRigidbody.velocity.y);
+            playerGrabbedRigidbody.velocity = new Vector2(runDirection * speedVelocity, playerGrabbedRigidbody.velocity.y);
             if(Singleton<Blackboard>.Instance.gameType == Blackboard.GameType.Online)
             {
                 onlineComponent.ActionRunWithVelocity(playerGrabbedRigidbody.velocity);
@@ -3366,18 +3366,17 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private bool CanUseThePowerUp()
     {
-        bool b = (  !poison &&
-                    playerState != PlayerStates.Stunned &&
-                    playerState != PlayerStates.Frozen &&
-                    playerState != PlayerStates.Electrocuted &&
-                    playerState != PlayerStates.Bubbled &&
-                    playerState != PlayerStates.Burn &&
-                    ballController.ballState == BallController.BallState.Normal &&
-                    Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
-                    Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&
-                    Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready &&
-                    Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Starting);
-        return b;
+        return !poison &&
+               playerState != PlayerStates.Stunned &&
+               playerState != PlayerStates.Frozen &&
+               playerState != PlayerStates.Electrocuted &&
+               playerState != PlayerStates.Bubbled &&
+               playerState != PlayerStates.Burn &&
+               ballController.ballState == BallController.BallState.Normal &&
+               Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal &&
+               Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul &&
+               Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready &&
+               Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Starting;
     }
 
     private void OnTriggerStay2D(Collider2D collider)
