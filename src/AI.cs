@@ -208,14 +208,14 @@ public class AI : MonoBehaviour {
 
 	void Awake() {
 
-		playersTeam = Constants.teams [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.IndexOpponent].ID;
-		if (ElmeNex.Core.Utils.Singleton<GameManager>.Instance.testMode || !Constants.playersDictionary.ContainsKey (playersTeam)) {			
+		playersTeam = Constants.teams [Singleton<Blackboard>.Instance.IndexOpponent].ID;
+		if (Singleton<GameManager>.Instance.testMode || !Constants.playersDictionary.ContainsKey (playersTeam)) {			
 			SelectRandomTeam ();
 			playersTeam = "MAL";
 		}
 
-		playerId = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.cpuPlayerSelectedID;
-		if (ElmeNex.Core.Utils.Singleton<GameManager>.Instance.testMode || !Constants.playersDictionary.ContainsKey (playersTeam)) {
+		playerId = Singleton<Blackboard>.Instance.cpuPlayerSelectedID;
+		if (Singleton<GameManager>.Instance.testMode || !Constants.playersDictionary.ContainsKey (playersTeam)) {
 			SelectRandomPlayer ();
 		}
 
@@ -266,10 +266,10 @@ public class AI : MonoBehaviour {
 		timeToPowerUp = 30f;
 		footControllerInTheHead.headshotForce = new Vector2(10f, 4f);
 		footControllerInTheFoot.kickForce = new Vector2(5.5f, 4f);		
-		maxDistanceToJump = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.maxDistanceToJump;
-		maxHeightToJump = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.maxHeightToJump;
-		timeAttacking = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeAttacking;
-		timeWaiting = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeWaiting;
+		maxDistanceToJump = Singleton<Blackboard>.Instance.slot.maxDistanceToJump;
+		maxHeightToJump = Singleton<Blackboard>.Instance.slot.maxHeightToJump;
+		timeAttacking = Singleton<Blackboard>.Instance.slot.timeAttacking;
+		timeWaiting = Singleton<Blackboard>.Instance.slot.timeWaiting;
 
 		float speedRate = 0.05f;
 		float jumpRate = 0.05f;
@@ -289,10 +289,10 @@ public class AI : MonoBehaviour {
 			timeToPowerUp = 30f;
 			footControllerInTheFoot.kickForce = new Vector2(5.5f, 7f);
 			footControllerInTheHead.headshotForce = new Vector2(10f, .1f);
-			maxDistanceToJump = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.maxDistanceToJump;
-			maxHeightToJump = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.maxHeightToJump;
-			timeAttacking = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeAttacking;
-			timeWaiting = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeWaiting;
+			maxDistanceToJump = Singleton<Blackboard>.Instance.slot.maxDistanceToJump;
+			maxHeightToJump = Singleton<Blackboard>.Instance.slot.maxHeightToJump;
+			timeAttacking = Singleton<Blackboard>.Instance.slot.timeAttacking;
+			timeWaiting = Singleton<Blackboard>.Instance.slot.timeWaiting;
 			
 			switch(i) {
 			case 0:
@@ -580,7 +580,7 @@ public class AI : MonoBehaviour {
 	}
 	
 	private void EvaluateTheDumbMode() {
-		if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel == 1 && ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Survival) {
+		if(Singleton<Blackboard>.Instance.slot.UserLevel == 1 && Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Survival) {
 			dumbMode = true;
 		}
 	}
@@ -598,9 +598,9 @@ public class AI : MonoBehaviour {
 		dashVelocity = dashVelocity * 1.15f;
 		timeToPowerUp = timeToPowerUp * .90f;
 		
-		footControllerInTheFoot.kickForce = new Vector2(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Kick.x * 1.15f, ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Kick.y * 1.15f);
+		footControllerInTheFoot.kickForce = new Vector2(Singleton<Blackboard>.Instance.slot.Kick.x * 1.15f, Singleton<Blackboard>.Instance.slot.Kick.y * 1.15f);
 		// The headshot is pushed 15% harder horizontally but 15% lower in lift.
-		footControllerInTheHead.headshotForce = new Vector2(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.x * 1.15f, ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.y * .85f);
+		footControllerInTheHead.headshotForce = new Vector2(Singleton<Blackboard>.Instance.slot.Headbutt.x * 1.15f, Singleton<Blackboard>.Instance.slot.Headbutt.y * .85f);
 		timeAttacking = timeAttacking * 1.15f;
 		timeWaiting = timeWaiting * .85f;
 	}
@@ -612,8 +612,8 @@ public class AI : MonoBehaviour {
 		jumpVelocity = jumpVelocity * .9f;
 		dashVelocity = dashVelocity * .9f;
 		timeToPowerUp = timeToPowerUp * 1.10f;
-		footControllerInTheFoot.kickForce = new Vector2(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Kick.x * .9f, ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Kick.y * .9f);
-		footControllerInTheHead.headshotForce = new Vector2(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.x * 0.9f, ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.y * 1.1f);
+		footControllerInTheFoot.kickForce = new Vector2(Singleton<Blackboard>.Instance.slot.Kick.x * .9f, Singleton<Blackboard>.Instance.slot.Kick.y * .9f);
+		footControllerInTheHead.headshotForce = new Vector2(Singleton<Blackboard>.Instance.slot.Headbutt.x * 0.9f, Singleton<Blackboard>.Instance.slot.Headbutt.y * 1.1f);
 		timeAttacking = timeAttacking * .85f;
 		timeWaiting = timeWaiting * 1.1f;
 	}
@@ -635,7 +635,7 @@ public class AI : MonoBehaviour {
 	/// by the level as a string, for example "5".
 	/// </summary>
 	public void AdjustTheCPUAIToTheLevel(int level) {
-		if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Friendly) {
+		if(Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Friendly) {
 			level++;
 		}
 		if(level > 9) {
@@ -657,7 +657,7 @@ public class AI : MonoBehaviour {
 	/// base stats and then overwrites them with values for the current mode.
 	/// </summary>
 	private void SetPlayerStats() {
-		if (!ElmeNex.Core.Utils.Singleton<GameManager>.Instance.testMode) {
+		if (!Singleton<GameManager>.Instance.testMode) {
 			FootController[] footControllers = gameObject.GetComponentsInChildren<FootController> ();
 			for (int i = 0; i < footControllers.Length; i++) {
 				if(footControllers[i].gameObject.transform.tag == "Head") {
@@ -674,10 +674,10 @@ public class AI : MonoBehaviour {
 			timeToPowerUp = 30f;
 			footControllerInTheHead.headshotForce = new Vector2(10f, .1f);
 			footControllerInTheFoot.kickForce = new Vector2(5.5f, 4f);
-			maxDistanceToJump = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.maxDistanceToJump;
-			maxHeightToJump = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.maxHeightToJump;
-			timeAttacking = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeAttacking;
-			timeWaiting = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.timeWaiting;
+			maxDistanceToJump = Singleton<Blackboard>.Instance.slot.maxDistanceToJump;
+			maxHeightToJump = Singleton<Blackboard>.Instance.slot.maxHeightToJump;
+			timeAttacking = Singleton<Blackboard>.Instance.slot.timeAttacking;
+			timeWaiting = Singleton<Blackboard>.Instance.slot.timeWaiting;
 			// The minimum charge time is 15 s for the base values. The table branches below
 			// replace it without this minimum.
 			if(timeToPowerUp < 15) {
@@ -692,58 +692,58 @@ public class AI : MonoBehaviour {
 				timeWaiting = 1f;
 			}
 			else {
-				if (ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Friendly) {
-					speedVelocity = Constants.aiValues["SPEED"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					jumpVelocity = Constants.aiValues["JUMP"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					timeToPowerUp = Constants.aiValues["POWERUP"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					dashVelocity = Constants.aiValues["DASH"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					footControllerInTheFoot.kickForce = new Vector2 (Constants.aiValues ["KICK_X"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues ["KICK_Y"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
-					footControllerInTheHead.headshotForce = new Vector2 (Constants.aiValues ["HEAD_X"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues ["HEAD_Y"] [ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
-					minHeightToJump = Constants.aiValues [MINHEIGHTTOJUMP][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					timeAttacking = Constants.aiValues [TIMEATTACKING][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					timeWaiting = Constants.aiValues [TIMEWAITING][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-				} else if (ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Survival && ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival != null) {					
+				if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Friendly) {
+					speedVelocity = Constants.aiValues["SPEED"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					jumpVelocity = Constants.aiValues["JUMP"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					timeToPowerUp = Constants.aiValues["POWERUP"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					dashVelocity = Constants.aiValues["DASH"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					footControllerInTheFoot.kickForce = new Vector2 (Constants.aiValues ["KICK_X"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues ["KICK_Y"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
+					footControllerInTheHead.headshotForce = new Vector2 (Constants.aiValues ["HEAD_X"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues ["HEAD_Y"] [Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
+					minHeightToJump = Constants.aiValues [MINHEIGHTTOJUMP][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					timeAttacking = Constants.aiValues [TIMEATTACKING][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					timeWaiting = Constants.aiValues [TIMEWAITING][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+				} else if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Survival && Singleton<Blackboard>.Instance.slot.CurrentSurvival != null) {					
 					// Survival adds a little per round. Round 4 gives speed 2.25 + 0.1125 × 4 =
 					// 2.7 and dash 6 + 0.3 × 4 = 7.2.
-					speedVelocity += 0.1125f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
-					jumpVelocity += 0.1625f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
-					dashVelocity += 0.3f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
+					speedVelocity += 0.1125f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
+					jumpVelocity += 0.1625f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
+					dashVelocity += 0.3f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round;
 					// The power-up charge shrinks by 1.5 s per round, at most 15 s. Round 4 cuts
 					// 30 to 24, and round 12 or later cuts it to 15.
-					float powerUpTimeCut = (1.5f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
+					float powerUpTimeCut = (1.5f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
 					timeToPowerUp -= powerUpTimeCut < 15 ? powerUpTimeCut : 15;
-					footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + .275f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheFoot.kickForce.y + .200f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
-					footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.x * .01f * ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheHead.headshotForce.y + ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.Headbutt.y * .95f);
-				} else if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament) {
+					footControllerInTheFoot.kickForce = new Vector2(footControllerInTheFoot.kickForce.x + .275f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheFoot.kickForce.y + .200f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round);
+					footControllerInTheHead.headshotForce = new Vector2(footControllerInTheHead.headshotForce.x + Singleton<Blackboard>.Instance.slot.Headbutt.x * .01f * Singleton<Blackboard>.Instance.slot.CurrentSurvival.Round, footControllerInTheHead.headshotForce.y + Singleton<Blackboard>.Instance.slot.Headbutt.y * .95f);
+				} else if(Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament) {
 					// Tournament and League use the selected index plus one as the table level, so
 					// index 0 reads level "1".
-					speedVelocity = Constants.aiValues["SPEED"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
-					jumpVelocity = Constants.aiValues["JUMP"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
-					timeToPowerUp = Constants.aiValues["POWERUP"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
-					dashVelocity = Constants.aiValues["DASH"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
-					footControllerInTheFoot.kickForce = new Vector2(Constants.aiValues["KICK_X"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()], Constants.aiValues["KICK_Y"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()]);
-					footControllerInTheHead.headshotForce = new Vector2(Constants.aiValues["HEAD_X"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()], Constants.aiValues["HEAD_Y"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()]);
-					minHeightToJump = Constants.aiValues[MINHEIGHTTOJUMP][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
-					timeAttacking = Constants.aiValues[TIMEATTACKING][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
-					timeWaiting = Constants.aiValues[TIMEWAITING][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					speedVelocity = Constants.aiValues["SPEED"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					jumpVelocity = Constants.aiValues["JUMP"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					timeToPowerUp = Constants.aiValues["POWERUP"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					dashVelocity = Constants.aiValues["DASH"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					footControllerInTheFoot.kickForce = new Vector2(Constants.aiValues["KICK_X"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()], Constants.aiValues["KICK_Y"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()]);
+					footControllerInTheHead.headshotForce = new Vector2(Constants.aiValues["HEAD_X"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()], Constants.aiValues["HEAD_Y"][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()]);
+					minHeightToJump = Constants.aiValues[MINHEIGHTTOJUMP][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					timeAttacking = Constants.aiValues[TIMEATTACKING][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
+					timeWaiting = Constants.aiValues[TIMEWAITING][(Singleton<Blackboard>.Instance.slot.SelectedTournament + 1).ToString()];
 
-				} else if(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.League) {
-					speedVelocity = Constants.aiValues["SPEED"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
-					jumpVelocity = Constants.aiValues["JUMP"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
-					timeToPowerUp = Constants.aiValues["POWERUP"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
-					dashVelocity = Constants.aiValues["DASH"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
-					footControllerInTheFoot.kickForce = new Vector2(Constants.aiValues["KICK_X"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()], Constants.aiValues["KICK_Y"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()]);
-					footControllerInTheHead.headshotForce = new Vector2(Constants.aiValues["HEAD_X"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()], Constants.aiValues["HEAD_Y"][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()]);
-					minHeightToJump = Constants.aiValues[MINHEIGHTTOJUMP][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
-					timeAttacking = Constants.aiValues[TIMEATTACKING][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
-					timeWaiting = Constants.aiValues[TIMEWAITING][(ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+				} else if(Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.League) {
+					speedVelocity = Constants.aiValues["SPEED"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+					jumpVelocity = Constants.aiValues["JUMP"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+					timeToPowerUp = Constants.aiValues["POWERUP"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+					dashVelocity = Constants.aiValues["DASH"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+					footControllerInTheFoot.kickForce = new Vector2(Constants.aiValues["KICK_X"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()], Constants.aiValues["KICK_Y"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()]);
+					footControllerInTheHead.headshotForce = new Vector2(Constants.aiValues["HEAD_X"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()], Constants.aiValues["HEAD_Y"][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()]);
+					minHeightToJump = Constants.aiValues[MINHEIGHTTOJUMP][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+					timeAttacking = Constants.aiValues[TIMEATTACKING][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
+					timeWaiting = Constants.aiValues[TIMEWAITING][(Singleton<Blackboard>.Instance.slot.SelectedLeague + 1).ToString()];
 		
-				} else if (ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.TeamChallenge &&
-				           ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.ChallengeMatchesPlayed == 1){
+				} else if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.TeamChallenge &&
+				           Singleton<Blackboard>.Instance.slot.ChallengeMatchesPlayed == 1){
 					// The level is two above the user's level, capped at the number of user
 					// levels. With user level 3 and 9 levels, it reads level "5".
-					int teamDiff = Math.Min((ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel + 2), Constants.userLevelsList.Count);
-					int userDiff = Math.Min((ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel + 1), Constants.userLevelsList.Count);
+					int teamDiff = Math.Min((Singleton<Blackboard>.Instance.slot.UserLevel + 2), Constants.userLevelsList.Count);
+					int userDiff = Math.Min((Singleton<Blackboard>.Instance.slot.UserLevel + 1), Constants.userLevelsList.Count);
 					int aiLevel = Math.Max(userDiff, teamDiff);
 					if(userDiff > Constants.userLevelsList.Count || teamDiff > Constants.userLevelsList.Count) {
 						aiLevel = Math.Min(userDiff, teamDiff);
@@ -758,15 +758,15 @@ public class AI : MonoBehaviour {
 					timeAttacking = Constants.aiValues[TIMEATTACKING][aiLevel.ToString()];
 					timeWaiting = Constants.aiValues[TIMEWAITING][aiLevel.ToString()];
 				} else {
-					speedVelocity = Constants.aiValues["SPEED"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					jumpVelocity = Constants.aiValues["JUMP"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					timeToPowerUp = Constants.aiValues["POWERUP"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					dashVelocity = Constants.aiValues["DASH"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					footControllerInTheFoot.kickForce = new Vector2(Constants.aiValues["KICK_X"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues["KICK_Y"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
-					footControllerInTheHead.headshotForce = new Vector2(Constants.aiValues["HEAD_X"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues["HEAD_Y"][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
-					minHeightToJump = Constants.aiValues[MINHEIGHTTOJUMP][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					timeAttacking = Constants.aiValues[TIMEATTACKING][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
-					timeWaiting = Constants.aiValues[TIMEWAITING][ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];				
+					speedVelocity = Constants.aiValues["SPEED"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					jumpVelocity = Constants.aiValues["JUMP"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					timeToPowerUp = Constants.aiValues["POWERUP"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					dashVelocity = Constants.aiValues["DASH"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					footControllerInTheFoot.kickForce = new Vector2(Constants.aiValues["KICK_X"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues["KICK_Y"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
+					footControllerInTheHead.headshotForce = new Vector2(Constants.aiValues["HEAD_X"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()], Constants.aiValues["HEAD_Y"][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()]);
+					minHeightToJump = Constants.aiValues[MINHEIGHTTOJUMP][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					timeAttacking = Constants.aiValues[TIMEATTACKING][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];
+					timeWaiting = Constants.aiValues[TIMEWAITING][Singleton<Blackboard>.Instance.slot.UserLevel.ToString()];				
 				}
 			}
 		}
@@ -807,7 +807,7 @@ public class AI : MonoBehaviour {
 	
 	private void SelectRandomTeam() {
 		// in case we have AI team
-		if ( !ElmeNex.Core.Utils.Singleton<GameManager>.Instance.testMode && Constants.playersDictionary.ContainsKey (playersTeam) ) {
+		if ( !Singleton<GameManager>.Instance.testMode && Constants.playersDictionary.ContainsKey (playersTeam) ) {
 			return;
 		}
 		
@@ -818,7 +818,7 @@ public class AI : MonoBehaviour {
 			srtIndex = UnityEngine.Random.Range (0, Constants.teams.Length);
 		} while(!Constants.teams[srtIndex].IsValid);
 		playersTeam = Constants.teams[srtIndex].ID;
-		ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.IndexOpponent = srtIndex;
+		Singleton<Blackboard>.Instance.IndexOpponent = srtIndex;
 		
 		if(playerPosition == GameManager.SidePositions.Left) {
 			emblem = GameObject.FindGameObjectWithTag("Left Player Emblem");
@@ -842,7 +842,7 @@ public class AI : MonoBehaviour {
 	}
 	
 	private void LoadSelectedPlayer() {
-		int theClothSelected = ElmeNex.Core.Utils.Singleton<Blackboard>.Instance.slot.EnemyClothes;
+		int theClothSelected = Singleton<Blackboard>.Instance.slot.EnemyClothes;
 		const string euroPath = "Tex/Team/EURO/";
 		List<PlayerObject> listOfPlayers = Constants.playersDictionary[playersTeam];
 
@@ -1426,10 +1426,10 @@ public class AI : MonoBehaviour {
 		overTheLeftGoalTransform = GameObject.Find("OverTheLeftGoalTransform").transform;
 
 		if(playerPosition == GameManager.SidePositions.Left) {
-			ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetLeftPowerupBar(0);  
+			Singleton<GameManager>.Instance.matchGuiConfigurator.SetLeftPowerupBar(0);  
 		} 
 		else if(playerPosition == GameManager.SidePositions.Right){
-			ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar(0);  
+			Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar(0);  
 		}
 		// The first charge starts full, lasting timeToPowerUp seconds as set by the stat loaders
 		// in Awake.
@@ -1453,7 +1453,7 @@ public class AI : MonoBehaviour {
 		float height = gameObject.transform.position.y - hit.point.y;
 		
 
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended) {
+		if(Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended) {
 			// Above 0.6 units of height the shadow shrinks by height × 0.125 per frame until its x
 			// scale falls to 0.65. For example, at 1 unit it shrinks by 0.125. Lower than that it
 			// grows back by height × 0.25 per frame while under 0.8.
@@ -1477,13 +1477,13 @@ public class AI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// If the game is playing
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Running) {
+		if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Running) {
 			
 			// Actions are keyed on the previous frame's match state. The first Playing frame after
 			// Ready only resets timers, and Play runs from the second frame on, so there is always
 			// a one-frame lag.
-			if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing || 
-			   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.SuddenDeath) {
+			if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing || 
+			   Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.SuddenDeath) {
 				// Reset Conditions
 				if(previousMatchState == GameManager.MatchEnum.Starting) {
 					ResetPowerUpConditions();
@@ -1498,10 +1498,10 @@ public class AI : MonoBehaviour {
 					cpuPlayerGrabbedAnimator.StopPlayback();
 				}
 			}
-			else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.PowerUp) {
+			else if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.PowerUp) {
 				UpdatePlayerState();
 			}
-			else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Goal || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Foul) {
+			else if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Goal || Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Foul) {
 				ResetTimeTheUserHasBeenTooFarTimer();
 				ForbidPowerUp();
 				UpdatePlayerState();
@@ -1510,7 +1510,7 @@ public class AI : MonoBehaviour {
 		else {
 			// Runs the end-of-game cleanup and the win or lose clip once per game over.
 			// ResetFinalAnimation re-arms it.
-			if (ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Over && !finalAnimationPlayed) {
+			if (Singleton<GameManager>.Instance.gameState == GameManager.Game.Over && !finalAnimationPlayed) {
 				finalAnimationPlayed = true;
 				// Cancels every pending Invoke on this component, including power-up and teleport
 				// callbacks, before forcing the normal state.
@@ -1523,7 +1523,7 @@ public class AI : MonoBehaviour {
 		DrawPlayerShadow ();
 		// Must stay the last step of Update, so the checks above compare this frame's match state
 		// against the last frame's.
-		previousMatchState = ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState;
+		previousMatchState = Singleton<GameManager>.Instance.matchState;
 	}
 
 	private bool finalAnimationPlayed = false;
@@ -1551,7 +1551,7 @@ public class AI : MonoBehaviour {
 	}
 	
 	private void PlayWinOrLoseAnimation() {
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
+		Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
 		
 		cpuPlayerGrabbedAnimator.StopPlayback();
 		
@@ -1572,11 +1572,11 @@ public class AI : MonoBehaviour {
 			
 			// Random.Range with ints excludes the upper bound. Win picks clips 01 to 06 and loss
 			// picks 01 to 03.
-			if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userScore < ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuScore) {
+			if(Singleton<GameManager>.Instance.userScore < Singleton<GameManager>.Instance.cpuScore) {
 				int randomIndex = UnityEngine.Random.Range(1,7);
 				cpuPlayerGrabbedAnimator.Play("Base Layer.Playerstandar_win" + randomIndex.ToString("D2"));
 			}
-			else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userScore > ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuScore) {
+			else if(Singleton<GameManager>.Instance.userScore > Singleton<GameManager>.Instance.cpuScore) {
 				int randomIndex = UnityEngine.Random.Range(1,4);
 				cpuPlayerGrabbedAnimator.Play("Base Layer.Playerstandar_loser" + randomIndex.ToString("D2"));
 			}
@@ -1619,16 +1619,16 @@ public class AI : MonoBehaviour {
 	}
 	
 	void FixedUpdate() {
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Ended) { 
+		if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Ended) { 
 			return;
 		}
 		// During the CPU power-up start the ball is snapped to the power-up anchor once.
 		// ballPositioned stays set until PowerUpEnds or RestorePhysicsNormalValues clears it.
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting && !ballPositioned && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState != GameManager.Game.Frozen) {	
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting && !ballPositioned && Singleton<GameManager>.Instance.gameState != GameManager.Game.Frozen) {	
 			ball.transform.position = powerUpTransform.position;	
 			ballPositioned = true;
 		}
-		else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Executing) {
+		else if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Executing) {
 			DoNothing();
 			GetDistances ();
 		}
@@ -1738,7 +1738,7 @@ public class AI : MonoBehaviour {
 				playerState = PlayerStates.OnGround;
 			}
 			else if(playerState == PlayerStates.OnGround && !footControllerInTheFoot.footOnGround) {
-				ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("FX_Jump", 0.5f, false);
+				Singleton<SoundManager>.Instance.playSfx("FX_Jump", 0.5f, false);
 				playerState = PlayerStates.Jumping;
 			}
 		}
@@ -1754,7 +1754,7 @@ public class AI : MonoBehaviour {
 		}
 
 		// Forbid jump
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.LastGoalSideWasIn() == GoalController.GoalSides.Right) {
+		if(Singleton<GameManager>.Instance.LastGoalSideWasIn() == GoalController.GoalSides.Right) {
 			if(previousMatchState == GameManager.MatchEnum.Goal) {
 				jumpForbiddenTime = 0f;
 			}
@@ -1790,10 +1790,10 @@ public class AI : MonoBehaviour {
 			// The gauge fill is 1 minus the share of time left. With timeToPowerUp 30 and 12
 			// seconds left, the bar shows 1 - 12/30 = 0.6, on the bar of the CPU's side.
 			if(playerPosition == GameManager.SidePositions.Left) {
-				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetLeftPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+				Singleton<GameManager>.Instance.matchGuiConfigurator.SetLeftPowerupBar (1f - (powerUpTimer / timeToPowerUp));
 			}
 			else {
-				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar (1f - (powerUpTimer / timeToPowerUp));
+				Singleton<GameManager>.Instance.matchGuiConfigurator.SetRightPowerupBar (1f - (powerUpTimer / timeToPowerUp));
 			}
 			
 			// While charging, the shared CPU power-up state is forced back to Ended and the ready
@@ -1801,21 +1801,21 @@ public class AI : MonoBehaviour {
 			// across a reset.
 			if(!powerUpReady) {  
 				// It makes sure that the particle_yellow stops if the powerUpTimer ends but the cpu can't power up yet
-				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Ended) {
-					ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Ended;
+				if(Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Ended) {
+					Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Ended;
 					if(powerUpParticleSystem.isPlaying) {
 						powerUpParticleSystem.Stop();
 					}
 				}
-				else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended && powerUpParticleSystem.isPlaying) {
+				else if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended && powerUpParticleSystem.isPlaying) {
 					powerUpParticleSystem.Stop();
 				}
 			}
 		}
 		
 		// When the timer runs out, the power up becomes ready
-		else if(powerUpTimer != 0 && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended) {
-			ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Ready;
+		else if(powerUpTimer != 0 && Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended) {
+			Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Ready;
 			
 			powerUpParticleSystem.Play();
 			powerUpReady = true;
@@ -1838,7 +1838,7 @@ public class AI : MonoBehaviour {
 		
 		// Stand still during the power up
 
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.PowerUp) {
+		if(Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.PowerUp) {
 			// Both operands name the same dash state. During a power-up pause the horizontal speed
 			// is zeroed and the dash trail is stopped, while vertical speed is kept so gravity
 			// still acts.
@@ -1857,10 +1857,10 @@ public class AI : MonoBehaviour {
 				timePoison = 0;
 				// The poison particle colour depends on the user's team. The same choice is used
 				// when poison starts, so start and stop hit the same system.
-				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "ATM") {
+				if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "ATM") {
 					playerPoisonRedParticles.Stop ();
 				}
-				else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "PAL") {
+				else if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "PAL") {
 					playerPoisonYellowParticles.Stop ();
 				}
 				else {
@@ -1868,7 +1868,7 @@ public class AI : MonoBehaviour {
 				}
 				poison = false;
 				
-				ElmeNex.Core.Utils.Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
+				Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
 			}
 		}
 		
@@ -1916,7 +1916,7 @@ public class AI : MonoBehaviour {
 			// The user's massive-thunder effect electrocutes the CPU only while the CPU is free,
 			// on ground or in the air. This stops a state that is already applied from being
 			// applied again each frame.
-			if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing && massiveThunderParticles.isPlaying) {
+			if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing && massiveThunderParticles.isPlaying) {
 				ElectrocuteThePlayer();
 			}
 		}
@@ -1927,16 +1927,16 @@ public class AI : MonoBehaviour {
 	}
 
 	private bool PlayerUserIsUnderAsideEffect() {
-		return  ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Stunned 
-				|| ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Electrocuted
-				|| ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Bubbled
-				|| ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Frozen
-				|| ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Burn
-				|| ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Teleported;
+		return  Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Stunned 
+				|| Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Electrocuted
+				|| Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Bubbled
+				|| Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Frozen
+				|| Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Burn
+				|| Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Teleported;
 	}
 
 	private PlayerStrategies Strategy() {
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Running) {
+		if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Running) {
 			// Any effect on the CPU overrides everything, so it does nothing until the effect
 			// ends.
 			if(IsUnderAsideEffect()) {
@@ -1950,7 +1950,7 @@ public class AI : MonoBehaviour {
 					return PlayerStrategies.Attack;
 				}
 				else if((Math.Abs(distanceToTheUser) <= 4f && 
-						ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Jumping &&
+						Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Jumping &&
 				   		GetDistanceToTheOwnGoal() > 1.5f && playerState == PlayerStates.OnGround) || (GetDistanceToTheGoal() < 2 || goAwayFromTheGoal)
 			    )         
 				{
@@ -1960,7 +1960,7 @@ public class AI : MonoBehaviour {
 					return PlayerStrategies.None;
 				}
 				else if(Math.Abs(ballRigidbody.velocity.x) > 7.5f || ball.transform.position.y > maxHeightToJump) {
-					if(GetDistanceToTheGoal() < 8.5f && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing) {
+					if(GetDistanceToTheGoal() < 8.5f && Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing) {
 						return PlayerStrategies.GoBackForAwhile;
 					}
 				}
@@ -1968,17 +1968,17 @@ public class AI : MonoBehaviour {
 				// match state. Without it, the ball must be within attack range and the match must
 				// be Playing, SuddenDeath or PowerUp.
 				if (teleported || (Mathf.Abs (ballDistance.x) > minDistanceToAttack && Mathf.Abs (ballDistance.x) < maxDistanceToAttack)
-				    && (ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing
-				    || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.SuddenDeath ||
-				    ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.PowerUp)
+				    && (Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.Playing
+				    || Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.SuddenDeath ||
+				    Singleton<GameManager>.Instance.matchState == GameManager.MatchEnum.PowerUp)
 						) {
 					// While stun-immune the CPU always attacks. Otherwise a user who is standing
 					// still or jumping gets the difficulty roll below.
 					if(!canBeStunned) {
 						return PlayerStrategies.Attack;
 					}
-					else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.OnGround &&
-					        ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.Jumping) {
+					else if(Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.OnGround &&
+					        Singleton<GameManager>.Instance.playerUserController.playerState != PlayerController.PlayerStates.Jumping) {
 						return PlayerStrategies.Attack;
 					}
 					else if(UnityEngine.Random.Range (0f, 1f) < (int)difficulty / difficultyPercentage) {
@@ -2019,9 +2019,9 @@ public class AI : MonoBehaviour {
 		
 		// When the user is within 1 unit of the ball and within 4 of the CPU, the CPU dashes back
 		// instead of walking. Dashes are spaced by dashAvailabilityDuration.
-		if(Math.Abs(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.ballDistance.x) <= 1f && Math.Abs(distanceToTheUser) < 4f) {
+		if(Math.Abs(Singleton<GameManager>.Instance.playerUserController.ballDistance.x) <= 1f && Math.Abs(distanceToTheUser) < 4f) {
 			if(dashAvailabilityTimer >= dashAvailabilityDuration) {
-				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+				if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 					Dash();
 				}
 				// The dash delay restarts even when the power-up state blocked the dash.
@@ -2032,16 +2032,16 @@ public class AI : MonoBehaviour {
 			}
 		}
 		else {
-			if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+			if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 				GoBack();
 			}
 		}
 	}
 	
 	private bool TheUserIsUnderSomePowerUpEffect() {
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Bubbled ||
-		   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Burn ||
-		   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Electrocuted) {
+		if(Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Bubbled ||
+		   Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Burn ||
+		   Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Electrocuted) {
 			return true;
 		}
 		else {
@@ -2052,7 +2052,7 @@ public class AI : MonoBehaviour {
 	private void Attack() {
 		strategy = PlayerStrategies.Attack;
 		
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 			
 			// Check if footOnGround is true then
 			if(playerState == PlayerStates.OnGround) {
@@ -2066,7 +2066,7 @@ public class AI : MonoBehaviour {
 					   (Mathf.Abs (ballDistance.x) < minDistanceToDash && Math.Abs(GetDistanceToTheGoal()) < 2f)) {
 
 						if(dashAvailabilityTimer >= dashAvailabilityDuration) {
-							if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+							if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 								Dash();
 							}
 							dashAvailabilityTimer = 0;
@@ -2090,7 +2090,7 @@ public class AI : MonoBehaviour {
 							if(poison) {
 								cpuPlayerGrabbedAnimator.Play ("Base Layer.Playerstandar_Foot_Shot");
 							}
-							else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+							else if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 
 
 								if(jumpAllowed) {
@@ -2103,7 +2103,7 @@ public class AI : MonoBehaviour {
 						// PU WITH POISON CAN NOT kick, it JUMP
 						if(poison) {
 
-							if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+							if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 								Jump ();
 							}
 							
@@ -2124,7 +2124,7 @@ public class AI : MonoBehaviour {
 			// Check if playerState is jumping
 			else if(playerState == PlayerStates.Jumping) {
 				if(Mathf.Abs (ballDistance.x) < minDistanceToDash || teleported) {
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 						GoForward ();
 					}
 				}
@@ -2149,7 +2149,7 @@ public class AI : MonoBehaviour {
 					dashExpirationTimer = 0;
 					playerState = PlayerStates.OnGround;
 
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 						GoForward ();
 					}
 				}
@@ -2159,7 +2159,7 @@ public class AI : MonoBehaviour {
 	
 	private void Defend() {
 		strategy = PlayerStrategies.Defend;
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 			// Check if footOnGround is true then
 			if(playerState == PlayerStates.OnGround) {
 				
@@ -2178,20 +2178,20 @@ public class AI : MonoBehaviour {
 				
 				// If ball distance is bigger than minDistanceToAttack
 				else if(Mathf.Abs (ballDistance.x) < maxDistanceToAttack) {
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 						GoBack ();
 					}
 				}
 				
 				if(Mathf.Abs (ballDistance.x) < maxDistanceToJump && Mathf.Abs (ballDistance.y) > minHeightToJump && Mathf.Abs (ballDistance.y) < maxHeightToJump) {
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 						Jump();
 					}
 				}
 				// Jumps over a low ball that is behind the CPU, so it does not block its own
 				// retreat.
 				if (Mathf.Abs (ballDistance.x) < maxDistanceToJump && Mathf.Abs (ballDistance.y) < minHeightToJump && !IsBallVisible()) {
-                 if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+                 if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
                      Jump();
                  }
              }
@@ -2206,7 +2206,7 @@ public class AI : MonoBehaviour {
 			// Check if playerState is jumping
 			else if(playerState == PlayerStates.Jumping) {
 				if(Mathf.Abs (ballDistance.x) < minDistanceToDash) {
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 						GoBack ();
 					}
 				}
@@ -2219,7 +2219,7 @@ public class AI : MonoBehaviour {
 				else {
 					dashExpirationTimer = 0;
 					playerState = PlayerStates.OnGround;
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 						GoBack ();
 					}
 				}
@@ -2228,11 +2228,11 @@ public class AI : MonoBehaviour {
 	}
 	
 	public void CPUStunned(bool stunned) {	
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 			// Stun applies only outside the CPU power-up sequence and while not immune. Any other
 			// call, including CPUStunned(false), ends the stun and resets its timer.
 			if(stunned && canBeStunned) {
-				ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_mareado");
+				Singleton<SoundManager>.Instance.playSfx("fx_mareado");
 				
 				//Activate the particle object
 				if(!stunParticleSystem.gameObject.activeSelf) {
@@ -2257,7 +2257,7 @@ public class AI : MonoBehaviour {
 				
 				stunParticleSystem.Stop();
 				stunParticleSystem.gameObject.SetActive(false);
-				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+				if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 					cpuPlayerGrabbedAnimator.SetTrigger("ReturnToNormal");
 				}
 			}
@@ -2267,7 +2267,7 @@ public class AI : MonoBehaviour {
 	private void DoNothing() {
 		strategy = PlayerStrategies.None;
 		
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 			
 			// Stun timing starts when the tired clip begins. After maxTimeStunned seconds the CPU
 			// recovers through CPUStunned(false).
@@ -2304,9 +2304,9 @@ public class AI : MonoBehaviour {
 	}
 	
 	public void GetThePlayerIntoTheBubble() {
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
+		Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
 		
-		ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_bubble");
+		Singleton<SoundManager>.Instance.playSfx("fx_bubble");
 		playerState = PlayerStates.Bubbled;
 		ballController.ballState = BallController.BallState.Normal;
 		grabbedRigidbody.velocity = Vector2.zero;
@@ -2326,7 +2326,7 @@ public class AI : MonoBehaviour {
 	
 	public void GetThePlayerOutOfTheBubble() {
 		
-		ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_bubble");
+		Singleton<SoundManager>.Instance.playSfx("fx_bubble");
 		playerState = PlayerStates.OnGround;
 		ballController.ballState = BallController.BallState.Normal;
 		timeBubbled = 0;
@@ -2345,7 +2345,7 @@ public class AI : MonoBehaviour {
 	
 	public void ElectrocuteThePlayer() {
 
-		ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_electrocutado");
+		Singleton<SoundManager>.Instance.playSfx("fx_electrocutado");
 		playerState = PlayerStates.Electrocuted;
 		ballRigidbody.velocity = new Vector2(-Math.Sign(ballRigidbody.velocity.x) * 2f, 2.5f);
 		
@@ -2357,7 +2357,7 @@ public class AI : MonoBehaviour {
 		grabbedRigidbody.mass *= 100f;
 		grabbedRigidbody.velocity = Vector2.zero;
 		
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "RAY") {
+		if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "RAY") {
 			electrocutedRedParticleSystem.Play();
 		}
 		else {
@@ -2372,7 +2372,7 @@ public class AI : MonoBehaviour {
 	public void ElectrocutionEnds() {
 		playerState = PlayerStates.OnGround;
 		grabbedRigidbody.mass /= 100f;
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "RAY") {
+		if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "RAY") {
 			electrocutedRedParticleSystem.Stop();
 		}
 		else {
@@ -2382,9 +2382,9 @@ public class AI : MonoBehaviour {
 	}
 	
 	public void BurnThePlayer() {
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
+		Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
 		
-		ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_ardiendo");
+		Singleton<SoundManager>.Instance.playSfx("fx_ardiendo");
 		playerState = PlayerStates.Burn;
 		ballRigidbody.velocity = new Vector2(-Math.Sign(ballRigidbody.velocity.x) * 2f, 2.5f);
 		
@@ -2398,7 +2398,7 @@ public class AI : MonoBehaviour {
 			ballController.ballState = BallController.BallState.Normal;
 		}
 		
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "VIL") {
+		if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "VIL") {
 			if(!burnBlueParticleSystem.isPlaying) {
 				burnBlueParticleSystem.Play();
 			}
@@ -2497,7 +2497,7 @@ public class AI : MonoBehaviour {
 		
 		playerState = PlayerStates.OnGround;
 
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 			powerUpParticleSystem.Play();
 		}
 	}
@@ -2521,7 +2521,7 @@ public class AI : MonoBehaviour {
 		playerState = PlayerStates.Frozen;
 		
 		// Resetear todos los triggers de la animacion antes de congelar al playre
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
+		Singleton<GameManager>.Instance.ResetTriggers(cpuPlayerGrabbedAnimator);
 		
 		cpuPlayerGrabbedAnimator.StopPlayback();
 		
@@ -2541,7 +2541,7 @@ public class AI : MonoBehaviour {
 	
 	private void InstanceTheIceCage () {
 
-		ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("Fx_power_Ice");
+		Singleton<SoundManager>.Instance.playSfx("Fx_power_Ice");
 		
 		iceCage = Instantiate(Resources.Load("Prefabs/Ice_Cage")) as GameObject;
 		
@@ -2550,7 +2550,7 @@ public class AI : MonoBehaviour {
 	
 	public void UnfreezeThePlayer() {
 
-		ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("Fx_power_Ice_break");
+		Singleton<SoundManager>.Instance.playSfx("Fx_power_Ice_break");
 		
 		playerState = PlayerStates.OnGround;
 		
@@ -2687,7 +2687,7 @@ public class AI : MonoBehaviour {
 			playerState = PlayerStates.Dashing;
 			
 			// Sound
-			ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("FX_Dash");
+			Singleton<SoundManager>.Instance.playSfx("FX_Dash");
 			dashParticleSystem.Play();
 			
 			if(playerPosition == GameManager.SidePositions.Left) {
@@ -2821,12 +2821,12 @@ public class AI : MonoBehaviour {
 		// While the Rock power up starts near a goal, the CPU and the ball shift together toward
 		// the field: 1.5 right near the left goal, 2 left near the right goal.
 		if(selectedPowerUp == "Rock") {
-			if(Math.Abs(leftGoal.transform.position.x - myTransform.position.x) <= 2f && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting) {
+			if(Math.Abs(leftGoal.transform.position.x - myTransform.position.x) <= 2f && Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting) {
 				myTransform.position += Vector3.right * 1.5f;
 				ball.transform.position += Vector3.right * 1.5f;
 			}
 			
-			if(Math.Abs(rightGoal.transform.position.x - myTransform.position.x) <= 1f && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting) {
+			if(Math.Abs(rightGoal.transform.position.x - myTransform.position.x) <= 1f && Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting) {
 				myTransform.position += Vector3.left * 2f;
 				ball.transform.position += Vector3.left * 2f;
 			}
@@ -2839,7 +2839,7 @@ public class AI : MonoBehaviour {
 		// A kick at the user is allowed only within 1 unit, once the cooldown has run out, and
 		// while the CPU power up is not starting or executing.
 		if(distanceToTheUser < 1f && timerToKickTheUser <= 0) {
-			if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
+			if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ended || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready) {
 				kickingTheUserAllowed = true;
 			}
 		}
@@ -2851,24 +2851,24 @@ public class AI : MonoBehaviour {
 	}
 	
 	public void StartThePowerUp() {
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Starting;
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState = GameManager.MatchEnum.PowerUp;
+		Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Starting;
+		Singleton<GameManager>.Instance.matchState = GameManager.MatchEnum.PowerUp;
 		
 		// Put the cpu at standby
 		grabbedRigidbody.velocity = Vector2.zero;
 		
 		// PowerUp Break
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing) {
+		if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing) {
 			// If the user's power up is running, the CPU's start is shown as a break effect at the
 			// ball and the game pauses. While the game is frozen the method returns early, and
 			// RemovePowerUpBreakGameObject calls it again later.
 			powerUpBreak.SetActive(true);
-			ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("FX_PowerUp_Stop", false);
+			Singleton<SoundManager>.Instance.playSfx("FX_PowerUp_Stop", false);
 			powerUpBreak.transform.position = ball.transform.position;
-			StartCoroutine(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.Pause());
+			StartCoroutine(Singleton<GameManager>.Instance.Pause());
 		}
 		
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.gameState == GameManager.Game.Frozen && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.SuddenDeath) {
+		if(Singleton<GameManager>.Instance.gameState == GameManager.Game.Frozen && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.SuddenDeath) {
 			return;
 		}
 		else {
@@ -2921,26 +2921,26 @@ public class AI : MonoBehaviour {
 		OnTriggerExit2D(ball.GetComponent<Collider2D>());
 		grabbedRigidbody.isKinematic = false;
 		
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Executing;
+		Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Executing;
 		
 		powerUpActive = false;
 		powerUpAllowed = false;
 	}
 	
 	private void PowerUpEnds() {
-		ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Ended;
+		Singleton<GameManager>.Instance.cpuPowerUpState = GameManager.PowerUpStates.Ended;
 		
 		// The match returns to playing
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Playing && 
-		   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal && 
-		   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul && 
-		   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended && 
-		   ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting) {
-			ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState = GameManager.MatchEnum.Playing;
+		if(Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Playing && 
+		   Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal && 
+		   Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul && 
+		   Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended && 
+		   Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting) {
+			Singleton<GameManager>.Instance.matchState = GameManager.MatchEnum.Playing;
 		}
 		
 		// Remove the freeze on the user player
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {
+		if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {
 			// The user's mass is restored only once the user's own power up has ended. A running
 			// user power up keeps its own mass setting.
 			userRigidbody.mass = 50f;
@@ -2975,7 +2975,7 @@ public class AI : MonoBehaviour {
 		
 		// Rolls back only a power up that is armed or starting. One already executing finishes
 		// through its own Invoke.
-		if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting) {
+		if(Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready || Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Starting) {
 			CancelInvoke("PowerUp");
 			CancelInvoke("PowerUpEnds");
 			
@@ -3089,7 +3089,7 @@ public class AI : MonoBehaviour {
 			style.fontStyle = FontStyle.Bold;			
 			
 			GUI.Label(new Rect(labelX, 650, 200, 100), string.Format("Stats"), style);
-			GUI.Label(new Rect(labelX, 670, 200, 100), string.Format("CPU PU State:  " + ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState));
+			GUI.Label(new Rect(labelX, 670, 200, 100), string.Format("CPU PU State:  " + Singleton<GameManager>.Instance.cpuPowerUpState));
 		}
 	}
 		
@@ -3113,8 +3113,8 @@ public class AI : MonoBehaviour {
 					ballInsideTheTrigger = true;
 				}
 				
-				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Executing) {
+				if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing || Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Executing) {
 						
 						// PLAYER STUNNED BY BIG BALL
 						if(ball.transform.localScale.x > 2f) {	
@@ -3132,7 +3132,7 @@ public class AI : MonoBehaviour {
 							if(Math.Abs(ballRigidbody.velocity.x) > 15) {
 								// IF THE BALL IS NORMAL AND THE USER POWER UP IS RUNNING
 								
-								if(ballController.ballState == BallController.BallState.Normal && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing) {
+								if(ballController.ballState == BallController.BallState.Normal && Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing) {
 									
 									// Put the kick counter
 									if(timesKickedTheCPU < 10) {
@@ -3153,13 +3153,13 @@ public class AI : MonoBehaviour {
 					
 					if(ballController.ballState == BallController.BallState.Poison && poison == false && ballDistance.x < 0.6f && ballDistance.x > -0.2f) {
 
-						ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_envenenado");
+						Singleton<SoundManager>.Instance.playSfx("fx_envenenado");
 						poison = true;
 
-						if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "ATM") {
+						if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "ATM") {
 							playerPoisonRedParticles.Play();
 						}
-						else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "PAL") {
+						else if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "PAL") {
 							playerPoisonYellowParticles.Play();
 						}
 						else {
@@ -3185,7 +3185,7 @@ public class AI : MonoBehaviour {
 					}
 
 					// A bubble ball is ignored while the user's own power up is starting or ready.
-					if(ballController.ballState == BallController.BallState.Bubble && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Stunned && !poison && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Ready) {
+					if(ballController.ballState == BallController.BallState.Bubble && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Stunned && !poison && Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting && Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Ready) {
 						GetThePlayerIntoTheBubble();
 						return;
 					}
@@ -3197,16 +3197,16 @@ public class AI : MonoBehaviour {
 						}
 					}
 				}
-				else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready && playerUserController.powerUpFX != null && playerUserController.powerUpFX.canStopThePowerUp) {
+				else if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready && playerUserController.powerUpFX != null && playerUserController.powerUpFX.canStopThePowerUp) {
 					playerUserController.powerUpFX.CancelThePowerUpFX ();
 				}
 				// PowerUp Ball - End ------------------------
 			}
 			// If the powerup state is ready, starts the power up
 			
-			if(!poison && playerState != PlayerStates.Stunned && playerState != PlayerStates.Frozen && playerState != PlayerStates.Electrocuted && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Burn && ballController.ballState == BallController.BallState.Normal && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting) {
+			if(!poison && playerState != PlayerStates.Stunned && playerState != PlayerStates.Frozen && playerState != PlayerStates.Electrocuted && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Burn && ballController.ballState == BallController.BallState.Normal && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul && Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready && Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting) {
 				if(ballController.cpuPlayerIsTouchingTheBall) {
-					if(ball.gameObject.transform.localScale.x == 1 && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended && powerUpReady) {	
+					if(ball.gameObject.transform.localScale.x == 1 && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended && powerUpReady) {	
 						
 						StartThePowerUp();
 					}
@@ -3246,8 +3246,8 @@ public class AI : MonoBehaviour {
 				ballController.lastObjectThatTouchedTheBall = gameObject;
 				ballController.distanceToTheGoalWhereTheBallWasTouched = -1f;
 				
-				if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing || ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Executing) {
+				if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing || Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ended) {
+					if(Singleton<GameManager>.Instance.cpuPowerUpState != GameManager.PowerUpStates.Executing) {
 						
 						// PLAYER STUNNED BY BIG BALL
 						if(ball.transform.localScale.x > 2f) {	
@@ -3261,7 +3261,7 @@ public class AI : MonoBehaviour {
 							if(Math.Abs(ballRigidbody.velocity.x) > 15) {
 								// IF THE BALL IS NORMAL AND THE USER POWER UP IS RUNNING
 
-								if(ballController.ballState == BallController.BallState.Normal && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing) {
+								if(ballController.ballState == BallController.BallState.Normal && Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Executing) {
 									
 									// Put the kick counter
 									if(timesKickedTheCPU < 10) {
@@ -3282,13 +3282,13 @@ public class AI : MonoBehaviour {
 					
 					if(ballController.ballState == BallController.BallState.Poison && poison == false && ballDistance.x < 0.6f && ballDistance.x > -0.2f) {
 						
-						ElmeNex.Core.Utils.Singleton<SoundManager>.Instance.playSfx("fx_envenenado");
+						Singleton<SoundManager>.Instance.playSfx("fx_envenenado");
 						poison = true;
 						
-						if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "ATM") {
+						if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "ATM") {
 							playerPoisonRedParticles.Play();
 						}
-						else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playersTeam == "PAL") {
+						else if(Singleton<GameManager>.Instance.playerUserController.playersTeam == "PAL") {
 							playerPoisonYellowParticles.Play();
 						}
 						else {
@@ -3312,7 +3312,7 @@ public class AI : MonoBehaviour {
 						ElectrocuteThePlayer();
 						return;
 					}
-					if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Ready && ballController.ballState == BallController.BallState.Bubble && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Stunned && !poison) {
+					if(Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting && Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Ready && ballController.ballState == BallController.BallState.Bubble && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Stunned && !poison) {
 						GetThePlayerIntoTheBubble();
 						return;
 					}
@@ -3324,15 +3324,15 @@ public class AI : MonoBehaviour {
 						}
 					}
 				}
-				else if(ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready && playerUserController.powerUpFX != null && playerUserController.powerUpFX.canStopThePowerUp) {
+				else if(Singleton<GameManager>.Instance.userPowerUpState == GameManager.PowerUpStates.Ready && playerUserController.powerUpFX != null && playerUserController.powerUpFX.canStopThePowerUp) {
 					playerUserController.powerUpFX.CancelThePowerUpFX ();
 				}
 				// PowerUp Ball - End ------------------------
 			}
 			// If the powerup state is ready, starts the power up
-			if(!poison && playerState != PlayerStates.Stunned && playerState != PlayerStates.Frozen && playerState != PlayerStates.Electrocuted && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Burn && ballController.ballState == BallController.BallState.Normal && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting) {
+			if(!poison && playerState != PlayerStates.Stunned && playerState != PlayerStates.Frozen && playerState != PlayerStates.Electrocuted && playerState != PlayerStates.Bubbled && playerState != PlayerStates.Burn && ballController.ballState == BallController.BallState.Normal && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Goal && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Foul && Singleton<GameManager>.Instance.cpuPowerUpState == GameManager.PowerUpStates.Ready && Singleton<GameManager>.Instance.userPowerUpState != GameManager.PowerUpStates.Starting) {
 				if(ballController.cpuPlayerIsTouchingTheBall) {
-					if(ball.gameObject.transform.localScale.x == 1 && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended && powerUpReady) {	
+					if(ball.gameObject.transform.localScale.x == 1 && Singleton<GameManager>.Instance.matchState != GameManager.MatchEnum.Ended && powerUpReady) {	
 						
 						StartThePowerUp();
 					}
@@ -3352,7 +3352,7 @@ public class AI : MonoBehaviour {
 		// && binds tighter than ||. Touching the goal it attacks while the user is stunned makes
 		// the CPU leave the goal area, and GoBack clears the flag once it is more than 2 units
 		// away.
-		if(collider.gameObject.tag == "Goal Left" && playerPosition == GameManager.SidePositions.Right && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Stunned || collider.gameObject.tag == "Goal Right" && playerPosition == GameManager.SidePositions.Left && ElmeNex.Core.Utils.Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Stunned) {
+		if(collider.gameObject.tag == "Goal Left" && playerPosition == GameManager.SidePositions.Right && Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Stunned || collider.gameObject.tag == "Goal Right" && playerPosition == GameManager.SidePositions.Left && Singleton<GameManager>.Instance.playerUserController.playerState == PlayerController.PlayerStates.Stunned) {
 			goAwayFromTheGoal = true;
 		}
 	}

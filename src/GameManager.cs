@@ -11,7 +11,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using DebugTools;
 
-public class GameManager : ElmeNex.Core.Utils.Singleton<GameManager> {
+public class GameManager : Singleton<GameManager> {
 
 	public enum Game {
 		Running,
