@@ -16,7 +16,7 @@ public class LeagueTable : WindowLogic
 	{
 		for (int i = 0; i < Singleton<Blackboard>.Instance.slot.CurrentLeague.Clasification.Count; i++)
 		{
-			GameObject row = (GameObject)Instantiate(leagueContentPrefab);
+			GameObject row = Instantiate(leagueContentPrefab);
 			row.transform.SetParent(content.transform);
 			row.GetComponent<LeagueTableContentFiller>().SetLeagueTableContent(i);
 		}

@@ -26,7 +26,7 @@ public class LeagueWindow : WindowLogic
 
 		for (int i = 0; i < Singleton<Blackboard>.Instance.slot.Leagues.Count; i++)
 		{
-			GameObject elem = (GameObject)Instantiate(leaguePrefab);
+			GameObject elem = Instantiate(leaguePrefab);
 			elem.transform.SetParent(content.transform);
 			elem.transform.localScale = Vector3.one;
 			competitionElements.Add(elem.GetComponent<CompetitionElement>());

@@ -73,7 +73,7 @@ public class TournamentPreviousLeague : WindowLogic
         content.transform.DestroyChildren();
         for (int i = 0; i < clasificationOrder.Count; ++i)
         {
-            GameObject tableContentObj = (GameObject)Instantiate(leagueContentPrefab);
+            GameObject tableContentObj = Instantiate(leagueContentPrefab);
             tableContentObj.transform.SetParent(content.transform);
             tableContentObj.transform.localScale = Vector3.one;
             tableContentObj.GetComponent<LeagueTableContentFiller>().SetCupTableContent(i);
